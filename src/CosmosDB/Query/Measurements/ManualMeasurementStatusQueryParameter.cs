@@ -1,0 +1,46 @@
+namespace Zaldetor.CosmosDB.Query.Measurements
+{
+    /// <summary>
+    /// Attribute to control manual measurement fetch by status
+    /// </summary>
+    public class ManualMeasurementStatusQueryParameter : IQueryParameter
+    {
+        private readonly string[] status;
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="status"></param>
+        public ManualMeasurementStatusQueryParameter(string[] status)
+        {
+            this.status = status;
+        }
+
+        public Dictionary<string, object> GetParameters()
+        {
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            for (int i = 0; i < this.status.Length; i++)
+            {
+                result.Add($"@status{i}", this.status[i]);
+            }
+
+            return result;
+
+        }
+
+        public string GetQuery()
+        {
+            // An empty array gives no clause, so statuses are not filtered.
+            if (this.status.Length == 0)
+                return string.Empty;
+
+            // For two statuses the result is " (manualMeasurements.status = @status0 OR
+            // manualMeasurements.status = @status1)".
+            System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(" (manualMeasurements.status = @status0");
+            for (int i = 1; i < this.status.Length; i++)
+                stringBuilder.Append(" OR manualMeasurements.status = @status").Append(i);
+
+            return stringBuilder.Append(")").ToString();
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Text;
+
+namespace Zaldetor.CosmosDB.Query.Projects
+{
+    /// <summary>
+    /// Attribute to control project fetch by user list
+    /// </summary>
+    public class ProjectUserListQueryParameter : IQueryParameter
+    {
+        private readonly List<string> status;
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="status"></param>
+        public ProjectUserListQueryParameter(List<string> status)
+        {
+            this.status = status;
+        }
+        public Dictionary<string, object> GetParameters()
+        {
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            for (int i = 0; i < status.Count; i++)
+            {
+              result.Add($"@projectOwner{i}", status[i]);
+            }
+            return result;
+        }
+        public string GetQuery()
+        {
+            var queryString = new StringBuilder("projects.projectOwner.id IN (");
+            for (int i = 0; i < status.Count - 1; i++)
+            {
+                queryString.Append($"@projectOwner{i}, ");
+            }
+            queryString.Append($"@projectOwner{status.Count - 1})");
+            return queryString.ToString();
+        }
+    }
+}

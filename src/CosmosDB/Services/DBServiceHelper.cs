@@ -1,0 +1,39 @@
+using System.Text;
+using Zaldetor.CosmosDB.Query;
+using Microsoft.Azure.Cosmos;
+
+namespace Zaldetor.CosmosDB.Services
+{
+    public static class DBServiceHelper
+    {
+        /// <summary>
+        /// Appends a WHERE clause joined with AND to the caller's builder, so the builder must end
+        /// with a space before this call; with no parameters the query is left unfiltered.
+        /// </summary>
+        public static QueryDefinition GetQueryDefinition(List<IQueryParameter> queryParameters, StringBuilder queryString) {
+            //set the where string for query parameters
+            if (queryParameters.Count > 0) {
+                queryString.Append("WHERE ");
+            }
+            for (int i = 0; i < queryParameters.Count; i++) {
+                if (i == 0) {
+                    queryString.Append(queryParameters[i].GetQuery());
+                } else {
+                    queryString.Append(" AND " )
+                        .Append(queryParameters[i].GetQuery());
+                }
+            }
+            
+            // Parameters are bound after the text is built; every placeholder returned by GetQuery
+            // must have a matching key from GetParameters.
+            var query = new QueryDefinition(queryString.ToString());
+            //set parameters for query filter
+            foreach (var queryparam in queryParameters) {
+                foreach (var param in queryparam.GetParameters()) {
+                    query.WithParameter(param.Key, param.Value);
+                }
+            }
+            return query;
+        }
+    }
+}

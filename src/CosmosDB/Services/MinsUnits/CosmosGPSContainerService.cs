@@ -1,0 +1,259 @@
+using System.Net;
+using System.Text;
+using Zaldetor.CosmosDB.Extensions;
+using Zaldetor.CosmosDB.Query;
+using Zaldetor.CosmosDB.Query.GPSs;
+using Zaldetor.CosmosDB.Query.MinsUnits;
+using Zaldetor.Model.MinsUnit;
+using Zaldetor.Model.MinsUnit.GPSs;
+using Microsoft.Azure.Cosmos;
+
+namespace Zaldetor.CosmosDB.Services.MinsUnits;
+
+public class CosmosGPSContainerService : ICosmosGPSContainerService
+{
+    private readonly Container container;
+
+    public CosmosGPSContainerService(CosmosClient dbClient, string databaseName)
+    {
+        // Unit documents and GPS maintenance records share this one container and are told apart
+        // by their type field.
+        container = dbClient.GetContainer(databaseName, "MinsUnit");
+    }
+
+    public async Task<GPS?> GetGPSAsync(string id, string minsUnitId)
+    {
+        try
+        {
+            List<IQueryParameter> ps = new()
+            {
+                new GPSIdQueryParameter(id),
+                new MinsUnitMinsUnitIdQueryParameter(minsUnitId),
+            };
+
+            // The JOIN yields a row per GPS entry of a unit, and the subquery adds that unit's id
+            // as minsUnit beside the device fields.
+            StringBuilder qs = new(
+                "SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  gps.id, gps.maker, gps.model, gps.serial, gps.year, gps.createdAt, gps.updatedAt FROM MinsUnit JOIN MinsUnit.gps gps");
+
+            if (ps.Count > 0)
+            {
+                // The first filter is joined with WHERE and each later one with AND, so the filter
+                // list can grow without editing the query text.
+                qs.Append(" WHERE ").Append(ps[0].GetQuery());
+
+                for (var i = 1; i < ps.Count; i++)
+                {
+                    qs.Append(" AND ").Append(ps[i].GetQuery());
+                }
+            }
+
+            QueryDefinition q = new(qs.ToString());
+
+            // Values are bound as named parameters and never pasted into the query text.
+            foreach (IQueryParameter p in ps)
+            {
+                foreach (KeyValuePair<string, object> kv in p.GetParameters())
+                {
+                    q.WithParameter(kv.Key, kv.Value);
+                }
+            }
+
+            FeedIterator<GPS> query = container
+                .GetItemQueryIterator<GPS>(q);
+
+            var item = new GPS();
+
+            while (query.HasMoreResults)
+            {
+                item = (await query.ReadNextAsync()).FirstOrDefault();
+            }
+
+            return item;
+        }
+        catch (CosmosException ex) when (ex.StatusCode == HttpStatusCode.NotFound)
+        {
+            return null;
+        }
+    }
+
+    public async Task<GPS> CreateGPSAsync(GPS gps, string minsUnitId)
+    {
+        gps.SetTrim();
+        // The timestamp is UTC in Unix form, so values from any server compare directly.
+        gps.CreatedAt = DateTime.UtcNow.ToUnixTimestamp();
+        // A new device starts with UpdatedAt equal to CreatedAt.
+        gps.UpdatedAt = gps.CreatedAt;
+
+        try
+        {
+            // The unit is read using its id both as the item id and as the partition key.
+            var entity = (await container.ReadItemAsync<MinsUnit>(minsUnitId, new PartitionKey(minsUnitId))).Resource;
+
+            // MinsUnitId is copied from Id so the partition key given to the replace below matches
+            // the one the unit was read with.
+            entity.MinsUnitId = entity.Id;
+            // A unit holds a single GPS, so this overwrites any device already stored on it.
+            entity.GPS = gps;
+
+            // The whole unit document is written back, not only its GPS field.
+            await container.ReplaceItemAsync(entity, entity.Id, new PartitionKey(entity.MinsUnitId));
+
+            return gps;
+        }
+        catch (CosmosException ex) when (ex.StatusCode == HttpStatusCode.NotFound)
+        {
+            return null;
+        }
+    }
+
+    public async Task<GPS> EditGPSAsync(GPS gps, string minsUnitId)
+    {
+        gps.SetTrim();
+        // Only UpdatedAt is refreshed; CreatedAt is kept as whatever the caller's gps carries,
+        // because the whole object replaces the stored one.
+        gps.UpdatedAt = DateTime.UtcNow.ToUnixTimestamp();
+
+        try
+        {
+            var entity = (await container.ReadItemAsync<MinsUnit>(minsUnitId, new PartitionKey(minsUnitId))).Resource;
+
+            entity.MinsUnitId = entity.Id;
+            entity.GPS = gps;
+
+            await container.ReplaceItemAsync(entity, entity.Id, new PartitionKey(entity.MinsUnitId));
+
+            return gps;
+        }
+        catch (CosmosException ex) when (ex.StatusCode == HttpStatusCode.NotFound)
+        {
+            return null;
+        }
+    }
+
+    public async Task<List<GPSMaintenanceRecord>> GetGPSMaintenanceHistoryAsync(string minsUnitId)
+    {
+        try
+        {
+            List<IQueryParameter> ps = new()
+            {
+                new MinsUnitTypeQueryParameter("gpsMaintenanceRecord"),
+                new MinsUnitMinsUnitIdQueryParameter(minsUnitId)
+            };
+
+            StringBuilder qs = new("SELECT * FROM MinsUnit");
+
+            if (ps.Count > 0)
+            {
+                qs.Append(" WHERE ").Append(ps[0].GetQuery());
+
+                for (var i = 1; i < ps.Count; i++)
+                {
+                    qs.Append(" AND ").Append(ps[i].GetQuery());
+                }
+            }
+
+            QueryDefinition q = new(qs.ToString());
+
+            foreach (IQueryParameter p in ps)
+            {
+                foreach (KeyValuePair<string, object> kv in p.GetParameters())
+                {
+                    q.WithParameter(kv.Key, kv.Value);
+                }
+            }
+
+            FeedIterator<GPSMaintenanceRecord> query = container
+                .GetItemQueryIterator<GPSMaintenanceRecord>(q);
+
+            var list = new List<GPSMaintenanceRecord>();
+
+            while (query.HasMoreResults)
+            {
+                list = (await query.ReadNextAsync()).ToList();
+
+                // Sorting by RecordedOn puts the newest record first.
+                list = list.OrderByDescending(o => o.RecordedOn).ToList();
+            }
+
+            return list;
+        }
+        catch (CosmosException ex) when (ex.StatusCode == HttpStatusCode.NotFound)
+        {
+            return null;
+        }
+    }
+
+    public async Task<GPSMaintenanceRecord> GetGPSMaintenanceHistoryByIdAsync(string id)
+    {
+        try
+        {
+            List<IQueryParameter> ps = new()
+            {
+                new MinsUnitTypeQueryParameter("gpsMaintenanceRecord"),
+                new MinsUnitIdQueryParameter(id),
+            };
+
+            StringBuilder qs = new("SELECT * FROM MinsUnit");
+
+            if (ps.Count > 0)
+            {
+                qs.Append(" WHERE ").Append(ps[0].GetQuery());
+
+                for (var i = 1; i < ps.Count; i++)
+                {
+                    qs.Append(" AND ").Append(ps[i].GetQuery());
+                }
+            }
+
+            QueryDefinition q = new(qs.ToString());
+
+            foreach (IQueryParameter p in ps)
+            {
+                foreach (KeyValuePair<string, object> kv in p.GetParameters())
+                {
+                    q.WithParameter(kv.Key, kv.Value);
+                }
+            }
+
+            FeedIterator<GPSMaintenanceRecord> query = container
+                .GetItemQueryIterator<GPSMaintenanceRecord>(q);
+
+            var item = new GPSMaintenanceRecord();
+
+            while (query.HasMoreResults)
+            {
+                item = (await query.ReadNextAsync()).FirstOrDefault();
+            }
+
+            return item;
+        }
+        catch (CosmosException ex) when (ex.StatusCode == HttpStatusCode.NotFound)
+        {
+            return null;
+        }
+    }
+
+    public async Task<GPSMaintenanceRecord> CreateGPSMaintenanceHistoryAsync(GPSMaintenanceRecord maintenanceRecord)
+    {
+        try
+        {
+            maintenanceRecord.SetTrim();
+            // RecordedOn is set here from the current time and overrides any value the caller
+            // sent.
+            maintenanceRecord.RecordedOn = DateTime.UtcNow.ToUnixTimestamp();
+            // This type value is the one the history queries filter on; without it the record
+            // would never be listed.
+            maintenanceRecord.Type = "gpsMaintenanceRecord";
+
+            // The record is stored in its unit's partition, keyed by MinsUnitId.
+            var response = await container.CreateItemAsync(maintenanceRecord, new PartitionKey(maintenanceRecord.MinsUnitId));
+
+            return response.Resource;
+        }
+        catch (CosmosException ex) when (ex.StatusCode == HttpStatusCode.NotFound)
+        {
+            return null;
+        }
+    }
+}

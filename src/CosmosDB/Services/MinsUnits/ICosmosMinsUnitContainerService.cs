@@ -1,0 +1,24 @@
+using Zaldetor.Model.MinsUnit;
+
+namespace Zaldetor.CosmosDB.Services.MinsUnits
+{
+    /// <summary>
+    /// Units are the parent of the instrument parts above, and the other services take a unit id
+    /// from here.
+    /// </summary>
+    public interface ICosmosMinsUnitContainerService
+    {
+        Task<List<MinsUnit>> GetAllMinsUnitsAsync();
+        Task<MinsUnit> CreateMinsUnitAsync(MinsUnit minsUnit);
+        Task<MinsUnit> EditMinsUnitAsync(MinsUnit minsUnit);
+
+        Task<MinsUnit> GetMinsUnitAsync(string id);
+
+        /// <summary>
+        /// The id here is the unit id, and it returns every maintenance record for that unit.
+        /// </summary>
+        Task<List<MinsUnitMaintenanceRecord>> GetMinsUnitMaintenanceHistoryAsync(string id);
+        Task<MinsUnitMaintenanceRecord> GetMinsUnitMaintenanceHistoryByIdAsync(string id);
+        Task<MinsUnitMaintenanceRecord> CreateMinsUnitAsyncMaintenanceHistoryAsync(MinsUnitMaintenanceRecord maintenanceRecord);
+    }
+}
