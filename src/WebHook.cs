@@ -34,7 +34,7 @@ public class WebhookResponseData
     /// Not nullable, so a missing or null birth date deserializes to DateTime.MinValue rather than
     /// null.
     /// </summary>
-    [JsonProperty("extractedBirthDate")]
+    [JsonProperty("extractedBirthDate", NullValueHandling = NullValueHandling.Ignore)]
     public DateTime ExtractedBirthDate { get; set; }
 
     [JsonProperty("documentCountry")]

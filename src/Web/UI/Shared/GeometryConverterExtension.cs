@@ -43,7 +43,7 @@ namespace Zaldetor.Web.UI.Shared
             return geoCoordinates;
         }
 
-        public static List<GoogleMapsComponents.Maps.LatLngLiteral> ToMapsCoordinates(this List<Model.Misc.Coordinate> coordinates)
+        public static List<GoogleMapsComponents.Maps.LatLngLiteral> ToMapsCoordinates(this List<Zaldetor.Model.Misc.Coordinate> coordinates)
         {
             List<GoogleMapsComponents.Maps.LatLngLiteral> mapsCoordinates = new();
 
@@ -71,7 +71,7 @@ namespace Zaldetor.Web.UI.Shared
         /// extra last slot repeats the first point to close the ring. A LinearRing needs at least 4
         /// points, so at least 3 distinct input points are required, and an empty list throws.
         /// </summary>
-        public static NetTopologySuite.Geometries.Polygon ToTopologyPolygon(this List<Model.Misc.Coordinate> coordinates)
+        public static NetTopologySuite.Geometries.Polygon ToTopologyPolygon(this List<Zaldetor.Model.Misc.Coordinate> coordinates)
         {
             var topologyCoordinates = new NetTopologySuite.Geometries.Coordinate[coordinates.Count + 1];
             for (int i = 0; i < coordinates.Count; i++)
@@ -97,12 +97,12 @@ namespace Zaldetor.Web.UI.Shared
         /// </summary>
         public static Cell ToCell(this NetTopologySuite.Geometries.Polygon polygon, List<NetTopologySuite.Geometries.Polygon> excludedPolygons)
         {
-            List<Model.Misc.Coordinate> cellCoordinates = new();
+            List<Zaldetor.Model.Misc.Coordinate> cellCoordinates = new();
             foreach (var cc in polygon.Coordinates)
             {
                 // X and Y map back to latitude and longitude, reversing the swap made in
                 // ToTopologyPolygon.
-                cellCoordinates.Add(new Model.Misc.Coordinate{ Latitude = cc.X, Longitude = cc.Y });
+                cellCoordinates.Add(new Zaldetor.Model.Misc.Coordinate{ Latitude = cc.X, Longitude = cc.Y });
             }
             // Unrounded area, unlike the LatLngLiteral overload of SquareMeters.
             var area = polygon.Coordinates.SquareMeters();

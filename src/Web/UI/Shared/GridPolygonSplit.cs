@@ -25,7 +25,7 @@ namespace Zaldetor.Web.UI.Shared
         {
             var coordinates = PolygonUtils.ToGoogleCoordinates(zone.Boundaries);
             var polygon = GeometryConverterExtension.ToTopologyPolygon(coordinates.ConvertAll(c => new Coordinate { Latitude = c.Lat, Longitude = c.Lng }));
-            var excludedPolygons = zone.ExcludedArea.ConvertAll(x => GeometryConverterExtension.ToTopologyPolygon(coordinates.ConvertAll(c => 
+            var excludedPolygons = zone.ExcludedArea.ConvertAll(x => GeometryConverterExtension.ToTopologyPolygon(PolygonUtils.ToGoogleCoordinates(x).ConvertAll(c => 
                     new Coordinate { Latitude = c.Lat, Longitude = c.Lng })));
 
             var envelope = (Polygon)polygon.Envelope;
