@@ -72,7 +72,7 @@ namespace Zaldetor.CosmosDB.Services
             }
             // Authenticates with DefaultAzureCredential instead of an account key, so the running
             // identity needs data-plane access to the account.
-            var cosmosClientInstance = new CosmosClient(dbEndpoint, new DefaultAzureCredential());
+            var cosmosClientInstance = new CosmosClient(dbEndpoint, new DefaultAzureCredential(), new CosmosClientOptions { ConnectionMode = ConnectionMode.Gateway });
             return new CosmosDBService(cosmosClientInstance, dbName);
         }
         //db related container

@@ -3,14 +3,11 @@ using Zaldetor.CosmosDB.Services.BuyerOrders;
 using Zaldetor.CosmosDB.Services.ContractorOffices;
 using Zaldetor.CosmosDB.Services.CreditClaims;
 using Zaldetor.CosmosDB.Services.CreditClaims.Communication;
-using Zaldetor.CosmosDB.Services.Customers;
 using Zaldetor.CosmosDB.Services.EmailVerifications;
 using Zaldetor.CosmosDB.Services.MinsUnits;
-using Zaldetor.CosmosDB.Services.Mrv.Auditor.Audit;
 using Zaldetor.CosmosDB.Services.Notifications;
 using Zaldetor.CosmosDB.Services.Projects;
 using Zaldetor.CosmosDB.Services.Users;
-using Zaldetor.CosmosDB.Services.Web;
 using Zaldetor.Web.Service.Mins.Services.KYX;
 
 namespace Zaldetor.CosmosDB.Services

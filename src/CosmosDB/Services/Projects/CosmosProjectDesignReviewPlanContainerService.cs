@@ -1,6 +1,5 @@
 using Zaldetor.CosmosDB.Extensions;
 using Zaldetor.CosmosDB.Query;
-using Zaldetor.CosmosDB.Services.Projects.Interfaces;
 using Zaldetor.Model.Misc;
 using Zaldetor.Model.Projects;
 using Zaldetor.Model.Projects.PDRP;

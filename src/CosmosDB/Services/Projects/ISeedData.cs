@@ -8,7 +8,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
     /// </summary>
     public interface ISeedData
     {
-        Task<BuyerInterestApplication> CreateBuyerInterestApplication(BuyerInterestApplication project);
+        Task<BuyerInterestApplication?> CreateBuyerInterestApplication(BuyerInterestApplication project);
         Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplication(ProjectOwnerInterestApplication project);
     }
 }

@@ -4,15 +4,9 @@ using Microsoft.Azure.Cosmos;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Zaldetor.Model.Applications.DueDiligenceReport;
 using Zaldetor.Model.Applications.Interest;
-using Zaldetor.Model.Builders;
-using Zaldetor.Model.Builders.Project;
-using Zaldetor.Model.Dto;
 using Zaldetor.Model.Misc;
-using Zaldetor.Model.Projects.DueDiligenceReport;
 using Zaldetor.Model.Projects.PDRP;
-using Zaldetor.Services.Projects;
 
 namespace Zaldetor.CosmosDB.Services.Projects
 {

@@ -1,8 +1,8 @@
 using Zaldetor.CosmosDB.Extensions;
 using Zaldetor.CosmosDB.Query;
-using Zaldetor.CosmosDB.Service.Quires;
 using Zaldetor.Model.Misc;
 using Zaldetor.Model.Users;
+using User = Zaldetor.Model.Users.User;
 using Microsoft.Azure.Cosmos;
 using System.Net;
 using System.Text;

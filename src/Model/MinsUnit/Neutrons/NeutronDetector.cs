@@ -1,0 +1,28 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace Zaldetor.Model.MinsUnit.Neutrons
+{
+    /// <summary>
+    /// The neutron detector of an instrument unit, kept on the unit document.
+    /// </summary>
+    [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
+    public class NeutronDetector
+    {
+        public string Id { get; set; }
+
+        public MinsUnit MinsUnit { get; set; }
+
+        public string Maker { get; set; }
+
+        public string Model { get; set; }
+
+        public string Serial { get; set; }
+
+        public int Year { get; set; }
+
+        public long CreatedAt { get; set; }
+
+        public long UpdatedAt { get; set; }
+    }
+}
