@@ -39,11 +39,54 @@ const reshape = (res, fn) => {
   };
 };
 
+// The engine's parser takes exponential time on nested parentheses, and the SDK wraps every
+// AND and OR of a planned query in them: drop the ones that change nothing. A group is dropped
+// when it is a whole operand (between WHERE, AND, OR or the group's ends) and its own top level
+// holds no OR, or its neighbours are OR too.
+function flattenParens(query) {
+  const tokens = query.match(/'(?:[^'\\]|\\.)*'|"(?:[^"\\]|\\.)*"|[()]|[\w@.$]+|\s+|[^\s\w()'"]/g) || [];
+  let i = 0;
+  const group = () => {
+    const items = [];
+    while (i < tokens.length) {
+      const t = tokens[i++];
+      if (t === "(") items.push(group());
+      else if (t === ")") break;
+      else items.push(t);
+    }
+    return items;
+  };
+  const word = t => (typeof t === "string" && /^\w+$/.test(t) ? t.toUpperCase() : null);
+  const ops = items => new Set(items.map(word).filter(w => w === "AND" || w === "OR" || w === "BETWEEN" || w === "SELECT"));
+  const neighbour = (items, at, step) => {
+    for (let k = at + step; k >= 0 && k < items.length; k += step) {
+      if (typeof items[k] === "string" && !items[k].trim()) continue;
+      return word(items[k]) || "other";
+    }
+    return "edge";
+  };
+  const simplify = items => {
+    let out = [];
+    items.forEach((item, at) => {
+      if (typeof item === "string") return out.push(item);
+      const inner = simplify(item);
+      const inside = ops(inner);
+      const [before, after] = [neighbour(items, at, -1), neighbour(items, at, 1)];
+      const operand = ["edge", "WHERE", "AND", "OR"].includes(before) && ["edge", "AND", "OR", "ORDER", "GROUP"].includes(after);
+      const loose = inside.has("OR") && (before === "AND" || after === "AND");
+      if (operand && !loose && !inside.has("BETWEEN") && !inside.has("SELECT")) out = out.concat(inner);
+      else out.push(["(", ...inner, ")"].join(""));
+    });
+    return out;
+  };
+  return simplify(group()).join("");
+}
+
 // Rewrites the query forms the served engine lacks; returns the query to run and how to shape
 // each result row.
 function rewrite(query) {
   let shape = null;
-  let q = query
+  let q = flattenParens(query)
     // CONTAINS(a, b, true): case-insensitive.
     .replace(/CONTAINS\(([^,()]+(?:\([^()]*\))?),\s*([^,()]+),\s*true\s*\)/gi, "CONTAINS(LOWER($1), LOWER($2))");
   // (SELECT a.x, a.y FROM a) AS n: a projection of the document it runs on.
@@ -104,6 +147,10 @@ server.on("request", (req, res) => {
     }));
     return;
   }
+  // Point reads: the package checks the partition key by a flat field name before reading, which
+  // answers 500 for a missing document and 404 for nested key paths (/operator/id); the read it
+  // then does looks the document up by id and partition key value, so that check is skipped.
+  if (req.method === "GET" && /\/docs\/[^/]+$/.test(url)) req.headers["x-ms-documentdb-query-enablecrosspartition"] = "true";
   if (req.method === "GET" && url === "/") {
     // The account document advertises https endpoints; the SDK stays on plain HTTP here.
     reshape(res, text => text.replace(/https:\/\//g, "http://"));

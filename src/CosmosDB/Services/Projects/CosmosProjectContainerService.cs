@@ -68,7 +68,7 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
 
     public async Task<Paginate<ProjectShortWithStats>> GetProjectsAsync(int page, int pageSize, List<IQueryParameter> queryParameters)
     {
-        string initQuery = "SELECT projects.id, projects.readableId, projects.partitionId, projects.title, projects.address, projects.projectOwner, projects.projectSdg, projects.status, projects.periodStatus, projects.isActive, projects.createdAt,projects.updatedAt FROM Project as projects WHERE projects.isActive = @isActive";
+        string initQuery = "SELECT projects.id, projects.readableId, projects.partitionId, projects.title, projects.address, projects.projectOwner, projects.projectSdg, projects.status, projects.periodStatus, projects.isActive, projects.createdAt,projects.updatedAt FROM Project as projects WHERE projects.isActive = @isActive AND NOT IS_DEFINED(projects.type)";
 
         var queryString = new StringBuilder(initQuery); 
 
@@ -152,13 +152,11 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         // running a query.
         if (string.IsNullOrEmpty(projectManagerId)) return new Paginate<Project>();
 
-        var queryString = new StringBuilder("SELECT * FROM Project as projects WHERE projects.isActive = @isActive");
+        var queryString = new StringBuilder("SELECT * FROM Project as projects WHERE projects.isActive = @isActive AND NOT IS_DEFINED(projects.type)");
 
         // Loop through the query parameters and append them to the query string
-        foreach (var queryParameter in queryParameters)
+        foreach (var queryParameter in queryParameters.Where(p => !string.IsNullOrEmpty(p.GetQuery())))
         {
-            // Unlike GetProjectsAsync, no empty check is made here, so every filter must return a
-            // non-empty condition or the SQL ends in a bare " AND ".
             queryString.Append(" AND ").Append(queryParameter.GetQuery());
         }
 
@@ -217,7 +215,7 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         var queryString = new StringBuilder("SELECT * FROM Project as projects WHERE projects.partitionId = @partitionId AND NOT IS_DEFINED(projects.type)");
 
         // Loop through the query parameters and append them to the query string
-        foreach (var queryParameter in queryParameters)
+        foreach (var queryParameter in queryParameters.Where(p => !string.IsNullOrEmpty(p.GetQuery())))
         {
             queryString.Append(" AND ").Append(queryParameter.GetQuery());
         }
@@ -315,7 +313,7 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         var queryString = new StringBuilder($"SELECT * FROM Project as projects WHERE projects.validator.id = @validatorId AND projects.isActive = @isActive");
 
         // Loop through the query parameters and append them to the query string
-        foreach (var queryParameter in queryParameters)
+        foreach (var queryParameter in queryParameters.Where(p => !string.IsNullOrEmpty(p.GetQuery())))
         {
             queryString.Append(" AND ").Append(queryParameter.GetQuery());
         }
@@ -348,11 +346,9 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
 
     public async Task<List<ProjectShortWithStats>> GetProjectsShortWithStatsAsync(ProjectIdListQueryParameter projectIdListQueryParameter = null)
     {
-        // This dictionary is never filled, so only @isActive is bound and the id-list filter's
-        // GetParameters are not added to the query.
-        var parameters = new Dictionary<string, object>();
+        var parameters = projectIdListQueryParameter?.GetParameters() ?? new Dictionary<string, object>();
 
-        var queryString = new StringBuilder("SELECT Project.id, Project.partitionId, Project.title, Project.address, Project.projectOwner, Project.status, Project.isActive, Project.createdAt, Project.updatedAt FROM Project WHERE Project.isActive = @isActive");
+        var queryString = new StringBuilder("SELECT Project.id, Project.partitionId, Project.title, Project.address, Project.projectOwner, Project.status, Project.isActive, Project.createdAt, Project.updatedAt FROM Project WHERE Project.isActive = @isActive AND NOT IS_DEFINED(Project.type)");
 
         // With no id list, every active project is returned.
         if (projectIdListQueryParameter != null)
