@@ -9,6 +9,8 @@ namespace Zaldetor.Model.Elements
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public class ElementMaintenanceRecord
     {
+        public string Id { get; set; }
+
         public string Type { get; set; }
 
         public long Created { get; set; }

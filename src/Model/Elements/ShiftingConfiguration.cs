@@ -9,6 +9,8 @@ namespace Zaldetor.Model.Elements
     [JsonObject(NamingStrategyType = typeof(CamelCaseNamingStrategy))]
     public class ShiftingConfiguration
     {
+        public string Id { get; set; }
+
         public string DisplayName { get; set; }
     }
 }

@@ -110,7 +110,7 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             List<IQueryParameter> queryParams = new List<IQueryParameter>() {
                        new DetectorIdQueryParameter(id), new MinsUnitMinsUnitIdQueryParameter(minsUnitId),
                     };
-            var queryText = new StringBuilder($@"SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  detectors.id, detectors.name, detectors.isActive, detectors.boardSerialId, detectors.boardType, detectors.detectorNumber, detectors.detectorType, detectors.parameters, detectors.firstPeak, detectors.secondPeak, detectors.created FROM MinsUnit JOIN detectors IN MinsUnit.detectors");
+            var queryText = new StringBuilder($@"SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  detectors.id, detectors.name, detectors.isActive, detectors.boardSerialId, detectors.boardType, detectors.detectorNumber, detectors.detectorType, detectors.parameters, detectors.firstPeak, detectors.secondPeak, detectors.createdAt, detectors.updatedAt FROM MinsUnit JOIN detectors IN MinsUnit.detectors");
 
             // The parameters are joined by AND after a single WHERE. The text from each one goes
             // in the order it has in the list.

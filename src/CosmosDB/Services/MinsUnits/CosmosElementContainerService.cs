@@ -55,7 +55,7 @@ public class CosmosElementContainerService : ICosmosElementContainerService
 
     public async Task<List<ShiftingConfiguration>> GetShiftingConfigurationAsync()
     {
-        var query = container.GetItemQueryIterator<ShiftingConfiguration>(new QueryDefinition("SELECT * FROM Element WHERE Element.displayName == null"));
+        var query = container.GetItemQueryIterator<ShiftingConfiguration>(new QueryDefinition("SELECT * FROM Element WHERE Element.displayName = null"));
         var results = new List<ShiftingConfiguration>();
         while (query.HasMoreResults)
         {

@@ -29,7 +29,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 		public async Task<List<Formula>> GetAllFormulasAsync()
 		{
 			var query = this._container.GetItemQueryIterator<Formula>(new QueryDefinition(
-				"SELECT (SELECT c.name, c.id FROM c) as MinsUnit, detectors.name, detectors.boardSerialId, detectors.detectorNumber, detectors.isActive FROM c JOIN formula IN c.Formula"));
+				"SELECT (SELECT c.name, c.id FROM c) as MinsUnit, formula.id, formula.element, formula.wp, formula.wpError, formula.boardType, formula.upper10cm, formula.upper10cmError, formula.upper30cm, formula.upper30cmError, formula.isActive, formula.createdAt, formula.updatedAt FROM c JOIN formula IN c.formulas"));
 
 			var results = new List<Formula>();
 			while (query.HasMoreResults)
@@ -135,7 +135,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				};
 
         StringBuilder query = new StringBuilder(
-					@$"SELECT (SELECT MinsUnit.id FROM MinsUnit) as minsUnit, formula.id, formula.element, formula.wp, formula.wpError, formula.boardType, formula.upper10cm, formula.upper10cmError, formula.upper30cm, formula.upper30cmError, formula.isActive, formula.created FROM MinsUnit JOIN formula IN MinsUnit.formulas ");
+					@$"SELECT (SELECT MinsUnit.id FROM MinsUnit) as minsUnit, formula.id, formula.element, formula.wp, formula.wpError, formula.boardType, formula.upper10cm, formula.upper10cmError, formula.upper30cm, formula.upper30cmError, formula.isActive, formula.createdAt, formula.updatedAt FROM MinsUnit JOIN formula IN MinsUnit.formulas ");
 
 				if (queryParameters.Count > 0)
 				{

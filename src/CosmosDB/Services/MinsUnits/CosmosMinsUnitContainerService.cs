@@ -148,7 +148,7 @@ public class CosmosMinsUnitContainerService : ICosmosMinsUnitContainerService
             var queryParameters = new List<IQueryParameter>
             {
                 new MinsUnitMaintenanceRecordTypeQueryParameter("minsUnitMaintenanceRecord"),
-                new MinsUnitMaintenanceRecordIdQueryParameter(id),
+                new MinsUnitIdQueryParameter(id),
             };
             var queryBuilder = new StringBuilder("SELECT * FROM MinsUnit");
             if (queryParameters.Count > 0)
