@@ -11,16 +11,17 @@ namespace Zaldetor.CosmosDB.Services
         /// with a space before this call; with no parameters the query is left unfiltered.
         /// </summary>
         public static QueryDefinition GetQueryDefinition(List<IQueryParameter> queryParameters, StringBuilder queryString) {
-            //set the where string for query parameters
-            if (queryParameters.Count > 0) {
+            //set the where string for query parameters; an empty GetQuery adds no condition
+            var conditions = queryParameters.Select(p => p.GetQuery()).Where(q => !string.IsNullOrEmpty(q)).ToList();
+            if (conditions.Count > 0) {
                 queryString.Append("WHERE ");
             }
-            for (int i = 0; i < queryParameters.Count; i++) {
+            for (int i = 0; i < conditions.Count; i++) {
                 if (i == 0) {
-                    queryString.Append(queryParameters[i].GetQuery());
+                    queryString.Append(conditions[i]);
                 } else {
                     queryString.Append(" AND " )
-                        .Append(queryParameters[i].GetQuery());
+                        .Append(conditions[i]);
                 }
             }
             

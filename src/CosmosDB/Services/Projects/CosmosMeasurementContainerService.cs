@@ -48,15 +48,12 @@ public class CosmosMeasurementContainerService : ICosmosMeasurementContainerServ
 
         measurement.SetTrim();
         ItemResponse<Project> responseProject;
-        // The project is read from this same "Measurement" container using the measurement's
-        // ProjectPeriodId as partition key, but written back below under project.PartitionId; both
-        // reads and writes fail unless those keys match how the project is stored.
-        responseProject = await this.container.ReadItemAsync<Project>(measurement.Project.Id, new PartitionKey(measurement.ProjectPeriodId));
+        responseProject = await this.container.Database.GetContainer("Project").ReadItemAsync<Project>(measurement.Project.Id, new PartitionKey(measurement.Project.PartitionId));
         var project = responseProject.Resource;
         project.UpdatedAt = DateTime.UtcNow.ToUnixTimestamp();
         // The project is replaced before the measurement, so if the measurement replace throws,
         // the project's UpdatedAt has already changed.
-        await this.container.ReplaceItemAsync(project, project.Id, new PartitionKey(project.PartitionId));
+        await this.container.Database.GetContainer("Project").ReplaceItemAsync(project, project.Id, new PartitionKey(project.PartitionId));
         measurement.UpdatedAt = DateTime.UtcNow.ToUnixTimestamp();
         ItemResponse<Measurement> response = await this.container.ReplaceItemAsync(measurement,
             measurement.Id, new PartitionKey(measurement.ProjectPeriodId));

@@ -29,15 +29,16 @@ namespace Zaldetor.CosmosDB.Services.Projects
         {
             StringBuilder queryString = new StringBuilder("SELECT * FROM ProjectOwnerInterestApplication as piaf");
 
-            // Append additional conditions to the query
-            if (queryParameters.Count > 0)
+            // Append additional conditions to the query; an empty GetQuery adds no condition
+            var conditions = queryParameters.Select(p => p.GetQuery()).Where(q => !string.IsNullOrEmpty(q)).ToList();
+            if (conditions.Count > 0)
             {
-                queryString.Append(" WHERE ").Append(queryParameters[0].GetQuery());
+                queryString.Append(" WHERE ").Append(conditions[0]);
                 // Conditions after the first are joined with AND, so each GetQuery must be a
                 // self-contained predicate.
-                for (int i = 1; i < queryParameters.Count; i++)
+                for (int i = 1; i < conditions.Count; i++)
                 {
-                    queryString.Append(" AND ").Append(queryParameters[i].GetQuery());
+                    queryString.Append(" AND ").Append(conditions[i]);
                 }
             }
 

@@ -10,5 +10,6 @@ namespace Zaldetor.CosmosDB.Services.Projects
     {
         Task<BuyerInterestApplication?> CreateBuyerInterestApplication(BuyerInterestApplication project);
         Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplication(ProjectOwnerInterestApplication project);
+        Task CreatePMAccess();
     }
 }

@@ -26,7 +26,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// <summary>
         /// Create PMAccess
         /// </summary>
-        public async void CreatePMAccess()
+        public async Task CreatePMAccess()
         {
             // The container field is shared and reassigned by every seeding method, so concurrent
             // calls on one instance can point each other at the wrong container.
