@@ -94,13 +94,10 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     results.AddRange(response.ToList());
                 }
 
-                // The total counts every active claim for this verifier regardless of status or
-                // extra filters, so it can exceed the number of rows the filtered paging can ever
-                // return.
-                var countQueryBuilder = new StringBuilder("SELECT VALUE COUNT(1) FROM CreditClaim as claim WHERE claim.isActive = @isActive AND claim.vcruClaim.verifier.id = @id");
-                var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString())
-                    .WithParameter("@id", auditorId)
-                    .WithParameter("@isActive", true);
+                // The total counts the page query's matches without its ordering and paging.
+                var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace(" ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize, "");
+                var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
+                foreach (var (name, value) in queryDefinition.GetQueryParameters()) conditionQueryDefinition.WithParameter(name, value);
 
                 return new Paginate<CreditClaim>
                 {
@@ -175,12 +172,10 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     results.AddRange(response.ToList());
                 }
 
-                // As with the VCRU total, this count ignores the status list and the extra
-                // filters.
-                var countQueryBuilder = new StringBuilder("SELECT VALUE COUNT(1) FROM CreditClaim as claim WHERE claim.isActive = @isActive AND claim.fcruClaim.validator.id = @id");
-                var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString())
-                    .WithParameter("@id", auditorId)
-                    .WithParameter("@isActive", true);
+                // As with the VCRU total, the page query is counted without ordering and paging.
+                var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace("ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize, "");
+                var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
+                foreach (var (name, value) in queryDefinition.GetQueryParameters()) conditionQueryDefinition.WithParameter(name, value);
 
                 return new Paginate<CreditClaim>
                 {
@@ -234,7 +229,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     results.AddRange(response.ToList());
                 }
 
-                // Unlike the per-auditor totals, this count applies the same filters as the page
+                // As in the per-auditor totals, this count applies the same filters as the page
                 // query, so TotalCount matches what paging can reach.
                 var countQueryBuilder = new StringBuilder("SELECT VALUE COUNT(1) FROM CreditClaim as claim WHERE claim.isActive = @isActive");
                 for (int i = 0; i < queryParameters.Count; i++)

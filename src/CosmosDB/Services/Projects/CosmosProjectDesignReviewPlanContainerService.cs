@@ -168,9 +168,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// <returns></returns>
         public async Task<ProjectDesignReviewPlan> EditAsync(string pdrpId, string partitionId, string data, string section)
         {
-            // string.Trim returns a new string and its result is discarded here, so data is
-            // written exactly as received.
-            data.Trim();
+            data = data.Trim();
             return (await container.PatchItemAsync<ProjectDesignReviewPlan>(pdrpId, new PartitionKey(partitionId), new[]
                 {
                     PatchOperation.Add(@"/updatedAt", DateTime.UtcNow.ToUnixTimestamp()),
@@ -233,10 +231,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
             try
             {
-                // No partition key is given, so the query fans out across partitions. It sorts on
-                // createdOn, while CreateAsync stamps CreatedAt; the order depends on which
-                // property the stored JSON actually carries.
-                String sqlQueryText = "SELECT top 1 * FROM PDRP WHERE PDRP.projectId = @projectId order by PDRP.createdOn desc".ToString();
+                // No partition key is given, so the query fans out across partitions.
+                String sqlQueryText = "SELECT top 1 * FROM PDRP WHERE PDRP.projectId = @projectId order by PDRP.createdAt desc".ToString();
                 var queryDefinition = new QueryDefinition(sqlQueryText).WithParameter("@projectId", projectId);
 
                 var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
@@ -274,7 +270,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             ProjectDesignReviewPlan projectDesignReviewPlan = new ProjectDesignReviewPlan();
             try
             {
-                String sqlQueryText = "SELECT TOP 1 * FROM PDRP WHERE PDRP.id = @pdrpsId AND PDRP.projectId = @projectId AND PDRP.projectPeriodId = @projectPeriodId ORDER BY PDRP.createdOn DESC";
+                String sqlQueryText = "SELECT TOP 1 * FROM PDRP WHERE PDRP.id = @pdrpsId AND PDRP.projectId = @projectId AND PDRP.projectPeriodId = @projectPeriodId ORDER BY PDRP.createdAt DESC";
                 var queryDefinition = new QueryDefinition(sqlQueryText)
                     .WithParameter("@pdrpsId", id)
                     .WithParameter("@projectId", projectId)
@@ -405,7 +401,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             {
                 // The projection lists only the public fields; any other field on the deserialised
                 // plan keeps its default.
-                String sqlQueryText = "SELECT TOP 1 PDRP.projectId, PDRP.projectOwnerId, PDRP.projectLocation, PDRP.projectDescription, PDRP.projectSdg, PDRP.pdrpPdfRegistry, PDRP.claimId, PDRP.projectPeriodId FROM PDRP WHERE PDRP.id = @pdrpsId AND PDRP.projectId = @projectId AND PDRP.projectPeriodId = @projectPeriodId ORDER BY PDRP.createdOn DESC"; var queryDefinition = new QueryDefinition(sqlQueryText)
+                String sqlQueryText = "SELECT TOP 1 PDRP.projectId, PDRP.projectOwnerId, PDRP.projectLocation, PDRP.projectDescription, PDRP.projectSdg, PDRP.pdrpPdfRegistry, PDRP.claimId, PDRP.projectPeriodId FROM PDRP WHERE PDRP.id = @pdrpsId AND PDRP.projectId = @projectId AND PDRP.projectPeriodId = @projectPeriodId ORDER BY PDRP.createdAt DESC"; var queryDefinition = new QueryDefinition(sqlQueryText)
                     .WithParameter("@pdrpsId", id)
                     .WithParameter("@projectId", projectId)
                     .WithParameter("@projectPeriodId", projectPeriodId);

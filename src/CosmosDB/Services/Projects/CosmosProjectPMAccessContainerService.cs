@@ -35,7 +35,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             var queryBuilder = new StringBuilder("SELECT * FROM ProjectPMAccess as projects WHERE projects.pmId = @pmId");
             try
             {
-                foreach (var queryParameter in queryParameters)
+                foreach (var queryParameter in queryParameters.Where(p => !string.IsNullOrEmpty(p.GetQuery())))
                 {
                     queryBuilder.Append(" AND ").Append(queryParameter.GetQuery());
                 }
@@ -78,7 +78,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             var queryBuilder = new StringBuilder("SELECT * FROM ProjectPMAccess as projects WHERE projects.projectId = @projectId");
             try
             {
-                foreach (var queryParameter in queryParameters)
+                foreach (var queryParameter in queryParameters.Where(p => !string.IsNullOrEmpty(p.GetQuery())))
                 {
                     queryBuilder.Append(" AND ").Append(queryParameter.GetQuery());
                 }
