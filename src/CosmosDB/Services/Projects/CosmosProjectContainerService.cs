@@ -125,7 +125,7 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         // paging clause must match exactly what was appended earlier; if either string changes in
         // one place only, Replace finds nothing and the count query keeps the projection or the
         // OFFSET/LIMIT clause.
-        queryString.Replace(initQuery, "SELECT VALUE COUNT(1) FROM Project as projects WHERE projects.isActive = @isActive");
+        queryString.Replace(initQuery, "SELECT VALUE COUNT(1) FROM Project as projects WHERE projects.isActive = @isActive AND NOT IS_DEFINED(projects.type)");
         // The paging suffix is rebuilt from the same offset and pageSize so it matches the
         // appended text character for character; COUNT must run over all filtered rows, not just
         // one page.
