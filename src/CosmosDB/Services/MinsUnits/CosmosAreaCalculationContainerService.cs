@@ -137,29 +137,9 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 					new MinsUnitMinsUnitIdQueryParameter(minsUnitId)
 				};
 
-				StringBuilder query = new StringBuilder(
-					@$"SELECT (SELECT MinsUnit.id FROM MinsUnit) as minsUnit, areaCalculation.id, areaCalculation.element, areaCalculation.createdAt, areaCalculation.updatedAt FROM MinsUnit JOIN areaCalculation IN MinsUnit.areaCalculations");
-
-				if (queryParameters.Count > 0)
-				{
-					// The first condition follows WHERE and each later one is joined with AND. All
-					// conditions must hold for a row to match.
-					query.Append(" WHERE ").Append(queryParameters[0].GetQuery());
-					for (int i = 1; i < queryParameters.Count; ++i)
-					{
-						query.Append(" AND ").Append(queryParameters[i].GetQuery());
-					}
-				}
-
-				// Values are bound as named parameters rather than written into the query text.
-				QueryDefinition queryDefinition = new QueryDefinition(query.ToString());
-				foreach (IQueryParameter queryParameter in queryParameters)
-				{
-					foreach (KeyValuePair<string, object> keyValuePair in queryParameter.GetParameters())
-					{
-						queryDefinition.WithParameter(keyValuePair.Key, keyValuePair.Value);
-					}
-				}
+				// The conditions follow one WHERE, joined with AND, and their values are bound as
+				// named parameters.
+				QueryDefinition queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, new StringBuilder("SELECT (SELECT MinsUnit.id FROM MinsUnit) as minsUnit, areaCalculation.id, areaCalculation.element, areaCalculation.createdAt, areaCalculation.updatedAt FROM MinsUnit JOIN areaCalculation IN MinsUnit.areaCalculations "));
 
 				var csq = this._container.GetItemQueryIterator<AreaCalculation>(queryDefinition);
 
@@ -190,26 +170,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 					new MinsUnitMinsUnitIdQueryParameter(minsUnitId)
 				};
 
-				StringBuilder query = new StringBuilder(
-					@$"SELECT * FROM MinsUnit");
-
-				if (queryParameters.Count > 0)
-				{
-					query.Append(" WHERE ").Append(queryParameters[0].GetQuery());
-					for (int i = 1; i < queryParameters.Count; ++i)
-					{
-						query.Append(" AND ").Append(queryParameters[i].GetQuery());
-					}
-				}
-
-				QueryDefinition queryDefinition = new QueryDefinition(query.ToString());
-				foreach (IQueryParameter queryParameter in queryParameters)
-				{
-					foreach (KeyValuePair<string, object> keyValuePair in queryParameter.GetParameters())
-					{
-						queryDefinition.WithParameter(keyValuePair.Key, keyValuePair.Value);
-					}
-				}
+				QueryDefinition queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, new StringBuilder("SELECT * FROM MinsUnit "));
 
 				var csq = this._container.GetItemQueryIterator<AreaCalculationMaintenanceRecord>(queryDefinition);
 
@@ -239,26 +200,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 					new MinsUnitIdQueryParameter(id)
 				};
 
-				StringBuilder query = new StringBuilder(
-					@$"SELECT * FROM MinsUnit");
-
-				if (queryParameters.Count > 0)
-				{
-					query.Append(" WHERE ").Append(queryParameters[0].GetQuery());
-					for (int i = 1; i < queryParameters.Count; ++i)
-					{
-						query.Append(" AND ").Append(queryParameters[i].GetQuery());
-					}
-				}
-
-				QueryDefinition queryDefinition = new QueryDefinition(query.ToString());
-				foreach (IQueryParameter queryParameter in queryParameters)
-				{
-					foreach (KeyValuePair<string, object> keyValuePair in queryParameter.GetParameters())
-					{
-						queryDefinition.WithParameter(keyValuePair.Key, keyValuePair.Value);
-					}
-				}
+				QueryDefinition queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, new StringBuilder("SELECT * FROM MinsUnit "));
 
 				var csq = this._container.GetItemQueryIterator<AreaCalculationMaintenanceRecord>(queryDefinition);
 
