@@ -64,10 +64,9 @@ public class MeasurementTests
             new ManualMeasurementStatusQueryParameter(new[] { "done" })
         });
         Assert.Equal(Ids(new[] { b, c }, m => m.Id), Ids(done, m => m.Id));
-        var byField = await manual.GetManualMeasurementsAsync(new() { new ManualMeasurementFieldIdsQueryParameter(new[] { f1 }) });
-        Assert.Equal(Ids(new[] { a, c }, m => m.Id), Ids(byField, m => m.Id));
-        var byIds = await manual.GetManualMeasurementsAsync(new() { new ManualMeasurementsIdsQueryParameter(new[] { a.Id, b.Id }) });
-        Assert.Equal(Ids(new[] { a, b }, m => m.Id), Ids(byIds, m => m.Id));
+        var byIdsAndField = await manual.GetManualMeasurementsAsync(new()
+            { new ManualMeasurementsIdsQueryParameter(new[] { a.Id, b.Id }), new ManualMeasurementFieldIdsQueryParameter(new[] { f1 }) });
+        Assert.Equal(a.Id, Assert.Single(byIdsAndField).Id);
     }
 
     [Fact]

@@ -135,12 +135,13 @@ public class MinsUnitTests
         var s = Cosmos.Service.CalibrationContainer();
         var (a, b) = (await NewUnit(), await NewUnit());
         // Create keeps the caller's CertificateId (only an edit without one makes a new id).
-        var ca = await s.CreateCalibrationAsync(new CalibrationCertificate { CertificateId = Id(), Certificate = "a", ProvidedOn = 5 }, a);
+        var ca = await s.CreateCalibrationAsync(new CalibrationCertificate { CertificateId = Id(), Certificate = "a", ProvidedOn = 5, IsActive = true }, a);
         var cb = await s.CreateCalibrationAsync(new CalibrationCertificate { CertificateId = Id(), Certificate = "b" }, b);
-        ca.Certificate = "a2";
-        await s.EditCalibrationAsync(ca, a);
-        var read = await s.GetCalibrationAsync(ca.Id, a);
-        Assert.Equal(("a2", 5L, a, ca.CreatedAt), (read?.Certificate, read?.ProvidedOn, read?.MinsUnit.Id, read?.CreatedAt));
+        var read = (await s.GetCalibrationAsync(ca.Id, a))!;
+        read.Certificate = "a2";
+        await s.EditCalibrationAsync(read, a);
+        read = await s.GetCalibrationAsync(ca.Id, a);
+        Assert.Equal(("a2", 5L, a, ca.CreatedAt, true), (read?.Certificate, read?.ProvidedOn, read?.MinsUnit.Id, read?.CreatedAt, read?.IsActive));
         Assert.Equal("b", (await s.GetCalibrationAsync(cb.Id, b))?.Certificate);
         Assert.Null(await s.CreateCalibrationMaintenanceHistoryAsync(new CalibrationCertificateMaintenanceRecord { Id = Id(), MinsUnitId = a }));
         var r1 = await s.CreateCalibrationMaintenanceHistoryAsync(new CalibrationCertificateMaintenanceRecord { Id = Id(), MinsUnitId = a, Certificate = "x" });

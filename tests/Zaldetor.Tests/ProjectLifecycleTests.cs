@@ -159,11 +159,11 @@ public class ProjectLifecycleTests
         var periods = Cosmos.Service.ProjectPeriodContainer();
         var (word, projectId, owner) = (NewId(), NewId(), NewId());
         var created = new List<ProjectPeriod>();
-        foreach (var (status, country) in new[] { ("listed", "Chile"), ("validated", "Peru"), ("draft", "Peru") })
+        foreach (var (status, country, at) in new[] { ("listed", "Chile", 1), ("validated", "Peru", 2), ("draft", "Peru", 3) })
         {
             created.Add((await periods.CreateProjectPeriodAsync(new ProjectPeriod
             {
-                Id = NewId(), ProjectId = projectId, Status = status, BaselineResults = new BaselineResults { Claim = 5 },
+                Id = NewId(), ProjectId = projectId, Status = status, BaselineResults = new BaselineResults { Claim = 5 }, CreatedAt = at, UpdatedAt = at + 10,
                 Project = new Project { Id = projectId, PartitionId = owner, ReadableId = "R-" + word, Title = $" Field {word} ", Address = new() { Country = country + word } },
                 Pdrps = new() { new() { PdrpId = "plan-" + word, Status = "approved" } }
             }))!);
@@ -180,7 +180,7 @@ public class ProjectLifecycleTests
         var all = await periods.GetProjectPeriodListAsync(0, 2, new List<IQueryParameter> { search, new ProjectPeriodQueryParameter("") });
         Assert.Equal((3, 2), (all.TotalCount, all.Data.Count));
         var validated = await periods.GetProjectPeriodListAsync(0, 10, new List<IQueryParameter> { search, new ProjectPeriodStatusListQueryParameter(new() { "validated" }) });
-        Assert.Equal(("plan-" + word, 1), (Assert.Single(validated.Data).Pdrps, validated.TotalCount));
+        Assert.Equal(("plan-" + word, 1, 2L, 12L), (Assert.Single(validated.Data).Pdrps, validated.TotalCount, validated.Data[0].CreatedAt, validated.Data[0].UpdatedAt));
         var peru = await periods.GetPublicProjectPeriodListAsync(1, 1, new List<IQueryParameter> { search, new ProjectPeriodCountryListQueryParameter(new() { "Peru" + word }) });
         Assert.Equal((2, 5.0, "Peru" + word), (peru.TotalCount, Assert.Single(peru.Data).Claim, peru.Data[0].Country));
 
@@ -220,7 +220,7 @@ public class ProjectLifecycleTests
                 Id = NewId(), ProjectPeriodId = period, CreatedAt = n,
                 Project = new Project { Title = "Field " + word, ProjectOwner = new UserShort { Name = $"Owner{n} {word}" } },
                 VcruClaim = new VcruClaim { Status = status, Verifier = new UserShort { Id = verifier } },
-                FcruClaim = new FcruClaim { Status = status == "pending" ? "pendingValidation" : status, Validator = new UserShort { Id = validator }, PdrpId = n == 0 ? period : "plan" }
+                FcruClaim = new FcruClaim { Status = status == "pending" ? "pendingValidation" : status, Validator = new UserShort { Id = validator }, PdrpId = "plan" }
             }))!);
         }
         return (word, period, verifier, validator, created);
@@ -236,7 +236,7 @@ public class ProjectLifecycleTests
 
         Assert.Equal(second.Id, (await claims.GetCreditClaimAsync(second.Id, period))!.Id);
         Assert.Equal(period, (await claims.GetCreditClaimByIdAsync(second.Id))!.ProjectPeriodId);
-        Assert.Equal(first.Id, (await claims.GetCreditClaimByProjectPeriodAsync(period))!.Id);
+        Assert.Contains((await claims.GetCreditClaimByProjectPeriodAsync(period))!.Id, new[] { first.Id, second.Id });
         Assert.Equal(2, (await claims.GetCreditClaimsByProjectPeriodAsync(period)).Count);
 
         var vcru = (await claims.GetVCRUCreditClaimsAsync(0, 1, verifier, new List<IQueryParameter>()))!;
@@ -296,6 +296,8 @@ public class ProjectLifecycleTests
         Assert.Equal(2, (await communications.GetCommunicationsByPMAsync(manager)).Count);
         var page = await communications.GetCommunicationsAsync(1, 1, claim.Id);
         Assert.Equal((2, 1), (page.TotalCount, page.Data.Count));
+        var sentPage = await communications.GetCommunicationsAsync(0, 10, claim.Id, false);
+        Assert.Equal((1, sent.Id), (sentPage.TotalCount, Assert.Single(sentPage.Data).Id));
 
         Assert.Equal(draftOne.Id, (await communications.DeleteAsync(draftOne.Id, claim.Id)).Id);
         Assert.Single(await communications.GetCommunicationsAsync(claim.Id, true));

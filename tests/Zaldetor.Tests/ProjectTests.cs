@@ -36,7 +36,8 @@ public class ProjectTests
         Assert.True(created[1].IsActive);
         var read = await projects.GetProjectAsync(created[1].Id, owner.Id);
         Assert.Equal(owner.Email, read.ProjectOwner.Email);
-        Assert.NotNull(await projects.GetPublicProjectAsync(created[0].Id, owner.Id));
+        var view = (await projects.GetPublicProjectAsync(created[0].Id, owner.Id))!;
+        Assert.Equal((created[0].ReadableId, created[0].Title, "country-" + word), (view.ReadableId, view.Title, view.Address.Country));
 
         read.Title = "Renamed ";
         Assert.Equal(read.Id, await projects.EditProjectAsync(read));
@@ -55,7 +56,9 @@ public class ProjectTests
         await CreateTwoAsync("closed");
         var projects = Cosmos.Service.ProjectContainer();
         // An area part of the owner is active too, but is no project.
-        await Cosmos.Service.ProjectAreaContainer().CreateProjectAreaAsync(new ProjectAreaPart { Id = Cosmos.NewId(), ProjectId = created[0].Id }, owner.Id);
+        var part = await Cosmos.Service.ProjectAreaContainer().CreateProjectAreaAsync(new ProjectAreaPart { Id = Cosmos.NewId(), ProjectId = created[0].Id }, owner.Id);
+        var ids = created.Select(p => p.Id).ToList();
+        var idList = new ProjectIdListQueryParameter(ids.Append(part!).ToList());
         var empty = new ProjectQueryParameter("");
 
         var page = await projects.GetProjectsAsync(0, 1, new List<IQueryParameter>
@@ -69,15 +72,18 @@ public class ProjectTests
         Assert.Equal(2, ownerPage.TotalCount);
         Assert.Equal(created[0].Id, Assert.Single(ownerPage.Data).Id);
 
-        var managerPage = await projects.GetAllProjectsForProjectManagerAsync(0, 10, "manager", new List<IQueryParameter> { empty, new ProjectUserListQueryParameter(new() { owner.Id }) });
-        Assert.Equal((2, 2), (managerPage.TotalCount, managerPage.Data.Count));
+        var byIds = await projects.GetProjectsAsync(0, 50, new List<IQueryParameter> { idList });
+        Assert.Equal(2, byIds.TotalCount);
+        Assert.Equal(ids.Order(), byIds.Data.Select(p => p.Id).Order());
+        var managerPage = await projects.GetAllProjectsForProjectManagerAsync(0, 10, "manager", new List<IQueryParameter> { empty, idList });
+        Assert.Equal(2, managerPage.TotalCount);
+        Assert.Equal(ids.Order(), managerPage.Data.Select(p => p.Id).Order());
         Assert.Empty((await projects.GetAllProjectsForProjectManagerAsync(0, 10, "", new List<IQueryParameter>())).Data);
 
         var auditorPage = await projects.GetAllProjectsForAuditorAsync(0, 1, "auditor-" + word);
         Assert.Equal((2, 1), (auditorPage.TotalCount, auditorPage.Data.Count));
         Assert.Equal(2, (await projects.GetAllProjectsForValidatorAsync("validator-" + word, new List<IQueryParameter> { empty })).Count);
 
-        var ids = created.Select(p => p.Id).ToList();
         var shortList = await projects.GetProjectsShortWithStatsAsync(new ProjectIdListQueryParameter(ids));
         Assert.Equal(ids.OrderBy(i => i), shortList.Select(p => p.Id).OrderBy(i => i));
         var everyActive = await projects.GetProjectsShortWithStatsAsync();

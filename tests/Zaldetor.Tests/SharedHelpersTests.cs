@@ -93,6 +93,15 @@ public class SharedHelpersTests
         Assert.Equal(2, zone.Cells.Count);
         Assert.InRange(zone.Cells.Sum(c => c.ComputedArea), expected * 0.999, expected * 1.001);
         Assert.InRange(zone.Cells[1].ComputedArea, zone.Cells[0].ComputedArea * 1.1, zone.Cells[0].ComputedArea * 1.2);
+
+        // The first column keeps a 22-acre rim around an inner exclusion; merged into the second,
+        // the cell rings the exclusion: its area leaves the exclusion out, its boundary is the rim.
+        var ringed = new Zone { Boundaries = Box(45, 0, 45.01, 0.01), ExcludedArea = new() { Box(45.0005, 0.001, 45.0055, 0.009) } };
+        GridPolygonSplit.Split(ringed, 2, 1, 50);
+        var cell = Assert.Single(ringed.Cells);
+        expected = Square(45, 0, 45.01, 0.01).SquareMeters() - Square(45.0005, 0.001, 45.0055, 0.009).SquareMeters();
+        Assert.InRange(cell.ComputedArea, expected * 0.999, expected * 1.001);
+        Assert.All(Assert.Single(cell.Boundaries.Rings).Positions, p => Assert.True(p.Latitude is 45 or 45.01 || p.Longitude is 0 or 0.01));
     }
 
     [Fact]

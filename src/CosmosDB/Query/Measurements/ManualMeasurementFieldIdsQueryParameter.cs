@@ -21,7 +21,7 @@ namespace Zaldetor.CosmosDB.Query.Measurements
             Dictionary<string, object> result = new Dictionary<string, object>();
             for (int i = 0; i < this.ids.Length; i++)
             {
-              result.Add($"@id{i}", this.ids[i]);
+              result.Add($"@fieldId{i}", this.ids[i]);
             }
 
             return result;
@@ -30,12 +30,12 @@ namespace Zaldetor.CosmosDB.Query.Measurements
 
         public string GetQuery()
         {
-            // For two ids the result is " (manualMeasurements.fieldId = @id0 OR
-            // manualMeasurements.fieldId = @id1)". The ORs are wrapped in parentheses.
-            System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(" (manualMeasurements.fieldId = @id0");
+            // For two ids the result is " (manualMeasurements.fieldId = @fieldId0 OR
+            // manualMeasurements.fieldId = @fieldId1)". The ORs are wrapped in parentheses.
+            System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(" (manualMeasurements.fieldId = @fieldId0");
             for (int i = 1; i < this.ids.Length; i++)
             {
-                stringBuilder.Append(" OR manualMeasurements.fieldId = @id").Append(i);
+                stringBuilder.Append(" OR manualMeasurements.fieldId = @fieldId").Append(i);
             }
 
             return stringBuilder.Append(')').ToString();

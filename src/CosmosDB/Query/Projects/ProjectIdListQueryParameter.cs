@@ -32,7 +32,7 @@ namespace Zaldetor.CosmosDB.Query.Projects
 
         public string GetQuery()
         {
-            var queryString = new StringBuilder("Project.id IN (");
+            var queryString = new StringBuilder("projects.id IN (");
             for (int i = 0; i < this.idList.Count - 1; i++)
             {
                 queryString.Append($"@project{i}, ");

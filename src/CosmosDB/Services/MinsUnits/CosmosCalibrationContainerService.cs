@@ -31,7 +31,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 
                 // The subquery puts the parent unit's id into each row as minsUnit, next to the
                 // certificate fields taken from the joined calibration object.
-                System.Text.StringBuilder query = new System.Text.StringBuilder("SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  calibration.certificateId, calibration.certificate, calibration.providedOn, calibration.createdAt, calibration.updatedAt FROM MinsUnit JOIN MinsUnit.calibration calibration");
+                System.Text.StringBuilder query = new System.Text.StringBuilder("SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  calibration.certificateId, calibration.certificate, calibration.providedOn, calibration.isActive, calibration.createdAt, calibration.updatedAt FROM MinsUnit JOIN MinsUnit.calibration calibration");
 
                 if (queryParameters.Count > 0)
                 {

@@ -322,14 +322,14 @@ namespace Zaldetor.CosmosDB.Services.Projects
         }
 
         /// <summary>
-        /// Matches on fcruClaim.pdrpId, not on the claim's projectPeriodId partition key, and
-        /// returns one claim chosen as in the lookup by id.
+        /// Matches on the claim's projectPeriodId partition key and returns one claim chosen as in
+        /// the lookup by id.
         /// </summary>
         public async Task<CreditClaim?> GetCreditClaimByProjectPeriodAsync(string projectPeriodId)
         {
             try
             {
-                var queryBuilder = new StringBuilder("SELECT * FROM CreditClaim as claim WHERE claim.fcruClaim.pdrpId = @id");
+                var queryBuilder = new StringBuilder("SELECT * FROM CreditClaim as claim WHERE claim.projectPeriodId = @id");
 
                 var queryDefinition = new QueryDefinition(queryBuilder.ToString())
                         .WithParameter("@id", projectPeriodId);

@@ -348,7 +348,7 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
     {
         var parameters = projectIdListQueryParameter?.GetParameters() ?? new Dictionary<string, object>();
 
-        var queryString = new StringBuilder("SELECT Project.id, Project.partitionId, Project.title, Project.address, Project.projectOwner, Project.status, Project.isActive, Project.createdAt, Project.updatedAt FROM Project WHERE Project.isActive = @isActive AND NOT IS_DEFINED(Project.type)");
+        var queryString = new StringBuilder("SELECT projects.id, projects.partitionId, projects.title, projects.address, projects.projectOwner, projects.status, projects.isActive, projects.createdAt, projects.updatedAt FROM Project as projects WHERE projects.isActive = @isActive AND NOT IS_DEFINED(projects.type)");
 
         // With no id list, every active project is returned.
         if (projectIdListQueryParameter != null)

@@ -280,7 +280,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 // id, whether the field is missing, null or empty. The count query further down
                 // starts with the same conditions so that the total matches the rows the list
                 // query can return.
-                string baseQuery = "SELECT projectperiod.id, projectperiod.projectId, projectperiod.status, projectperiod.project, projectperiod.projectSdg, projectperiod.pdrps, projectperiod.startDate, projectperiod.endDate, projectperiod.project.address.country FROM ProjectPeriod projectperiod WHERE IS_DEFINED(projectperiod.project.readableId) AND projectperiod.project.readableId != null AND projectperiod.project.readableId != '' ";
+                string baseQuery = "SELECT projectperiod.id, projectperiod.projectId, projectperiod.status, projectperiod.project, projectperiod.projectSdg, projectperiod.pdrps, projectperiod.startDate, projectperiod.endDate, projectperiod.project.address.country, projectperiod.createdAt, projectperiod.updatedAt FROM ProjectPeriod projectperiod WHERE IS_DEFINED(projectperiod.project.readableId) AND projectperiod.project.readableId != null AND projectperiod.project.readableId != '' ";
 
                 StringBuilder queryBuilder = new StringBuilder(baseQuery);
                 // This stays true unless some caller filter mentions projectperiod.status. In that

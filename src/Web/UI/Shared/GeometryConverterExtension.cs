@@ -91,21 +91,26 @@ namespace Zaldetor.Web.UI.Shared
         }
 
         /// <summary>
-        /// Net area is the cell area minus each excluded polygon that lies wholly inside the cell;
-        /// exclusions that only partly overlap are not subtracted, and overlapping exclusions are
-        /// subtracted twice.
+        /// Boundaries is the outer ring. Net area is the outer ring's area minus the polygon's holes
+        /// and each excluded polygon that lies wholly inside the cell; exclusions that only partly
+        /// overlap are not subtracted, and overlapping exclusions are subtracted twice.
         /// </summary>
         public static Cell ToCell(this NetTopologySuite.Geometries.Polygon polygon, List<NetTopologySuite.Geometries.Polygon> excludedPolygons)
         {
             List<Zaldetor.Model.Misc.Coordinate> cellCoordinates = new();
-            foreach (var cc in polygon.Coordinates)
+            foreach (var cc in polygon.Shell.Coordinates)
             {
                 // X and Y map back to latitude and longitude, reversing the swap made in
                 // ToTopologyPolygon.
                 cellCoordinates.Add(new Zaldetor.Model.Misc.Coordinate{ Latitude = cc.X, Longitude = cc.Y });
             }
             // Unrounded area, unlike the LatLngLiteral overload of SquareMeters.
-            var area = polygon.Coordinates.SquareMeters();
+            var area = polygon.Shell.Coordinates.SquareMeters();
+
+            foreach (var hole in polygon.Holes)
+            {
+                area -= hole.Coordinates.SquareMeters();
+            }
 
             foreach (var excludedPolygon in excludedPolygons)
             {

@@ -134,9 +134,9 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
                     results.AddRange(response.ToList());
                 }
 
-                // The total counts every communication of the claim, drafts included, whatever
-                // isDraft is.
-                QueryDefinition queryCountDefinition = new QueryDefinition(new StringBuilder("SELECT VALUE COUNT(1) FROM AuditorCommunication WHERE AuditorCommunication.claim.id = @claimId").ToString()).WithParameter("@claimId", claimId);
+                // The total counts the page query's matches, under the same isDraft condition,
+                // without its paging.
+                QueryDefinition queryCountDefinition = new QueryDefinition(queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace(" OFFSET " + offset + " LIMIT " + pageSize, "").ToString()).WithParameter("@claimId", claimId);
                 return new Paginate<AuditorCommunication> { Data = results, TotalCount = await GetAuditorCommunicationsCountAsync(queryCountDefinition) };
             }
             catch (CosmosException e)
