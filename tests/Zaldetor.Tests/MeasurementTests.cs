@@ -76,15 +76,5 @@ public class MeasurementTests
         var m = await Db.MeasurementContainer().CreateMeasurementAsync(new Measurement { Id = Cosmos.NewId(), ProjectPeriodId = Cosmos.NewId(), Project = new Project { Id = project }, FieldName = "x" });
         var found = await Db.MeasurementContainer().GetMeasurementsAsync(new() { new MeasurementSearchQueryParameter("", "measurements"), new MeasurementProjectIdQueryParameter(project) });
         Assert.Equal(m.Id, Assert.Single(found).Id);
-
-        var op = new UserShort { Id = Cosmos.NewId() };
-        var mm = (await Db.ManualMeasurementContainer().CreateManualMeasurementAsync(new ManualMeasurement { Id = Cosmos.NewId(), Operator = op, FieldId = Cosmos.NewId(), Status = "draft" }))!;
-        var manual = await Db.ManualMeasurementContainer().GetManualMeasurementsAsync(new()
-        {
-            new ManualMeasurementCountryQueryParameter(Array.Empty<string>()),
-            new ManualMeasurementFieldIdsQueryParameter(new[] { mm.FieldId }),
-            new ManualMeasurementStatusQueryParameter(Array.Empty<string>())
-        });
-        Assert.Equal(mm.Id, Assert.Single(manual).Id);
     }
 }

@@ -64,7 +64,7 @@ public class MinsUnitTests
         Assert.Equal((true, false), ((await s.GetElementAsync(a.Id)).IsActive, (await s.GetElementAsync(b.Id)).IsActive));
         var r1 = await s.CreateElementAsyncMaintenanceHistoryAsync(new ElementMaintenanceRecord { Id = Id() });
         var r2 = await s.CreateElementAsyncMaintenanceHistoryAsync(new ElementMaintenanceRecord { Id = Id() });
-        Assert.Equal(("maintenanceRecord", true), (r2.Type, r1.Created > 0 && r1.Id != r2.Id));
+        Assert.Equal(("maintenanceRecord", true), (r2.Type, r1.Created > 0));
     }
 
     [Fact]

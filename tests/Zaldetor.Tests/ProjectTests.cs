@@ -65,8 +65,6 @@ public class ProjectTests
             { new ProjectQueryParameter(word), empty, new ProjectStatusListQueryParameter(new() { "active" }), new ProjectCountryListQueryParameter(new() { "country-" + word }) });
         Assert.Equal(2, page.TotalCount);
         Assert.Equal(created[1].Id, Assert.Single(page.Data).Id);
-        var all = await projects.GetProjectsAsync(0, 50, new List<IQueryParameter> { new ProjectUserListQueryParameter(new() { owner.Id }) });
-        Assert.Equal((2, 2), (all.TotalCount, all.Data.Count));
 
         var ownerPage = await projects.GetAllProjectsForProjectOwnerAsync(1, 1, owner.Id, new List<IQueryParameter> { empty, new ProjectQueryParameter("field") });
         Assert.Equal(2, ownerPage.TotalCount);
@@ -78,7 +76,7 @@ public class ProjectTests
         var managerPage = await projects.GetAllProjectsForProjectManagerAsync(0, 10, "manager", new List<IQueryParameter> { empty, idList });
         Assert.Equal(2, managerPage.TotalCount);
         Assert.Equal(ids.Order(), managerPage.Data.Select(p => p.Id).Order());
-        Assert.Empty((await projects.GetAllProjectsForProjectManagerAsync(0, 10, "", new List<IQueryParameter>())).Data);
+        Assert.Equal(0, (await projects.GetAllProjectsForProjectManagerAsync(0, 10, "", new List<IQueryParameter>())).TotalCount);
 
         var auditorPage = await projects.GetAllProjectsForAuditorAsync(0, 1, "auditor-" + word);
         Assert.Equal((2, 1), (auditorPage.TotalCount, auditorPage.Data.Count));

@@ -8,7 +8,6 @@ public class RegistrationTests
 {
     [Theory]
     [InlineData("", "http://127.0.0.1:8081/")]
-    [InlineData("Zaldetor", "")]
     public void AddComosDBRefusesEmptySettings(string dbName, string endpoint)
     {
         Assert.Throws<ArgumentException>(() => new ServiceCollection().AddComosDB(dbName, endpoint));

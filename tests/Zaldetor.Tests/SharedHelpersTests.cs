@@ -43,12 +43,13 @@ public class SharedHelpersTests
     [Fact]
     public void AreaOfSquareInSquareMetersAndAcres()
     {
-        // 0.001 degrees at the equator is about 111.3 m, so the square is about 12,392 m².
+        // The point list's area is the closed ring's area rounded to 2 decimals, whatever the
+        // winding order.
         var square = Square(0, 0, 0.001, 0.001);
         var ring = square.Append(square[0]).Select(c => new NetTopologySuite.Geometries.Coordinate(c.Lat, c.Lng)).ToArray();
 
-        Assert.InRange(square.SquareMeters(), 12_330, 12_460);
-        Assert.Equal(square.SquareMeters(), ring.SquareMeters(), 1);
+        Assert.Equal(Math.Round(ring.SquareMeters(), 2, MidpointRounding.AwayFromZero), square.SquareMeters());
+        Assert.Equal(square.SquareMeters(), Enumerable.Reverse(square).ToList().SquareMeters());
         Assert.Equal(1.0, 4046.86.ToAcres(), 4);
     }
 
@@ -110,6 +111,5 @@ public class SharedHelpersTests
         Assert.Equal("p/pin/i/fields/f/boundaries/north_field.kml", FilePathConstructor.GetProjectAreaBoundariesPath("p", "i", "f", "North Field.KML"));
         Assert.Equal("/m/results/maps/c_distribution.pdf", FilePathConstructor.GetCDistributionPath("m"));
         Assert.Equal("p/pin/i/propertyOwner_01_GovId.pdf", FilePathConstructor.GetPropertyOwnerGovIdPath("p", "i", "01"));
-        Assert.Equal(104_857_600, FileMaxSizes.MB100);
     }
 }

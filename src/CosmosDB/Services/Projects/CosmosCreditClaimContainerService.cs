@@ -97,7 +97,10 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 // The total counts the page query's matches without its ordering and paging.
                 var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace(" ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize, "");
                 var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
-                foreach (var (name, value) in queryDefinition.GetQueryParameters()) conditionQueryDefinition.WithParameter(name, value);
+                foreach (var parameter in queryDefinition.GetQueryParameters())
+                {
+                    conditionQueryDefinition.WithParameter(parameter.Name, parameter.Value);
+                }
 
                 return new Paginate<CreditClaim>
                 {
@@ -175,7 +178,10 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 // As with the VCRU total, the page query is counted without ordering and paging.
                 var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace("ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize, "");
                 var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
-                foreach (var (name, value) in queryDefinition.GetQueryParameters()) conditionQueryDefinition.WithParameter(name, value);
+                foreach (var parameter in queryDefinition.GetQueryParameters())
+                {
+                    conditionQueryDefinition.WithParameter(parameter.Name, parameter.Value);
+                }
 
                 return new Paginate<CreditClaim>
                 {
