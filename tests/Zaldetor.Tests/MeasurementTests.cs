@@ -37,7 +37,7 @@ public class MeasurementTests
         {
             new MeasurementsIdsQueryParameter(new[] { a.Id, b.Id, c.Id }),
             new MeasurementStatusQueryParameter(new[] { "open", "closed" }),
-            new MeasurementSearchQueryParameter("north", "measurements"),
+            new MeasurementSearchQueryParameter("North", "measurements"),
             new MeasurementIsActiveQueryParameter(true)
         });
         Assert.Equal(a.Id, Assert.Single(filtered).Id);
@@ -64,6 +64,9 @@ public class MeasurementTests
             new ManualMeasurementStatusQueryParameter(new[] { "done" })
         });
         Assert.Equal(Ids(new[] { b, c }, m => m.Id), Ids(done, m => m.Id));
+        var noIds = await manual.GetManualMeasurementsAsync(new()
+            { new ManualMeasurementCountryQueryParameter(new[] { country }), new ManualMeasurementsIdsQueryParameter(new string[0]), new ManualMeasurementFieldIdsQueryParameter(new string[0]) });
+        Assert.Equal(Ids(new[] { a, b, c }, m => m.Id), Ids(noIds, m => m.Id));
         var byIdsAndField = await manual.GetManualMeasurementsAsync(new()
             { new ManualMeasurementsIdsQueryParameter(new[] { a.Id, b.Id }), new ManualMeasurementFieldIdsQueryParameter(new[] { f1 }) });
         Assert.Equal(a.Id, Assert.Single(byIdsAndField).Id);

@@ -75,6 +75,8 @@ public class PeopleAndBuyersTests
         Assert.Equal(a.Id, Assert.Single(active.Data).Id);
         var byIds = await users.GetUsersByIdsAsync<Buyer>(new() { new UserIdsQueryParameter(new[] { a.Id, b.Id }) });
         Assert.Equal(new[] { a.Id, b.Id }.Order(), byIds.Select(u => u.Id).Order());
+        var activeByIds = await users.GetUsersByIdsAsync<Buyer>(new() { new UserIdsQueryParameter(new[] { a.Id, b.Id }), new UserIsActiveQueryParameter(true) });
+        Assert.Equal(a.Id, Assert.Single(activeByIds).Id);
 
         Assert.True(await users.DeleteUserAsync<Buyer>(b.Id));
         Assert.Null(await users.GetUserAsync<Buyer>(b.Id, false));

@@ -73,6 +73,8 @@ public class ProjectTests
         var byIds = await projects.GetProjectsAsync(0, 50, new List<IQueryParameter> { idList });
         Assert.Equal(2, byIds.TotalCount);
         Assert.Equal(ids.Order(), byIds.Data.Select(p => p.Id).Order());
+        var emptyLists = await projects.GetProjectsAsync(0, 50, new List<IQueryParameter> { new ProjectQueryParameter(word), new ProjectIdListQueryParameter(new()), new ProjectUserListQueryParameter(new()) });
+        Assert.Equal(2, emptyLists.TotalCount);
         var managerPage = await projects.GetAllProjectsForProjectManagerAsync(0, 10, "manager", new List<IQueryParameter> { empty, idList });
         Assert.Equal(2, managerPage.TotalCount);
         Assert.Equal(ids.Order(), managerPage.Data.Select(p => p.Id).Order());

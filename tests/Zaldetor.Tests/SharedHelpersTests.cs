@@ -35,9 +35,11 @@ public class SharedHelpersTests
     {
         var withIds = await PathImporter.ParsePathToCoordinates(Encoding.UTF8.GetBytes("1,45.5,-93.25\r\n2,45.6,-93.5\r\n"));
         var plain = await PathImporter.ParsePathToCoordinates(Encoding.UTF8.GetBytes("Latitude,Longitude\r\n45.5,-93.25\r\n45.6,-93.5\r\n\r\n9,9\r\n"));
+        var headed = await PathImporter.ParsePathToCoordinates(Encoding.UTF8.GetBytes("Point,Latitude,Longitude\r\n1,45.5,-93.25\r\n"));
 
         Assert.Equal(new[] { 45.5, 45.6 }, withIds.Select(c => c.Lat));
         Assert.Equal(new[] { -93.25, -93.5 }, plain.Select(c => c.Lng));
+        Assert.Equal(45.5, Assert.Single(headed).Lat);
     }
 
     [Fact]
@@ -111,5 +113,6 @@ public class SharedHelpersTests
         Assert.Equal("p/pin/i/fields/f/boundaries/north_field.kml", FilePathConstructor.GetProjectAreaBoundariesPath("p", "i", "f", "North Field.KML"));
         Assert.Equal("/m/results/maps/c_distribution.pdf", FilePathConstructor.GetCDistributionPath("m"));
         Assert.Equal("p/pin/i/propertyOwner_01_GovId.pdf", FilePathConstructor.GetPropertyOwnerGovIdPath("p", "i", "01"));
+        Assert.Equal("p/period/q/pdrp/d/cis/Soil_Carbon", FilePathConstructor.GetCisFolderPath("p", "q", "d", " Soil Carbon "));
     }
 }

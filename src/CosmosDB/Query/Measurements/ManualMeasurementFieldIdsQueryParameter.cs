@@ -30,6 +30,10 @@ namespace Zaldetor.CosmosDB.Query.Measurements
 
         public string GetQuery()
         {
+            // An empty array yields no clause, so field ids are not filtered.
+            if (this.ids.Length == 0)
+                return string.Empty;
+
             // For two ids the result is " (manualMeasurements.fieldId = @fieldId0 OR
             // manualMeasurements.fieldId = @fieldId1)". The ORs are wrapped in parentheses.
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(" (manualMeasurements.fieldId = @fieldId0");

@@ -30,6 +30,10 @@ namespace Zaldetor.CosmosDB.Query.Measurements
 
         public string GetQuery()
         {
+            // An empty array yields no clause, so ids are not filtered.
+            if (this.ids.Length == 0)
+                return string.Empty;
+
             // For three ids the result is " (manualMeasurements.id = @id0 OR ... = @id2)". The
             // leading space and parentheses let it join other clauses.
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(" (manualMeasurements.id = @id0");

@@ -24,7 +24,7 @@ namespace Zaldetor.CosmosDB.Query.Measurements
             Dictionary<string, object> result = new Dictionary<string, object>();
             if (this.search.Length > 0)
             {
-                result.Add("@fieldName", this.search);
+                result.Add("@fieldName", this.search.ToLowerInvariant());
             }
 
             return result;
@@ -42,7 +42,7 @@ namespace Zaldetor.CosmosDB.Query.Measurements
             if (!System.Text.RegularExpressions.Regex.IsMatch(this.tableName ?? string.Empty, "^[A-Za-z_][A-Za-z0-9_]*$"))
                 return string.Empty;
 
-            // Only the stored fieldName is lowercased, so the search must be lowercase to match.
+            // The stored fieldName and the bound search are both lowercased, so case does not matter.
             return new System.Text.StringBuilder(" (Contains(LOWER(" + this.tableName + ".fieldName), @fieldName))").ToString();
         }
     }

@@ -15,16 +15,14 @@ namespace Zaldetor.CosmosDB.Query.MinsUnits
         {
             var parameters = new Dictionary<string, object>()
             {
-                    {"@minsUnitId", id }
+                    {"@id", id }
                 };
             return parameters;
         }
 
         public string GetQuery()
         {
-            // Compares minsUnitId rather than id, so every document carrying that value matches,
-            // which may be several.
-            return "MinsUnit.minsUnitId= @minsUnitId";
+            return "MinsUnit.id = @id";
         }
     }
 }

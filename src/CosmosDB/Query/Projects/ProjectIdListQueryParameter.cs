@@ -32,6 +32,9 @@ namespace Zaldetor.CosmosDB.Query.Projects
 
         public string GetQuery()
         {
+            // An empty list gives an empty clause, so ids are not filtered.
+            if (this.idList.Count == 0)
+                return string.Empty;
             var queryString = new StringBuilder("projects.id IN (");
             for (int i = 0; i < this.idList.Count - 1; i++)
             {

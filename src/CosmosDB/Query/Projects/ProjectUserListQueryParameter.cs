@@ -27,6 +27,9 @@ namespace Zaldetor.CosmosDB.Query.Projects
         }
         public string GetQuery()
         {
+            // An empty list gives an empty clause, so owners are not filtered.
+            if (status.Count == 0)
+                return string.Empty;
             var queryString = new StringBuilder("projects.projectOwner.id IN (");
             for (int i = 0; i < status.Count - 1; i++)
             {

@@ -32,13 +32,13 @@ namespace Zaldetor.CosmosDB.Query.Users
 
         public string GetQuery()
         {
-            // For three ids this yields " (users.id = @id0 OR users.id = @id1 OR users.id =
+            // For three ids this yields " (user.id = @id0 OR user.id = @id1 OR user.id =
             // @id2)". The clause is parenthesised so the ORs stay grouped when joined with other
             // clauses.
-            StringBuilder stringBuilder = new StringBuilder(" (users.id = @id0");
+            StringBuilder stringBuilder = new StringBuilder(" (user.id = @id0");
             for (int i = 1; i < this.ids.Length; i++)
             {
-                stringBuilder.Append(" OR users.id = @id").Append(i);
+                stringBuilder.Append(" OR user.id = @id").Append(i);
             }
 
             return stringBuilder.Append(")").ToString();

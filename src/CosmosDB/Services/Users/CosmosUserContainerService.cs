@@ -138,7 +138,7 @@ public class CosmosUserContainerService : ICosmosUserContainerService
 
     public async Task<List<T>> GetUsersByIdsAsync<T>(List<IQueryParameter> queryParameters) where T : User
     {
-        var queryString = new StringBuilder("SELECT * FROM User as users ");
+        var queryString = new StringBuilder("SELECT * FROM User as user ");
 
         var queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, queryString);
 

@@ -27,7 +27,8 @@ namespace Zaldetor.Web.UI.Shared
                 {
                     var row = line.Split(",");
 
-                    if (row.Count() == 3 && row[1] != null && row[2] != null)
+                    if (row.Count() == 3 && row[1] != null && row[2] != null
+                        && !row[1].Contains("Latitude") && !row[2].Contains("Longitude"))
                     {
                         var lng = System.Convert.ToDouble(row[2]);
                         var lat = System.Convert.ToDouble(row[1]);

@@ -112,7 +112,7 @@ public static class FilePathConstructor
     }
 
     public static string GetCisFolderPath(string projectId, string projectPeriodId, string pdrpId, string productName) {
-        return $"{projectId}/period/{projectPeriodId}/pdrp/{pdrpId}/cis/{productName.Replace(" ", ")").Trim()}";
+        return $"{projectId}/period/{projectPeriodId}/pdrp/{pdrpId}/cis/{productName.Trim().Replace(" ", "_")}";
     }
 
     /// <summary>
