@@ -77,7 +77,8 @@ public class MeasurementTests
     {
         var project = Cosmos.NewId();
         var m = await Db.MeasurementContainer().CreateMeasurementAsync(new Measurement { Id = Cosmos.NewId(), ProjectPeriodId = Cosmos.NewId(), Project = new Project { Id = project }, FieldName = "x" });
-        var found = await Db.MeasurementContainer().GetMeasurementsAsync(new() { new MeasurementSearchQueryParameter("", "measurements"), new MeasurementProjectIdQueryParameter(project) });
+        var found = await Db.MeasurementContainer().GetMeasurementsAsync(new()
+            { new MeasurementSearchQueryParameter("", "measurements"), new MeasurementsIdsQueryParameter(new string[0]), new MeasurementStatusQueryParameter(new string[0]), new MeasurementProjectIdQueryParameter(project) });
         Assert.Equal(m.Id, Assert.Single(found).Id);
     }
 }

@@ -30,6 +30,10 @@ namespace Zaldetor.CosmosDB.Query.Measurements
 
         public string GetQuery()
         {
+            // An empty array yields no clause, so statuses are not filtered.
+            if (this.status.Length == 0)
+                return string.Empty;
+
             // For two statuses the result is " (measurements.status = @status0 OR
             // measurements.status = @status1)". The parentheses group the ORs.
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(" (measurements.status = @status0");

@@ -30,6 +30,10 @@ namespace Zaldetor.CosmosDB.Query.Measurements
 
         public string GetQuery()
         {
+            // An empty array yields no clause, so ids are not filtered.
+            if (this.ids.Length == 0)
+                return string.Empty;
+
             // For two ids the result is " (measurements.id = @id0 OR measurements.id = @id1)". The
             // parentheses keep the OR group intact.
             System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder(" (measurements.id = @id0");
