@@ -64,10 +64,14 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 
                 while (tempQuery.HasMoreResults)
                 {
-                    // Each page replaces the previous value, so the result is the first item of
-                    // the last page read; an empty last page yields null rather than the empty
+                    // The result is the first item of the first page that has one, and the loop
+                    // then stops; if no page has one, it is null rather than the empty
                     // certificate created above.
                     calibrationResult = (await tempQuery.ReadNextAsync()).FirstOrDefault();
+                    if (calibrationResult != null)
+                    {
+                        break;
+                    }
 
                 }
                 return calibrationResult;
@@ -265,9 +269,13 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 
                 while (tempQuery.HasMoreResults)
                 {
-                    // Each page replaces the previous value, so the result is the first item of
-                    // the last page read, and null if that page is empty.
+                    // The result is the first item of the first page that has one, and null if
+                    // no page does.
                     calibrationRecord = (await tempQuery.ReadNextAsync()).FirstOrDefault();
+                    if (calibrationRecord != null)
+                    {
+                        break;
+                    }
                 }
                 return calibrationRecord;
             }

@@ -56,10 +56,14 @@ public class CosmosDensityMeterContainerService : ICosmosDensityMeterContainerSe
             DensityMeter result = new DensityMeter();
             while (query.HasMoreResults)
             {
-                // Each pass overwrites the result with the first item of that page, so only the
-                // last page counts. An empty last page yields null. If no page is read at all, the
-                // blank DensityMeter built above is returned rather than null.
+                // Each pass takes the first item of that page and the loop stops once one is found,
+                // so a later empty page cannot undo a match. If no page holds one, the result is
+                // null; if no page is read at all, the blank DensityMeter built above is returned.
                 result = (await query.ReadNextAsync()).FirstOrDefault();
+                if (result != null)
+                {
+                    break;
+                }
             }
 
             return result;
@@ -207,12 +211,16 @@ public class CosmosDensityMeterContainerService : ICosmosDensityMeterContainerSe
                     querySpecParam.WithParameter(parameter.Key, parameter.Value);
 
             FeedIterator<DensityMeterMaintenanceRecord> query = container.GetItemQueryIterator<DensityMeterMaintenanceRecord>(querySpecParam);
-            // As with the meter query, this is null when the last page is empty and a blank record
-            // when no page is read.
+            // As with the meter query, this is null when no page holds the record and a blank
+            // record when no page is read.
             DensityMeterMaintenanceRecord result = new DensityMeterMaintenanceRecord();
             while (query.HasMoreResults)
             {
                 result = (await query.ReadNextAsync()).FirstOrDefault();
+                if (result != null)
+                {
+                    break;
+                }
             }
 
             return result;

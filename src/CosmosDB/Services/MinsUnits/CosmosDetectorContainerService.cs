@@ -141,10 +141,14 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             while (feedIterator.HasMoreResults)
             {
                 FeedResponse<GammaDetector> response = await feedIterator.ReadNextAsync();
-                // Takes the detector with the highest UpdatedAt among the rows in the page. An
-                // empty page gives null.
+                // Takes the detector with the highest UpdatedAt among the rows in the page, and
+                // stops at the first page that has one, so a later empty page cannot undo it.
                 result = response.OrderByDescending(o => o.UpdatedAt)
                            .FirstOrDefault();
+                if (result != null)
+                {
+                    break;
+                }
             }
             return result;
         }
@@ -195,7 +199,7 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             while (feedIterator.HasMoreResults)
             {
                 var response = await feedIterator.ReadNextAsync();
-                results = response.ToList();
+                results.AddRange(response.ToList());
                 // Newest first. RecordedOn is a Unix timestamp, so a larger value is more recent.
                 results = results.OrderByDescending(o => o.RecordedOn).ToList();
 
@@ -249,8 +253,12 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             while (feedIterator.HasMoreResults)
             {
                 FeedResponse<DetectorMaintenanceRecord> response = await feedIterator.ReadNextAsync();
-                // Takes the first row of the page. An empty page gives null.
+                // Takes the first row of the page, and stops once a row is found.
                 result = response.FirstOrDefault();
+                if (result != null)
+                {
+                    break;
+                }
             }
             return result;
         }

@@ -164,8 +164,13 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				Formula formula = new Formula();
 				while (csq.HasMoreResults)
 				{
-					// Within a page, the entry with the highest UpdatedAt is chosen.
+					// Within a page, the entry with the highest UpdatedAt is chosen; the first page
+					// that has one ends the loop, so a later empty page cannot undo it.
 					formula = (await csq.ReadNextAsync()).OrderByDescending(o => o.UpdatedAt).FirstOrDefault();
+					if (formula != null)
+					{
+						break;
+					}
 				}
 
 				return formula;
@@ -213,7 +218,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				List<FormulaMaintenanceRecord> maintenanceRecords = new List<FormulaMaintenanceRecord>();
 				while (csq.HasMoreResults)
 				{
-					maintenanceRecords = (await csq.ReadNextAsync()).ToList();
+					maintenanceRecords.AddRange(await csq.ReadNextAsync());
 					maintenanceRecords = maintenanceRecords.OrderByDescending(o => o.RecordedOn).ToList();
 				}
 
@@ -264,6 +269,10 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				while (csq.HasMoreResults)
 				{
 					maintenanceRecord = (await csq.ReadNextAsync()).FirstOrDefault();
+					if (maintenanceRecord != null)
+					{
+						break;
+					}
 				}
 
 				return maintenanceRecord;

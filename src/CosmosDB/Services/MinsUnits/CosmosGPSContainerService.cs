@@ -67,6 +67,10 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
             while (query.HasMoreResults)
             {
                 item = (await query.ReadNextAsync()).FirstOrDefault();
+                if (item != null)
+                {
+                    break;
+                }
             }
 
             return item;
@@ -170,7 +174,7 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
 
             while (query.HasMoreResults)
             {
-                list = (await query.ReadNextAsync()).ToList();
+                list.AddRange(await query.ReadNextAsync());
 
                 // Sorting by RecordedOn puts the newest record first.
                 list = list.OrderByDescending(o => o.RecordedOn).ToList();
@@ -224,6 +228,10 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
             while (query.HasMoreResults)
             {
                 item = (await query.ReadNextAsync()).FirstOrDefault();
+                if (item != null)
+                {
+                    break;
+                }
             }
 
             return item;

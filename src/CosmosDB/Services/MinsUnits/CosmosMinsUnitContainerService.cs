@@ -29,9 +29,9 @@ public class CosmosMinsUnitContainerService : ICosmosMinsUnitContainerService
         while (query.HasMoreResults)
         {
             var response = await query.ReadNextAsync();
-            // Only the items within each page are sorted newest first; pages are appended in the
-            // order read, so the full list is ordered only when the query returns a single page.
-            results.AddRange(response.OrderByDescending(o => o.UpdatedAt).ToList());
+            // The whole list is re-sorted after every page, so it is newest first across pages.
+            results.AddRange(response.ToList());
+            results = results.OrderByDescending(o => o.UpdatedAt).ToList();
         }
 
         return results;
@@ -177,9 +177,12 @@ public class CosmosMinsUnitContainerService : ICosmosMinsUnitContainerService
             while (query.HasMoreResults)
             {
                 var response = await query.ReadNextAsync();
-                // Each page overwrites the previous one, so an empty later page yields null even
-                // after a match was found.
+                // The loop stops at the first match, so an empty later page cannot undo it.
                 results = response.FirstOrDefault();
+                if (results != null)
+                {
+                    break;
+                }
             }
         
             return results;   

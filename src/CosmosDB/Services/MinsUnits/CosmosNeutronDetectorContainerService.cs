@@ -96,10 +96,14 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 
                 while (query.HasMoreResults)
                 {
-                    // Each page overwrites the previous value, so the result is the first item of
-                    // the last page read. If the query matches nothing, the page is empty and
-                    // FirstOrDefault yields null, replacing the placeholder created above.
+                    // The result is the first item of the first page that has one; the loop then
+                    // stops. If the query matches nothing, the page is empty and FirstOrDefault
+                    // yields null, replacing the placeholder created above.
                     neutronDetector = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (neutronDetector != null)
+                    {
+                        break;
+                    }
                 }
 
                 return neutronDetector;
@@ -303,7 +307,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 
                 // This query filters only by type and id, with no partition key, so it runs across
                 // partitions. If ids repeat across units, the record returned is the first item of
-                // the last page read.
+                // the first page that has one.
                 var parameters = new List<CosmosDB.Query.IQueryParameter>()
                 {
                     new MinsUnitTypeQueryParameter("ndMaintenanceRecord"),
@@ -340,6 +344,10 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
                 while (query.HasMoreResults)
                 {
                     neutronDetectorMaintenanceRecord = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (neutronDetectorMaintenanceRecord != null)
+                    {
+                        break;
+                    }
                 }
 
                 return neutronDetectorMaintenanceRecord;

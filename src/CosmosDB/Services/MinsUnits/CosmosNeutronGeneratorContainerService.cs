@@ -68,11 +68,15 @@ public class CosmosNeutronGeneratorContainerService : ICosmosNeutronGeneratorCon
             var iterator = container.GetItemQueryIterator<NeutronGenerator>(definition);
             NeutronGenerator model = new();
 
-            // Each page overwrites the model, so the result is the first row of the last page, and
-            // null if that page is empty.
+            // The result is the first row of the first page that has one, and null if no page
+            // does.
             while (iterator.HasMoreResults)
             {
                 model = (await iterator.ReadNextAsync()).FirstOrDefault();
+                if (model != null)
+                {
+                    break;
+                }
             }
 
             return model;
@@ -241,11 +245,15 @@ public class CosmosNeutronGeneratorContainerService : ICosmosNeutronGeneratorCon
             var iterator = container.GetItemQueryIterator<NeutronGeneratorMaintenanceRecord>(definition);
             NeutronGeneratorMaintenanceRecord model = new();
 
-            // As with the generator lookup, the result comes from the last page, so it is null if
-            // that page holds no match.
+            // As with the generator lookup, the result comes from the first page that holds a
+            // match, so it is null only if no page does.
             while (iterator.HasMoreResults)
             {
                 model = (await iterator.ReadNextAsync()).FirstOrDefault();
+                if (model != null)
+                {
+                    break;
+                }
             }
 
             return model;
