@@ -34,20 +34,23 @@ public class CosmosBuyerCartContainerService : ICosmosBuyerCartContainerService
             while (query.HasMoreResults)
             {
                 FeedResponse<BuyerCart> response = await query.ReadNextAsync();
-                // Only the first cart of the last page read is kept; if several carts match, the
-                // others are dropped.
+                // Only the first cart of the first page holding one is kept; if several carts
+                // match, the others are dropped.
                 result = response.FirstOrDefault();
+                if (result != null)
+                    break;
             }
         }
         catch (Exception)
         {
+            throw;
         }
 
         return result;
     }
     
     /// <summary>
-    /// Any error returns the carts read so far.
+    /// Any error is rethrown to the caller.
     /// </summary>
     public async Task<List<BuyerCart>> GetCartsByBuyerAsync(string buyerId)
     {
@@ -66,6 +69,7 @@ public class CosmosBuyerCartContainerService : ICosmosBuyerCartContainerService
         }
         catch (Exception)
         {
+            throw;
         }
 
         return result;

@@ -20,8 +20,7 @@ public class CosmosBuyerOrderContainerService : ICosmosBuyerOrderContainerServic
 
 
     /// <summary>
-    /// Newest first by createdAt. Any error ends the read quietly and returns the orders read so
-    /// far, which may be an empty list.
+    /// Newest first by createdAt. Any error is rethrown to the caller.
     /// </summary>
     public async Task<List<BuyerOrder>> GetOrdersByBuyerAsync(string buyerId)
     {
@@ -40,6 +39,7 @@ public class CosmosBuyerOrderContainerService : ICosmosBuyerOrderContainerServic
         }
         catch (Exception)
         {
+            throw;
         }
 
         return result;
@@ -47,7 +47,7 @@ public class CosmosBuyerOrderContainerService : ICosmosBuyerOrderContainerServic
     
     /// <summary>
     /// Filters on a field that is not the partition key, so this query reads across all partitions.
-    /// Errors are swallowed the same way.
+    /// Errors are rethrown the same way.
     /// </summary>
     public async Task<List<BuyerOrder>> GetOrdersByProjectPeriodAsync(string projectPeriodId)
     {
@@ -66,13 +66,14 @@ public class CosmosBuyerOrderContainerService : ICosmosBuyerOrderContainerServic
         }
         catch (Exception)
         {
+            throw;
         }
 
         return result;
     }
     
     /// <summary>
-    /// Returns every order, newest first, with errors swallowed the same way.
+    /// Returns every order, newest first, with errors rethrown the same way.
     /// </summary>
     public async Task<List<BuyerOrder>> GetAllOrdersAsync()
     {
@@ -91,6 +92,7 @@ public class CosmosBuyerOrderContainerService : ICosmosBuyerOrderContainerServic
         }
         catch (Exception)
         {
+            throw;
         }
 
         return result;

@@ -34,14 +34,14 @@ namespace Zaldetor.CosmosDB.Services.Notifications
                     var notifications = response.OrderByDescending(o => o.Created).ToList();
                     results.AddRange(notifications);
                 }
-            } catch { }
+            } catch { throw; }
 
             return results;
         }
 
         /// <summary>
-        /// Same per-page newest-first ordering as GetAllNotificationAsync, but exceptions here
-        /// propagate to the caller.
+        /// Same per-page newest-first ordering as GetAllNotificationAsync; exceptions here, as
+        /// there, propagate to the caller.
         /// </summary>
         public async Task<List<Notification>> GetAllUnReadNotificationAsync(string recipient)
         {

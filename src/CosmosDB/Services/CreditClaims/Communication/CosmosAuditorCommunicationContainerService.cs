@@ -51,7 +51,7 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             }
             catch 
             {
-
+                throw;
             }
 
             return results;
@@ -77,7 +77,7 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             }
             catch
             {
-
+                throw;
             }
 
             return results;
@@ -103,7 +103,7 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             }
             catch
             {
-
+                throw;
             }
 
             return results;
@@ -182,19 +182,21 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
                     var response = await query.ReadNextAsync();
 
                     result = response.OrderByDescending(o => o.CreatedAt).FirstOrDefault();
+                    if (result != null)
+                    {
+                        break;
+                    }
                 }
 
-                // An empty result is turned into an exception, so that no match and a query
-                // failure end the same way.
+                // No match returns null; a query failure is rethrown to the caller.
                 if(result is null)
                 {
-                    throw new Exception("Result is null");
+                    return null;
                 }
             }
             catch
             {
-                // Any failure or no match returns an empty AuditorCommunication rather than null.
-                return new AuditorCommunication();
+                throw;
             }
 
             // When messageId is given, Messages is narrowed to that one message. If no message has
@@ -229,10 +231,9 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             }
             catch (Exception e)
             {
-                // Errors are written to the console, and the caller receives null instead of an
-                // exception.
+                // Errors are written to the console and rethrown to the caller.
                 Console.WriteLine(e);
-                return null;
+                throw;
             }
         }
 
@@ -255,7 +256,7 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             catch (Exception e)
             {
                 Console.WriteLine(e);
-                return null;
+                throw;
             }
         }
 
@@ -272,7 +273,7 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             catch (Exception e)
             {
                 Console.WriteLine(e);
-                return null;
+                throw;
             }
         }
     }
