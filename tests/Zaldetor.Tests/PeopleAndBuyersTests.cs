@@ -242,7 +242,7 @@ public class PeopleAndBuyersTests
 
     private static ProjectOwnerInterestApplication OwnerApplication(string country, string title) => new()
     {
-        Id = NewId(),
+        Id = NewId(), IsActive = true,
         ProjectOwner = new ProjectOwnerSection { Name = "Owner", Email = "owner@x" },
         ProjectDescription = new ProjectDescriptionSection { Title = title },
         ProjectAddress = new ProjectAddressSection { Country = country },

@@ -1,3 +1,4 @@
+using Microsoft.Azure.Cosmos;
 using Zaldetor.CosmosDB.Query;
 using Zaldetor.CosmosDB.Query.CreditClaim;
 using Zaldetor.CosmosDB.Query.ProjectInterestNote;
@@ -60,6 +61,8 @@ public class ProjectLifecycleTests
 
         Assert.True(await notes.DeleteAsync(a.Id, a.ProjectId));
         Assert.Null(await notes.GetAsync(a.Id, a.ProjectId));
+        await Assert.ThrowsAsync<CosmosException>(() => notes.PatchFieldAsync(a.Id, a.ProjectId, new()));
+        await Assert.ThrowsAsync<CosmosException>(() => notes.EditAsync(a.Id, a.ProjectId, new ProjectLocation(), "projectLocation"));
     }
 
     private static async Task<List<ProjectDesignReviewPlan>> CreatePlansAsync(string projectId, params string[] periods)
@@ -102,6 +105,7 @@ public class ProjectLifecycleTests
 
         Assert.True(await plans.DeleteAsync(a.Id, p1));
         Assert.Null(await plans.GetAsync(a.Id, p1));
+        await Assert.ThrowsAsync<CosmosException>(() => plans.PatchFieldAsync(a.Id, p1, new()));
     }
 
     [Fact]
@@ -125,6 +129,7 @@ public class ProjectLifecycleTests
         var first = await history.CreateAsync(new PDRPChangeRecord { Id = NewId(), ProjectPeriodId = period });
         await history.CreateAsync(new PDRPChangeRecord { Id = NewId(), ProjectPeriodId = period });
         Assert.True(first.RecordedAt > 0);
+        await Assert.ThrowsAsync<CosmosException>(() => history.CreateAsync(new PDRPChangeRecord { Id = first.Id, ProjectPeriodId = period }));
 
         first.RecordedAt = 0;
         Assert.True((await history.EditAsync(first)).RecordedAt > 0);

@@ -53,7 +53,7 @@ public class ProjectTests
     public async Task ListingsWithFiltersAndTotals()
     {
         var (word, owner, created) = await CreateTwoAsync();
-        await CreateTwoAsync("closed");
+        var (_, _, others) = await CreateTwoAsync("closed");
         var projects = Cosmos.Service.ProjectContainer();
         // An area part of the owner is active too, but is no project.
         var part = await Cosmos.Service.ProjectAreaContainer().CreateProjectAreaAsync(new ProjectAreaPart { Id = Cosmos.NewId(), ProjectId = created[0].Id }, owner.Id);
@@ -75,9 +75,16 @@ public class ProjectTests
         Assert.Equal(ids.Order(), byIds.Data.Select(p => p.Id).Order());
         var emptyLists = await projects.GetProjectsAsync(0, 50, new List<IQueryParameter> { new ProjectQueryParameter(word), new ProjectIdListQueryParameter(new()), new ProjectUserListQueryParameter(new()) });
         Assert.Equal(2, emptyLists.TotalCount);
-        var managerPage = await projects.GetAllProjectsForProjectManagerAsync(0, 10, "manager", new List<IQueryParameter> { empty, idList });
+        // The manager has access to both projects; another manager to a third.
+        var manager = Cosmos.NewId();
+        foreach (var (projectId, pmId) in ids.Select(id => (id, manager)).Append((others[0].Id, Cosmos.NewId())))
+            await Cosmos.Service.ProjectPMAccessContainer().CreateProjectPMAccessAreaAsync(new ProjectPMAccess { Id = Cosmos.NewId(), ProjectId = projectId, PmId = pmId, PmRole = "manager" });
+        var managerPage = await projects.GetAllProjectsForProjectManagerAsync(0, 10, manager, new List<IQueryParameter> { empty, idList });
         Assert.Equal(2, managerPage.TotalCount);
         Assert.Equal(ids.Order(), managerPage.Data.Select(p => p.Id).Order());
+        var unfiltered = await projects.GetAllProjectsForProjectManagerAsync(0, 10, manager, new List<IQueryParameter>());
+        Assert.Equal(2, unfiltered.TotalCount);
+        Assert.Equal(ids.Order(), unfiltered.Data.Select(p => p.Id).Order());
         Assert.Equal(0, (await projects.GetAllProjectsForProjectManagerAsync(0, 10, "", new List<IQueryParameter>())).TotalCount);
 
         var auditorPage = await projects.GetAllProjectsForAuditorAsync(0, 1, "auditor-" + word);
@@ -86,7 +93,7 @@ public class ProjectTests
 
         var shortList = await projects.GetProjectsShortWithStatsAsync(new ProjectIdListQueryParameter(ids));
         Assert.Equal(ids.OrderBy(i => i), shortList.Select(p => p.Id).OrderBy(i => i));
-        var everyActive = await projects.GetProjectsShortWithStatsAsync();
+        var everyActive = await projects.GetProjectsShortWithStatsAsync(new ProjectIdListQueryParameter(new()));
         Assert.Contains(everyActive, p => p.Id == ids[0]);
         Assert.DoesNotContain(everyActive, p => p.PartitionId == owner.Id && !ids.Contains(p.Id));
     }

@@ -44,13 +44,14 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 .WithParameter("@id", id)
                 .WithParameter("@productName", productName));
             // If the query returns no pages, this empty instance is returned instead of null; if
-            // the last page is empty, FirstOrDefault makes it null.
+            // no page holds a match, FirstOrDefault makes it null.
             var carbonIntensityScore = new CarbonIntensityScore();
             while (query.HasMoreResults)
             {
-                // Each page overwrites the previous value, so only the last page decides the
-                // result.
+                // The first page holding a match decides the result.
                 carbonIntensityScore = (await query.ReadNextAsync()).ToList().FirstOrDefault();
+                if (carbonIntensityScore != null)
+                    break;
             }
 
             return carbonIntensityScore;

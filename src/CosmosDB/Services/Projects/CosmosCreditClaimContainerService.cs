@@ -310,9 +310,12 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 var result = new CreditClaim();
                 while (query.HasMoreResults)
                 {
-                    // Each page overwrites the result, so with several matches the last page's
-                    // first item wins, not the first overall.
+                    // The first item of the first page holding a match is the result.
                     result = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (result != null)
+                    {
+                        break;
+                    }
                 }
 
                 return result;
@@ -346,6 +349,10 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 while (query.HasMoreResults)
                 {
                     result = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (result != null)
+                    {
+                        break;
+                    }
                 }
 
                 return result;

@@ -32,9 +32,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
             }
             catch
             {
-                // Any failure, including a duplicate id, yields an empty record instead of an
-                // exception, so callers must check the result rather than catch.
-                return new PDRPChangeRecord();
+                // Any failure, including a duplicate id, reaches the caller as an exception.
+                throw;
             }
         }
 
@@ -57,8 +56,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
         public async Task<PDRPChangeRecord> EditAsync(PDRPChangeRecord pdrpChangeHistory)
         {
             pdrpChangeHistory.RecordedAt = DateTime.UtcNow.ToUnixTimestamp();
-            // Unlike create and delete, failures here propagate to the caller, and the item must
-            // already exist under this id and ProjectPeriodId partition.
+            // As in create and unlike delete, failures here propagate to the caller, and the item
+            // must already exist under this id and ProjectPeriodId partition.
             var response = await container.ReplaceItemAsync(pdrpChangeHistory, pdrpChangeHistory.Id, new PartitionKey(pdrpChangeHistory.ProjectPeriodId));
             return response.Resource;
         }

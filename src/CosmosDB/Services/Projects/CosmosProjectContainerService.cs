@@ -152,7 +152,18 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         // running a query.
         if (string.IsNullOrEmpty(projectManagerId)) return new Paginate<Project>();
 
-        var queryString = new StringBuilder("SELECT * FROM Project as projects WHERE projects.isActive = @isActive AND NOT IS_DEFINED(projects.type)");
+        // Projects store no manager; the manager's access records in ProjectPMAccess name the
+        // projects this listing may return.
+        var managerProjects = new List<string>();
+        var accessIterator = container.Database.GetContainer("ProjectPMAccess").GetItemQueryIterator<string>(
+            new QueryDefinition("SELECT VALUE access.projectId FROM ProjectPMAccess as access WHERE access.pmId = @projectManagerId")
+                .WithParameter("@projectManagerId", projectManagerId));
+        while (accessIterator.HasMoreResults)
+        {
+            managerProjects.AddRange(await accessIterator.ReadNextAsync());
+        }
+
+        var queryString = new StringBuilder("SELECT * FROM Project as projects WHERE projects.isActive = @isActive AND NOT IS_DEFINED(projects.type) AND ARRAY_CONTAINS(@managerProjects, projects.id)");
 
         // Loop through the query parameters and append them to the query string
         foreach (var queryParameter in queryParameters.Where(p => !string.IsNullOrEmpty(p.GetQuery())))
@@ -165,7 +176,8 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
 
         // Add the query parameters to the query
         var query = new QueryDefinition(queryString.ToString())
-            .WithParameter("@isActive", true);
+            .WithParameter("@isActive", true)
+            .WithParameter("@managerProjects", managerProjects);
 
         foreach (var queryParameter in queryParameters)
         {
@@ -194,7 +206,8 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
 
         // Add the query parameters to the query
         query = new QueryDefinition(queryString.ToString())
-            .WithParameter("@isActive", true);
+            .WithParameter("@isActive", true)
+            .WithParameter("@managerProjects", managerProjects);
         foreach (var queryParameter in queryParameters)
         {
             foreach (var parameter in queryParameter.GetParameters())
@@ -350,8 +363,8 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
 
         var queryString = new StringBuilder("SELECT projects.id, projects.partitionId, projects.title, projects.address, projects.projectOwner, projects.status, projects.isActive, projects.createdAt, projects.updatedAt FROM Project as projects WHERE projects.isActive = @isActive AND NOT IS_DEFINED(projects.type)");
 
-        // With no id list, every active project is returned.
-        if (projectIdListQueryParameter != null)
+        // With no id list, or an empty one, every active project is returned.
+        if (!string.IsNullOrEmpty(projectIdListQueryParameter?.GetQuery()))
         {
             queryString.Append(" AND ").Append(projectIdListQueryParameter.GetQuery());
         }

@@ -19,8 +19,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
         }
 
         /// <summary>
-        /// Reads the whole container and keeps the first item of the last page, so it assumes a
-        /// single counter document; with none stored the result can be null.
+        /// Reads the whole container and keeps the first item of the first page holding one, so it
+        /// assumes a single counter document; with none stored the result can be null.
         /// </summary>
         public async Task<ProjectCounter?> GetProjectCounterAsync()
         {
@@ -36,6 +36,10 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 while (query.HasMoreResults)
                 {
                     projectCounter = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (projectCounter != null)
+                    {
+                        break;
+                    }
                 }
 
                 return projectCounter;

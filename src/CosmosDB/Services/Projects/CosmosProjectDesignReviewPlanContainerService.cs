@@ -120,9 +120,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             catch (Exception e)
             {
                 Console.WriteLine(e);
-                // On any failure an empty plan comes back, not null, so callers cannot tell
-                // failure from a blank result by a null check.
-                return new ProjectDesignReviewPlan();
+                throw;
             }
         }
 
@@ -236,11 +234,15 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 var queryDefinition = new QueryDefinition(sqlQueryText).WithParameter("@projectId", projectId);
 
                 var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
-                // Only the first page is read; with TOP 1 that page holds the single result, and
-                // FirstOrDefault yields null when nothing matches.
-                if (query.HasMoreResults)
+                // Pages are read until one holds the single TOP 1 result; FirstOrDefault yields
+                // null when nothing matches.
+                while (query.HasMoreResults)
                 {
                     projectDesignReviewPlan = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (projectDesignReviewPlan != null)
+                    {
+                        break;
+                    }
                 }
 
                 return projectDesignReviewPlan;
@@ -277,9 +279,13 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     .WithParameter("@projectPeriodId", projectPeriodId);
 
                 var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
-                if (query.HasMoreResults)
+                while (query.HasMoreResults)
                 {
                     projectDesignReviewPlan = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (projectDesignReviewPlan != null)
+                    {
+                        break;
+                    }
                 }
 
                 return projectDesignReviewPlan;
@@ -314,9 +320,13 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
             var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
             ProjectDesignReviewPlan pdrp = new ProjectDesignReviewPlan();
-            if (query.HasMoreResults)
+            while (query.HasMoreResults)
             {
                 pdrp = (await query.ReadNextAsync()).FirstOrDefault();
+                if (pdrp != null)
+                {
+                    break;
+                }
             }
 
             return pdrp;
@@ -331,9 +341,13 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
             var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
             ProjectDesignReviewPlan pdrp = new ProjectDesignReviewPlan();
-            if (query.HasMoreResults)
+            while (query.HasMoreResults)
             {
                 pdrp = (await query.ReadNextAsync()).FirstOrDefault();
+                if (pdrp != null)
+                {
+                    break;
+                }
             }
 
             return pdrp;

@@ -73,9 +73,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
-                // On any failure an empty note is returned rather than null, so callers cannot
-                // tell a failure from a real empty result by null checks.
-                return new ProjectInterestNote();
+                throw;
             }
         }
 
@@ -100,13 +98,12 @@ namespace Zaldetor.CosmosDB.Services.Projects
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                throw;
             }
-
-            return new ProjectInterestNote();
         }
 
         /// <summary>
-        /// Unlike the generic overload, failures here propagate to the caller. A null data throws
+        /// As in the generic overload, failures here propagate to the caller. A null data throws
         /// before any request is sent.
         /// </summary>
         public async Task<ProjectInterestNote> EditAsync(string pinId, string partitionId, string data, string section)
@@ -166,12 +163,16 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
             var queryResult = container.GetItemQueryIterator<ProjectInterestNote>(query);
 
-            // If the iterator yields no page the method returns an empty note. If a page comes
-            // back empty, FirstOrDefault returns null, so callers can get either.
+            // If the iterator yields no page the method returns an empty note. If no page holds a
+            // match, FirstOrDefault returns null, so callers can get either.
             var projectInterestNote = new ProjectInterestNote();
-            if (queryResult.HasMoreResults)
+            while (queryResult.HasMoreResults)
             {
                 projectInterestNote = (await queryResult.ReadNextAsync()).FirstOrDefault();
+                if (projectInterestNote != null)
+                {
+                    break;
+                }
             }
 
             return projectInterestNote;
@@ -235,12 +236,12 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
                 var queryResult = container.GetItemQueryIterator<ProjectInterestNote>(query);
 
-                if (queryResult.HasMoreResults)
+                while (queryResult.HasMoreResults)
                 {
                     var pin = (await queryResult.ReadNextAsync()).FirstOrDefault();
                     if (pin == null)
                     {
-                        return result;
+                        continue;
                     }
                     result.ProjectId = pin.ProjectId;
                     result.ProjectOwnerId = pin.ProjectOwnerId;
@@ -257,6 +258,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
                         }
                         result.Ghg.AddRange(pin.ProjectDescription.Ghg.Select(ghg => ghg.Content));
                     }
+                    break;
                 }
             }
             catch (CosmosException ex)

@@ -183,7 +183,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             }
 
             var queryDefinition = new QueryDefinition(queryString.ToString())
-                .WithParameter("@isActive", false);
+                .WithParameter("@isActive", true);
 
             // Set parameters
             foreach (var parameter in queryParameters)

@@ -117,7 +117,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
         /// <summary>
         /// Empty pmId returns a blank record rather than null; otherwise the first match of the
-        /// last page wins and no exception is caught here.
+        /// first page holding one wins and no exception is caught here.
         /// </summary>
         public async Task<ProjectPMAccess?> GetProjectPMAccessByPMIdAsync(string pmId, string projectId)
         {
@@ -137,13 +137,17 @@ namespace Zaldetor.CosmosDB.Services.Projects
             while (query.HasMoreResults)
             {
                 result = (await query.ReadNextAsync()).FirstOrDefault();
+                if (result != null)
+                {
+                    break;
+                }
             }
             return result;
         }
 
         /// <summary>
-        /// Finds the record with pmRole "manager" for the project; only the first page is read, so
-        /// if that page is empty the result is null even when later pages hold a match.
+        /// Finds the record with pmRole "manager" for the project; pages are read until one holds a
+        /// match, and the result is null when none does.
         /// </summary>
         public async Task<ProjectPMAccess?> GetProjectPMAccessForManagerAsync(string projectId)
         {
@@ -158,9 +162,13 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
                 var query = container.GetItemQueryIterator<ProjectPMAccess>(queryDefinition);
 
-                if (query.HasMoreResults)
+                while (query.HasMoreResults)
                 {
                     result = (await query.ReadNextAsync()).FirstOrDefault();
+                    if (result != null)
+                    {
+                        break;
+                    }
                 }
 
                 return result;

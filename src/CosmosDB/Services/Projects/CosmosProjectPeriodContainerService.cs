@@ -166,9 +166,13 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 {
                     IEnumerable<ProjectPeriod> response = await query.ReadNextAsync();
 
-                    // Each page read overwrites the result, so only the last page counts. If that
-                    // last page is empty, the result is null.
+                    // The first page holding the period gives the result. If no page holds it,
+                    // the result is null.
                     result = response.LastOrDefault();
+                    if (result != null)
+                    {
+                        break;
+                    }
 
 
                 }
@@ -209,9 +213,13 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 {
                     IEnumerable<ProjectPeriod> response = await query.ReadNextAsync();
 
-                    // Several periods can share a project id. The last item of the last page read
-                    // is the one returned.
+                    // Several periods can share a project id. The last item of the first page
+                    // holding any is the one returned.
                     result = response.LastOrDefault();
+                    if (result != null)
+                    {
+                        break;
+                    }
 
 
                 }
@@ -253,9 +261,12 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 {
                     IEnumerable<ProjectPeriod> response = await query.ReadNextAsync();
 
-                    // Here the first item of each page is kept, and the value from the last page
-                    // read wins.
+                    // Here the first item of the first page holding any is kept.
                     result = response.FirstOrDefault();
+                    if (result != null)
+                    {
+                        break;
+                    }
                 }
 
                 return result;
@@ -429,25 +440,20 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 }
                 catch (CosmosException ex)
                 {
-                    // A failure of either query is only written to the console. The method then
-                    // returns an empty page with a total of 0, so callers cannot tell an error
-                    // from having no matches.
+                    // A failure of either query is written to the console and rethrown.
                     Console.WriteLine($"Cosmos DB error occurred. Status code: {ex.StatusCode}, Message: {ex.Message}");
+                    throw;
                 }
                 catch (Newtonsoft.Json.JsonException ex)
                 {
                     Console.WriteLine("JSON parsing error: " + ex.Message);
+                    throw;
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine("An error occurred: " + ex.Message);
+                    throw;
                 }
-
-                return new Paginate<ProjectPeriodShort>()
-                {
-                    Data = new List<ProjectPeriodShort>(),
-                    TotalCount = 0
-                };
 
             }
         }
@@ -609,25 +615,20 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
             catch (CosmosException ex)
             {
-                // Any error only writes to the console and leads to an empty page with a total of
-                // 0.
+                // Any error is written to the console and rethrown.
                 Console.WriteLine($"Cosmos DB error occurred. Status code: {ex.StatusCode}, Message: {ex.Message}");
+                throw;
             }
             catch (Newtonsoft.Json.JsonException ex)
             {
                 Console.WriteLine("JSON parsing error: " + ex.Message);
+                throw;
             }
             catch (Exception ex)
             {
                 Console.WriteLine("An error occurred: " + ex.Message);
-
+                throw;
             }
-
-            return new Paginate<ProjectPeriodPublicShort>()
-            {
-                Data = new List<ProjectPeriodPublicShort>(),
-                TotalCount = 0
-            };
         }
 
 
