@@ -29,12 +29,11 @@ public class CosmosMinsUnitContainerService : ICosmosMinsUnitContainerService
         while (query.HasMoreResults)
         {
             var response = await query.ReadNextAsync();
-            // The whole list is re-sorted after every page, so it is newest first across pages.
             results.AddRange(response.ToList());
-            results = results.OrderByDescending(o => o.UpdatedAt).ToList();
         }
 
-        return results;
+        // Sorted once all pages are read, so the list is newest first across pages.
+        return results.OrderByDescending(o => o.UpdatedAt).ToList();
     }
         
     public async Task<Model.MinsUnit.MinsUnit> CreateMinsUnitAsync(Model.MinsUnit.MinsUnit minsUnit)
