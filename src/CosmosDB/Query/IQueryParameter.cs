@@ -14,6 +14,5 @@ public interface IQueryParameter
     public static List<IQueryParameter> Empty
     {
         get => new List<IQueryParameter>();
-        private set { }
     }
 }

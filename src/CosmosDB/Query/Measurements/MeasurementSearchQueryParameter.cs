@@ -43,7 +43,7 @@ namespace Zaldetor.CosmosDB.Query.Measurements
                 return string.Empty;
 
             // The stored fieldName and the bound search are both lowercased, so case does not matter.
-            return new System.Text.StringBuilder(" (Contains(LOWER(" + this.tableName + ".fieldName), @fieldName))").ToString();
+            return " (Contains(LOWER(" + this.tableName + ".fieldName), @fieldName))";
         }
     }
 }

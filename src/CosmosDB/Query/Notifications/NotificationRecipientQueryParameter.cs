@@ -4,20 +4,20 @@ namespace Zaldetor.CosmosDB.Query.Notifications
 {
     public class NotificationRecipientQueryParameter:IQueryParameter
     {
-        private string id;
+        private string recipient;
 
-        public NotificationRecipientQueryParameter(string id)
+        public NotificationRecipientQueryParameter(string recipient)
         {
-            this.id = id;
+            this.recipient = recipient;
         }
         public Dictionary<string, object> GetParameters()
         {
-            var paramater = new Dictionary<string, object>
+            var parameters = new Dictionary<string, object>
             {
-                { "@recipient", id }
+                { "@recipient", recipient }
 
             };
-            return paramater;
+            return parameters;
         }
 
         public string GetQuery()

@@ -8,7 +8,7 @@ namespace Zaldetor.CosmosDB.Query.ProjectOwnerInterestApplication
         private readonly string country;
 
         /// <summary>
-        /// /Constructor
+        /// Constructor
         /// </summary>
         /// <param name="country"></param>
         public PIAFCountryQueryParameter(string country)

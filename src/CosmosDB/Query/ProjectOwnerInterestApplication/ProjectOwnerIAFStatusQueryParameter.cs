@@ -8,7 +8,7 @@ namespace Zaldetor.CosmosDB.Query.ProjectOwnerInterestApplication
         private readonly string status;
 
         /// <summary>
-        /// /Constructor
+        /// Constructor
         /// </summary>
         /// <param name="status"></param>
         public ProjectOwnerIAFStatusQueryParameter(string status)

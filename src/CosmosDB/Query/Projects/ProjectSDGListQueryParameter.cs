@@ -10,10 +10,10 @@ namespace Zaldetor.CosmosDB.Query.Projects
         /// <summary>
         /// Constructor
         /// </summary>
-        /// <param name="sgds"></param>
-        public ProjectSDGListQueryParameter(List<string> sgds)
+        /// <param name="sdgs"></param>
+        public ProjectSDGListQueryParameter(List<string> sdgs)
         {
-            this.sdgs = sgds;
+            this.sdgs = sdgs;
         }
 
         public Dictionary<string, object> GetParameters()

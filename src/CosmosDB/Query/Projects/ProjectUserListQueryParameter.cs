@@ -7,35 +7,35 @@ namespace Zaldetor.CosmosDB.Query.Projects
     /// </summary>
     public class ProjectUserListQueryParameter : IQueryParameter
     {
-        private readonly List<string> status;
+        private readonly List<string> projectOwnerIds;
         /// <summary>
         /// Constructor
         /// </summary>
-        /// <param name="status"></param>
-        public ProjectUserListQueryParameter(List<string> status)
+        /// <param name="projectOwnerIds"></param>
+        public ProjectUserListQueryParameter(List<string> projectOwnerIds)
         {
-            this.status = status;
+            this.projectOwnerIds = projectOwnerIds;
         }
         public Dictionary<string, object> GetParameters()
         {
             Dictionary<string, object> result = new Dictionary<string, object>();
-            for (int i = 0; i < status.Count; i++)
+            for (int i = 0; i < projectOwnerIds.Count; i++)
             {
-              result.Add($"@projectOwner{i}", status[i]);
+              result.Add($"@projectOwner{i}", projectOwnerIds[i]);
             }
             return result;
         }
         public string GetQuery()
         {
             // An empty list gives an empty clause, so owners are not filtered.
-            if (status.Count == 0)
+            if (projectOwnerIds.Count == 0)
                 return string.Empty;
             var queryString = new StringBuilder("projects.projectOwner.id IN (");
-            for (int i = 0; i < status.Count - 1; i++)
+            for (int i = 0; i < projectOwnerIds.Count - 1; i++)
             {
                 queryString.Append($"@projectOwner{i}, ");
             }
-            queryString.Append($"@projectOwner{status.Count - 1})");
+            queryString.Append($"@projectOwner{projectOwnerIds.Count - 1})");
             return queryString.ToString();
         }
     }

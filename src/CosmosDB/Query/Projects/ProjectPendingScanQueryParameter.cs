@@ -3,7 +3,7 @@ namespace Zaldetor.CosmosDB.Query.Projects
     /// <summary>
     /// Attribute to control project fetch by pending scan flag
     /// </summary>
-    public class ProjectPendingScanQueryParamete : IQueryParameter
+    public class ProjectPendingScanQueryParameter : IQueryParameter
     {
         private readonly bool pendingScan;
 
@@ -11,7 +11,7 @@ namespace Zaldetor.CosmosDB.Query.Projects
         /// Constructor
         /// </summary>
         /// <param name="pendingScan"></param>
-        public ProjectPendingScanQueryParamete(bool pendingScan)
+        public ProjectPendingScanQueryParameter(bool pendingScan)
         {
             this.pendingScan = pendingScan;
         }
