@@ -141,13 +141,13 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				// named parameters.
 				QueryDefinition queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, new StringBuilder("SELECT (SELECT MinsUnit.id FROM MinsUnit) as minsUnit, areaCalculation.id, areaCalculation.element, areaCalculation.createdAt, areaCalculation.updatedAt FROM MinsUnit JOIN areaCalculation IN MinsUnit.areaCalculations "));
 
-				var csq = this._container.GetItemQueryIterator<AreaCalculation>(queryDefinition);
+				var iterator = this._container.GetItemQueryIterator<AreaCalculation>(queryDefinition);
 
 				// Rows from every page are collected, so an empty later page cannot hide a match.
 				List<AreaCalculation> areaCalculations = new List<AreaCalculation>();
-				while (csq.HasMoreResults)
+				while (iterator.HasMoreResults)
 				{
-					areaCalculations.AddRange(await csq.ReadNextAsync());
+					areaCalculations.AddRange(await iterator.ReadNextAsync());
 				}
 
 				// The entry with the highest UpdatedAt is chosen; null when nothing matched.
@@ -172,12 +172,12 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 
 				QueryDefinition queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, new StringBuilder("SELECT * FROM MinsUnit "));
 
-				var csq = this._container.GetItemQueryIterator<AreaCalculationMaintenanceRecord>(queryDefinition);
+				var iterator = this._container.GetItemQueryIterator<AreaCalculationMaintenanceRecord>(queryDefinition);
 
 				List<AreaCalculationMaintenanceRecord> maintenanceRecords = new List<AreaCalculationMaintenanceRecord>();
-				while (csq.HasMoreResults)
+				while (iterator.HasMoreResults)
 				{
-					maintenanceRecords.AddRange(await csq.ReadNextAsync());
+					maintenanceRecords.AddRange(await iterator.ReadNextAsync());
 				}
 
 				// Sorted once all pages are in, so the whole history is newest first by RecordedOn.
@@ -202,14 +202,14 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 
 				QueryDefinition queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, new StringBuilder("SELECT * FROM MinsUnit "));
 
-				var csq = this._container.GetItemQueryIterator<AreaCalculationMaintenanceRecord>(queryDefinition);
+				var iterator = this._container.GetItemQueryIterator<AreaCalculationMaintenanceRecord>(queryDefinition);
 
 				// Pages are read until one holds the record, so an empty later page cannot replace
 				// it; null when nothing matched.
 				AreaCalculationMaintenanceRecord maintenanceRecord = null;
-				while (maintenanceRecord == null && csq.HasMoreResults)
+				while (maintenanceRecord == null && iterator.HasMoreResults)
 				{
-					maintenanceRecord = (await csq.ReadNextAsync()).FirstOrDefault();
+					maintenanceRecord = (await iterator.ReadNextAsync()).FirstOrDefault();
 				}
 
 				return maintenanceRecord;

@@ -55,19 +55,19 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
                     }
                 }
 
-                FeedIterator<CalibrationCertificate> tempQuery = container.GetItemQueryIterator<CalibrationCertificate>
+                FeedIterator<CalibrationCertificate> iterator = container.GetItemQueryIterator<CalibrationCertificate>
                 (
                     queryDefinition: queryDefinition
                 );
 
                 CalibrationCertificate calibrationResult = new CalibrationCertificate();
 
-                while (tempQuery.HasMoreResults)
+                while (iterator.HasMoreResults)
                 {
                     // The result is the first item of the first page that has one, and the loop
                     // then stops; if no page has one, it is null rather than the empty
                     // certificate created above.
-                    calibrationResult = (await tempQuery.ReadNextAsync()).FirstOrDefault();
+                    calibrationResult = (await iterator.ReadNextAsync()).FirstOrDefault();
                     if (calibrationResult != null)
                     {
                         break;
@@ -204,16 +204,16 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
                     }
                 }
 
-                FeedIterator<CalibrationCertificateMaintenanceRecord> tempQuery = container.GetItemQueryIterator<CalibrationCertificateMaintenanceRecord>
+                FeedIterator<CalibrationCertificateMaintenanceRecord> iterator = container.GetItemQueryIterator<CalibrationCertificateMaintenanceRecord>
                 (
                     queryDefinition: queryDefinition
                 );
 
                 List<CalibrationCertificateMaintenanceRecord> calibrationList = new List<CalibrationCertificateMaintenanceRecord>();
 
-                while (tempQuery.HasMoreResults)
+                while (iterator.HasMoreResults)
                 {
-                    calibrationList.AddRange(await tempQuery.ReadNextAsync());
+                    calibrationList.AddRange(await iterator.ReadNextAsync());
                     // The list is re-sorted after every page, so once all pages are read the whole
                     // history is newest first by RecordedOn, not just each page.
                     calibrationList = calibrationList.OrderByDescending(o => o.RecordedOn).ToList();
@@ -260,18 +260,18 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
                     }
                 }
 
-                FeedIterator<CalibrationCertificateMaintenanceRecord> tempQuery = container.GetItemQueryIterator<CalibrationCertificateMaintenanceRecord>
+                FeedIterator<CalibrationCertificateMaintenanceRecord> iterator = container.GetItemQueryIterator<CalibrationCertificateMaintenanceRecord>
                 (
                     queryDefinition: queryDefinition
                 );
 
                 CalibrationCertificateMaintenanceRecord calibrationRecord = new CalibrationCertificateMaintenanceRecord();
 
-                while (tempQuery.HasMoreResults)
+                while (iterator.HasMoreResults)
                 {
                     // The result is the first item of the first page that has one, and null if
                     // no page does.
-                    calibrationRecord = (await tempQuery.ReadNextAsync()).FirstOrDefault();
+                    calibrationRecord = (await iterator.ReadNextAsync()).FirstOrDefault();
                     if (calibrationRecord != null)
                     {
                         break;

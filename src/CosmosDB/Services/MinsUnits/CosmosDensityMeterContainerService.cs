@@ -46,13 +46,13 @@ public class CosmosDensityMeterContainerService : ICosmosDensityMeterContainerSe
                         .Append(queryParameters[i].GetQuery());
             }
 
-            QueryDefinition querySpecParam = new QueryDefinition(sb.ToString());
+            QueryDefinition queryDefinition = new QueryDefinition(sb.ToString());
             // Values are bound as query parameters, never written into the SQL text.
             foreach (var queryParam in queryParameters)
                 foreach (var parameter in queryParam.GetParameters())
-                    querySpecParam.WithParameter(parameter.Key, parameter.Value);
+                    queryDefinition.WithParameter(parameter.Key, parameter.Value);
 
-            FeedIterator<DensityMeter> query = container.GetItemQueryIterator<DensityMeter>(querySpecParam);
+            FeedIterator<DensityMeter> query = container.GetItemQueryIterator<DensityMeter>(queryDefinition);
             DensityMeter result = new DensityMeter();
             while (query.HasMoreResults)
             {
@@ -157,12 +157,12 @@ public class CosmosDensityMeterContainerService : ICosmosDensityMeterContainerSe
                         .Append(queryParameters[i].GetQuery());
             }
 
-            QueryDefinition querySpecParam = new QueryDefinition(sb.ToString());
+            QueryDefinition queryDefinition = new QueryDefinition(sb.ToString());
             foreach (var queryParam in queryParameters)
                 foreach (var parameter in queryParam.GetParameters())
-                    querySpecParam.WithParameter(parameter.Key, parameter.Value);
+                    queryDefinition.WithParameter(parameter.Key, parameter.Value);
 
-            FeedIterator<DensityMeterMaintenanceRecord> query = container.GetItemQueryIterator<DensityMeterMaintenanceRecord>(querySpecParam);
+            FeedIterator<DensityMeterMaintenanceRecord> query = container.GetItemQueryIterator<DensityMeterMaintenanceRecord>(queryDefinition);
             List<DensityMeterMaintenanceRecord> result = new List<DensityMeterMaintenanceRecord>();
             while (query.HasMoreResults)
             {
@@ -205,12 +205,12 @@ public class CosmosDensityMeterContainerService : ICosmosDensityMeterContainerSe
                         .Append(queryParameters[i].GetQuery());
             }
 
-            QueryDefinition querySpecParam = new QueryDefinition(sb.ToString());
+            QueryDefinition queryDefinition = new QueryDefinition(sb.ToString());
             foreach (var queryParam in queryParameters)
                 foreach (var parameter in queryParam.GetParameters())
-                    querySpecParam.WithParameter(parameter.Key, parameter.Value);
+                    queryDefinition.WithParameter(parameter.Key, parameter.Value);
 
-            FeedIterator<DensityMeterMaintenanceRecord> query = container.GetItemQueryIterator<DensityMeterMaintenanceRecord>(querySpecParam);
+            FeedIterator<DensityMeterMaintenanceRecord> query = container.GetItemQueryIterator<DensityMeterMaintenanceRecord>(queryDefinition);
             // As with the meter query, this is null when no page holds the record and a blank
             // record when no page is read.
             DensityMeterMaintenanceRecord result = new DensityMeterMaintenanceRecord();

@@ -110,19 +110,19 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             List<IQueryParameter> queryParams = new List<IQueryParameter>() {
                        new DetectorIdQueryParameter(id), new MinsUnitMinsUnitIdQueryParameter(minsUnitId),
                     };
-            var queryText = new StringBuilder($@"SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  detectors.id, detectors.name, detectors.isActive, detectors.boardSerialId, detectors.boardType, detectors.detectorNumber, detectors.detectorType, detectors.parameters, detectors.firstPeak, detectors.secondPeak, detectors.createdAt, detectors.updatedAt FROM MinsUnit JOIN detectors IN MinsUnit.detectors");
+            var queryText = new StringBuilder(@"SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  detectors.id, detectors.name, detectors.isActive, detectors.boardSerialId, detectors.boardType, detectors.detectorNumber, detectors.detectorType, detectors.parameters, detectors.firstPeak, detectors.secondPeak, detectors.createdAt, detectors.updatedAt FROM MinsUnit JOIN detectors IN MinsUnit.detectors");
 
             // The parameters are joined by AND after a single WHERE. The text from each one goes
             // in the order it has in the list.
             if (queryParams.Count > 0)
             {
                 queryText.Append(" WHERE ");
-                queryText = queryText.Append(queryParams[0].GetQuery());
+                queryText.Append(queryParams[0].GetQuery());
 
-                for (int i = 1; i < queryParams.Count(); i++)
+                for (int i = 1; i < queryParams.Count; i++)
                 {
-                    queryText = queryText.Append(" AND ");
-                    queryText = queryText.Append(queryParams[i].GetQuery());
+                    queryText.Append(" AND ");
+                    queryText.Append(queryParams[i].GetQuery());
                 }
             }
             QueryDefinition query = new QueryDefinition(queryText.ToString());
@@ -131,7 +131,7 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
                 foreach (var param in queryParam.GetParameters())
                 {
                     // Values are bound as query parameters, not written into the query text.
-                    query = query.WithParameter(param.Key, param.Value);
+                    query.WithParameter(param.Key, param.Value);
                 }
             }
 
@@ -172,17 +172,17 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
                 new MinsUnitDetectorIdQueryParameter(detectorId), new MinsUnitMinsUnitIdQueryParameter(minsUnitId)
             };
 
-            var queryText = new StringBuilder($@"SELECT * FROM MinsUnit");
+            var queryText = new StringBuilder(@"SELECT * FROM MinsUnit");
 
             if (queryParams.Count > 0)
             {
                 queryText.Append(" WHERE ");
-                queryText = queryText.Append(queryParams[0].GetQuery());
+                queryText.Append(queryParams[0].GetQuery());
 
-                for (int i = 1; i < queryParams.Count(); i++)
+                for (int i = 1; i < queryParams.Count; i++)
                 {
-                    queryText = queryText.Append(" AND ");
-                    queryText = queryText.Append(queryParams[i].GetQuery());
+                    queryText.Append(" AND ");
+                    queryText.Append(queryParams[i].GetQuery());
                 }
             }
             QueryDefinition query = new QueryDefinition(queryText.ToString());
@@ -190,7 +190,7 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             {
                 foreach (var param in queryParam.GetParameters())
                 {
-                    query = query.WithParameter(param.Key, param.Value);
+                    query.WithParameter(param.Key, param.Value);
                 }
             }
 
@@ -226,17 +226,17 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
                 new MinsUnitIdQueryParameter(id)
             };
 
-            var queryText = new StringBuilder($@"SELECT * FROM MinsUnit");
+            var queryText = new StringBuilder(@"SELECT * FROM MinsUnit");
 
             if (queryParams.Count > 0)
             {
                 queryText.Append(" WHERE ");
-                queryText = queryText.Append(queryParams[0].GetQuery());
+                queryText.Append(queryParams[0].GetQuery());
 
-                for (int i = 1; i < queryParams.Count(); i++)
+                for (int i = 1; i < queryParams.Count; i++)
                 {
-                    queryText = queryText.Append(" AND ");
-                    queryText = queryText.Append(queryParams[i].GetQuery());
+                    queryText.Append(" AND ");
+                    queryText.Append(queryParams[i].GetQuery());
                 }
             }
             QueryDefinition query = new QueryDefinition(queryText.ToString());
@@ -244,7 +244,7 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             {
                 foreach (var param in queryParam.GetParameters())
                 {
-                    query = query.WithParameter(param.Key, param.Value);
+                    query.WithParameter(param.Key, param.Value);
                 }
             }
 
@@ -281,8 +281,8 @@ public class CosmosDetectorContainerService : ICosmosDetectorContainerService
             maintenanceRecord.Type = "detectorMaintenanceRecord";
             // The record goes into its unit's partition, so MinsUnitId must be set before the
             // call.
-            var minsUnitResponse = await this.container.CreateItemAsync(maintenanceRecord, new PartitionKey(maintenanceRecord.MinsUnitId));
-            return minsUnitResponse.Resource;
+            var response = await this.container.CreateItemAsync(maintenanceRecord, new PartitionKey(maintenanceRecord.MinsUnitId));
+            return response.Resource;
         }
         catch (CosmosException ex) when (ex.StatusCode == HttpStatusCode.NotFound)
         {

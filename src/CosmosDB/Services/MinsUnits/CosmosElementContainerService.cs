@@ -15,7 +15,7 @@ public class CosmosElementContainerService : ICosmosElementContainerService
     }
 
     /// <summary>
-    ///     This will get an Element by id. If none is was found, it will return null.
+    ///     This will get an Element by id. If none was found, it will return null.
     /// </summary>
     /// <param name="id">A string value of the in database id of the desired Element.</param>
     /// <param name="partitionKey">Name of Partition key</param>
@@ -100,7 +100,7 @@ public class CosmosElementContainerService : ICosmosElementContainerService
     /// <summary>
     ///     Activate or Deactivate Element
     /// </summary>
-    /// <param name="id">This will activate and return the Element</param>
+    /// <param name="id">Id of the Element to activate or deactivate</param>
     public async Task<Element> ActivateElementAsync(string id, bool activate)
     {
         Element? element = await GetElementAsync(id);

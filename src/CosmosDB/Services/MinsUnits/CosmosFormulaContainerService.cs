@@ -135,7 +135,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				};
 
         StringBuilder query = new StringBuilder(
-					@$"SELECT (SELECT MinsUnit.id FROM MinsUnit) as minsUnit, formula.id, formula.element, formula.wp, formula.wpError, formula.boardType, formula.upper10cm, formula.upper10cmError, formula.upper30cm, formula.upper30cmError, formula.isActive, formula.createdAt, formula.updatedAt FROM MinsUnit JOIN formula IN MinsUnit.formulas ");
+					@"SELECT (SELECT MinsUnit.id FROM MinsUnit) as minsUnit, formula.id, formula.element, formula.wp, formula.wpError, formula.boardType, formula.upper10cm, formula.upper10cmError, formula.upper30cm, formula.upper30cmError, formula.isActive, formula.createdAt, formula.updatedAt FROM MinsUnit JOIN formula IN MinsUnit.formulas ");
 
 				if (queryParameters.Count > 0)
 				{
@@ -158,15 +158,15 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 					}
 				}
 
-				var csq = this._container.GetItemQueryIterator<Formula>(queryDefinition);
+				var iterator = this._container.GetItemQueryIterator<Formula>(queryDefinition);
 
 				// When the query yields no pages, an empty Formula is returned instead of null.
 				Formula formula = new Formula();
-				while (csq.HasMoreResults)
+				while (iterator.HasMoreResults)
 				{
 					// Within a page, the entry with the highest UpdatedAt is chosen; the first page
 					// that has one ends the loop, so a later empty page cannot undo it.
-					formula = (await csq.ReadNextAsync()).OrderByDescending(o => o.UpdatedAt).FirstOrDefault();
+					formula = (await iterator.ReadNextAsync()).OrderByDescending(o => o.UpdatedAt).FirstOrDefault();
 					if (formula != null)
 					{
 						break;
@@ -193,7 +193,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				};
 
 				StringBuilder query = new StringBuilder(
-					@$"SELECT * FROM MinsUnit");
+					@"SELECT * FROM MinsUnit");
 
 				if (queryParameters.Count > 0)
 				{
@@ -213,12 +213,12 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 					}
 				}
 
-				var csq = this._container.GetItemQueryIterator<FormulaMaintenanceRecord>(queryDefinition);
+				var iterator = this._container.GetItemQueryIterator<FormulaMaintenanceRecord>(queryDefinition);
 
 				List<FormulaMaintenanceRecord> maintenanceRecords = new List<FormulaMaintenanceRecord>();
-				while (csq.HasMoreResults)
+				while (iterator.HasMoreResults)
 				{
-					maintenanceRecords.AddRange(await csq.ReadNextAsync());
+					maintenanceRecords.AddRange(await iterator.ReadNextAsync());
 					maintenanceRecords = maintenanceRecords.OrderByDescending(o => o.RecordedOn).ToList();
 				}
 
@@ -242,7 +242,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 				};
 
 				StringBuilder query = new StringBuilder(
-					@$"SELECT * FROM MinsUnit");
+					@"SELECT * FROM MinsUnit");
 
 				if (queryParameters.Count > 0)
 				{
@@ -262,13 +262,13 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
 					}
 				}
 
-				var csq = this._container.GetItemQueryIterator<FormulaMaintenanceRecord>(queryDefinition);
+				var iterator = this._container.GetItemQueryIterator<FormulaMaintenanceRecord>(queryDefinition);
 
 				// When the query yields no pages, an empty record is returned instead of null.
 				FormulaMaintenanceRecord maintenanceRecord = new FormulaMaintenanceRecord();
-				while (csq.HasMoreResults)
+				while (iterator.HasMoreResults)
 				{
-					maintenanceRecord = (await csq.ReadNextAsync()).FirstOrDefault();
+					maintenanceRecord = (await iterator.ReadNextAsync()).FirstOrDefault();
 					if (maintenanceRecord != null)
 					{
 						break;

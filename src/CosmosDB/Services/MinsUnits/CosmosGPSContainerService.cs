@@ -25,7 +25,7 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
     {
         try
         {
-            List<IQueryParameter> ps = new()
+            List<IQueryParameter> queryParameters = new()
             {
                 new GPSIdQueryParameter(id),
                 new MinsUnitMinsUnitIdQueryParameter(minsUnitId),
@@ -33,34 +33,34 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
 
             // The JOIN yields a row per GPS entry of a unit, and the subquery adds that unit's id
             // as minsUnit beside the device fields.
-            StringBuilder qs = new(
+            StringBuilder queryText = new(
                 "SELECT(SELECT MinsUnit.id FROM MinsUnit) as minsUnit,  gps.id, gps.maker, gps.model, gps.serial, gps.year, gps.createdAt, gps.updatedAt FROM MinsUnit JOIN MinsUnit.gps gps");
 
-            if (ps.Count > 0)
+            if (queryParameters.Count > 0)
             {
                 // The first filter is joined with WHERE and each later one with AND, so the filter
                 // list can grow without editing the query text.
-                qs.Append(" WHERE ").Append(ps[0].GetQuery());
+                queryText.Append(" WHERE ").Append(queryParameters[0].GetQuery());
 
-                for (var i = 1; i < ps.Count; i++)
+                for (var i = 1; i < queryParameters.Count; i++)
                 {
-                    qs.Append(" AND ").Append(ps[i].GetQuery());
+                    queryText.Append(" AND ").Append(queryParameters[i].GetQuery());
                 }
             }
 
-            QueryDefinition q = new(qs.ToString());
+            QueryDefinition queryDefinition = new(queryText.ToString());
 
             // Values are bound as named parameters and never pasted into the query text.
-            foreach (IQueryParameter p in ps)
+            foreach (IQueryParameter queryParameter in queryParameters)
             {
-                foreach (KeyValuePair<string, object> kv in p.GetParameters())
+                foreach (KeyValuePair<string, object> parameter in queryParameter.GetParameters())
                 {
-                    q.WithParameter(kv.Key, kv.Value);
+                    queryDefinition.WithParameter(parameter.Key, parameter.Value);
                 }
             }
 
             FeedIterator<GPS> query = container
-                .GetItemQueryIterator<GPS>(q);
+                .GetItemQueryIterator<GPS>(queryDefinition);
 
             var item = new GPS();
 
@@ -92,16 +92,16 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
         try
         {
             // The unit is read using its id both as the item id and as the partition key.
-            var entity = (await container.ReadItemAsync<MinsUnit>(minsUnitId, new PartitionKey(minsUnitId))).Resource;
+            var minsUnit = (await container.ReadItemAsync<MinsUnit>(minsUnitId, new PartitionKey(minsUnitId))).Resource;
 
             // MinsUnitId is copied from Id so the partition key given to the replace below matches
             // the one the unit was read with.
-            entity.MinsUnitId = entity.Id;
+            minsUnit.MinsUnitId = minsUnit.Id;
             // A unit holds a single GPS, so this overwrites any device already stored on it.
-            entity.GPS = gps;
+            minsUnit.GPS = gps;
 
             // The whole unit document is written back, not only its GPS field.
-            await container.ReplaceItemAsync(entity, entity.Id, new PartitionKey(entity.MinsUnitId));
+            await container.ReplaceItemAsync(minsUnit, minsUnit.Id, new PartitionKey(minsUnit.MinsUnitId));
 
             return gps;
         }
@@ -120,12 +120,12 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
 
         try
         {
-            var entity = (await container.ReadItemAsync<MinsUnit>(minsUnitId, new PartitionKey(minsUnitId))).Resource;
+            var minsUnit = (await container.ReadItemAsync<MinsUnit>(minsUnitId, new PartitionKey(minsUnitId))).Resource;
 
-            entity.MinsUnitId = entity.Id;
-            entity.GPS = gps;
+            minsUnit.MinsUnitId = minsUnit.Id;
+            minsUnit.GPS = gps;
 
-            await container.ReplaceItemAsync(entity, entity.Id, new PartitionKey(entity.MinsUnitId));
+            await container.ReplaceItemAsync(minsUnit, minsUnit.Id, new PartitionKey(minsUnit.MinsUnitId));
 
             return gps;
         }
@@ -139,36 +139,36 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
     {
         try
         {
-            List<IQueryParameter> ps = new()
+            List<IQueryParameter> queryParameters = new()
             {
                 new MinsUnitTypeQueryParameter("gpsMaintenanceRecord"),
                 new MinsUnitMinsUnitIdQueryParameter(minsUnitId)
             };
 
-            StringBuilder qs = new("SELECT * FROM MinsUnit");
+            StringBuilder queryText = new("SELECT * FROM MinsUnit");
 
-            if (ps.Count > 0)
+            if (queryParameters.Count > 0)
             {
-                qs.Append(" WHERE ").Append(ps[0].GetQuery());
+                queryText.Append(" WHERE ").Append(queryParameters[0].GetQuery());
 
-                for (var i = 1; i < ps.Count; i++)
+                for (var i = 1; i < queryParameters.Count; i++)
                 {
-                    qs.Append(" AND ").Append(ps[i].GetQuery());
+                    queryText.Append(" AND ").Append(queryParameters[i].GetQuery());
                 }
             }
 
-            QueryDefinition q = new(qs.ToString());
+            QueryDefinition queryDefinition = new(queryText.ToString());
 
-            foreach (IQueryParameter p in ps)
+            foreach (IQueryParameter queryParameter in queryParameters)
             {
-                foreach (KeyValuePair<string, object> kv in p.GetParameters())
+                foreach (KeyValuePair<string, object> parameter in queryParameter.GetParameters())
                 {
-                    q.WithParameter(kv.Key, kv.Value);
+                    queryDefinition.WithParameter(parameter.Key, parameter.Value);
                 }
             }
 
             FeedIterator<GPSMaintenanceRecord> query = container
-                .GetItemQueryIterator<GPSMaintenanceRecord>(q);
+                .GetItemQueryIterator<GPSMaintenanceRecord>(queryDefinition);
 
             var list = new List<GPSMaintenanceRecord>();
 
@@ -192,36 +192,36 @@ public class CosmosGPSContainerService : ICosmosGPSContainerService
     {
         try
         {
-            List<IQueryParameter> ps = new()
+            List<IQueryParameter> queryParameters = new()
             {
                 new MinsUnitTypeQueryParameter("gpsMaintenanceRecord"),
                 new MinsUnitIdQueryParameter(id),
             };
 
-            StringBuilder qs = new("SELECT * FROM MinsUnit");
+            StringBuilder queryText = new("SELECT * FROM MinsUnit");
 
-            if (ps.Count > 0)
+            if (queryParameters.Count > 0)
             {
-                qs.Append(" WHERE ").Append(ps[0].GetQuery());
+                queryText.Append(" WHERE ").Append(queryParameters[0].GetQuery());
 
-                for (var i = 1; i < ps.Count; i++)
+                for (var i = 1; i < queryParameters.Count; i++)
                 {
-                    qs.Append(" AND ").Append(ps[i].GetQuery());
+                    queryText.Append(" AND ").Append(queryParameters[i].GetQuery());
                 }
             }
 
-            QueryDefinition q = new(qs.ToString());
+            QueryDefinition queryDefinition = new(queryText.ToString());
 
-            foreach (IQueryParameter p in ps)
+            foreach (IQueryParameter queryParameter in queryParameters)
             {
-                foreach (KeyValuePair<string, object> kv in p.GetParameters())
+                foreach (KeyValuePair<string, object> parameter in queryParameter.GetParameters())
                 {
-                    q.WithParameter(kv.Key, kv.Value);
+                    queryDefinition.WithParameter(parameter.Key, parameter.Value);
                 }
             }
 
             FeedIterator<GPSMaintenanceRecord> query = container
-                .GetItemQueryIterator<GPSMaintenanceRecord>(q);
+                .GetItemQueryIterator<GPSMaintenanceRecord>(queryDefinition);
 
             var item = new GPSMaintenanceRecord();
 

@@ -82,14 +82,14 @@ public class CosmosMinsUnitContainerService : ICosmosMinsUnitContainerService
         }
     }
         
-    public async Task<List<MinsUnitMaintenanceRecord>?> GetMinsUnitMaintenanceHistoryAsync(string id)
+    public async Task<List<MinsUnitMaintenanceRecord>?> GetMinsUnitMaintenanceHistoryAsync(string minsUnitId)
     {
         try
         {
             var queryParameters = new List<IQueryParameter>
             {
                 new MinsUnitMaintenanceRecordTypeQueryParameter("minsUnitMaintenanceRecord"),
-                new MinsUnitMaintenanceRecordMinsUnitIdQueryParameter(id),
+                new MinsUnitMaintenanceRecordMinsUnitIdQueryParameter(minsUnitId),
             };
             // The WHERE clause joins each parameter's fragment with AND, and the values are bound
             // separately through WithParameter.
@@ -172,19 +172,19 @@ public class CosmosMinsUnitContainerService : ICosmosMinsUnitContainerService
                 }
             }
             var query = container.GetItemQueryIterator<MinsUnitMaintenanceRecord>(queryDefinition);
-            var results = new MinsUnitMaintenanceRecord();
+            var maintenanceRecord = new MinsUnitMaintenanceRecord();
             while (query.HasMoreResults)
             {
                 var response = await query.ReadNextAsync();
                 // The loop stops at the first match, so an empty later page cannot undo it.
-                results = response.FirstOrDefault();
-                if (results != null)
+                maintenanceRecord = response.FirstOrDefault();
+                if (maintenanceRecord != null)
                 {
                     break;
                 }
             }
         
-            return results;   
+            return maintenanceRecord;   
         }
         catch (CosmosException e)
         {

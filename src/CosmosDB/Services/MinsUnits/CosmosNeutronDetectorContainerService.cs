@@ -31,7 +31,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
         /// </summary>
         /// <param name="id">ID of the Neutron Detector object to return.</param>
         /// <param name="minsUnitId">ID of the MINS Unit.</param>
-        /// <returns>An <see cref="NeutronDetector"/> instance or <c>null</c>
+        /// <returns>A <see cref="NeutronDetector"/> instance or <c>null</c>
         /// if instance is not found.</returns>
         public async Task<NeutronDetector> GetNeutronDetectorAsync(
             string id,
@@ -125,7 +125,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
         /// <param name="neutronDetector">A <see cref="NeutronDetector"/> instance with information
         /// about the Neutron Detector.</param>
         /// <param name="minsUnitId">ID of the MINS Unit to update.</param>
-        /// <returns>An <see cref="NeutronDetector"/> instance.</returns>
+        /// <returns>A <see cref="NeutronDetector"/> instance.</returns>
         public async Task<NeutronDetector> CreateNeutronDetectorAsync(NeutronDetector neutronDetector, string minsUnitId)
         {
             try
@@ -153,10 +153,9 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
                 minsUnitResponse.Resource.NeutronDetector = neutronDetector;
 
 
-                // The ItemResponse is converted back to the unit model through the SDK's implicit
-                // conversion, which yields the Resource. The whole unit document is written back,
-                // so a change made to it between the read and this replace is overwritten.
-                await container.ReplaceItemAsync((Model.MinsUnit.MinsUnit)minsUnitResponse,
+                // The whole unit document is written back, so a change made to it between the read and
+                // this replace is overwritten.
+                await container.ReplaceItemAsync(minsUnitResponse.Resource,
                     minsUnitResponse.Resource.Id, new PartitionKey(minsUnitResponse.Resource.MinsUnitId));
 
                 return neutronDetector;
@@ -179,7 +178,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
         /// <param name="neutronDetector">A <see cref="NeutronDetector"/> instance with new information
         /// about the Neutron Detector.</param>
         /// <param name="minsUnitId">ID of the MINS Unit.</param>
-        /// <returns>An <see cref="NeutronDetector"/> instance.</returns>
+        /// <returns>A <see cref="NeutronDetector"/> instance.</returns>
         public async Task<NeutronDetector> EditNeutronDetectorAsync(NeutronDetector neutronDetector, string minsUnitId)
         {
             try
@@ -200,7 +199,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
                 minsUnitResponse.Resource.NeutronDetector = neutronDetector;
 
 
-                await container.ReplaceItemAsync((Model.MinsUnit.MinsUnit)minsUnitResponse,
+                await container.ReplaceItemAsync(minsUnitResponse.Resource,
                     minsUnitResponse.Resource.Id, new PartitionKey(minsUnitResponse.Resource.MinsUnitId));
 
                 return neutronDetector;
@@ -369,7 +368,7 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
         /// </summary>
         /// <param name="maintenanceRecord">A <see cref="NeutronDetectorMaintenanceRecord"/> instance with information
         /// about the Neutron Detector.</param>
-        /// <returns>An <see cref="NeutronDetectorMaintenanceRecord"/> instance.</returns>
+        /// <returns>A <see cref="NeutronDetectorMaintenanceRecord"/> instance.</returns>
         public async Task<NeutronDetectorMaintenanceRecord> CreateNeutronDetectorMaintenanceHistoryAsync(
                                                                                  NeutronDetectorMaintenanceRecord maintenanceRecord)
         {

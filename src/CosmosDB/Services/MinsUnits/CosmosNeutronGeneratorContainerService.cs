@@ -66,20 +66,20 @@ public class CosmosNeutronGeneratorContainerService : ICosmosNeutronGeneratorCon
             }
 
             var iterator = container.GetItemQueryIterator<NeutronGenerator>(definition);
-            NeutronGenerator model = new();
+            NeutronGenerator neutronGenerator = new();
 
             // The result is the first row of the first page that has one, and null if no page
             // does.
             while (iterator.HasMoreResults)
             {
-                model = (await iterator.ReadNextAsync()).FirstOrDefault();
-                if (model != null)
+                neutronGenerator = (await iterator.ReadNextAsync()).FirstOrDefault();
+                if (neutronGenerator != null)
                 {
                     break;
                 }
             }
 
-            return model;
+            return neutronGenerator;
         }
         catch (CosmosException ex)
         {
@@ -187,17 +187,17 @@ public class CosmosNeutronGeneratorContainerService : ICosmosNeutronGeneratorCon
             }
 
             var iterator = container.GetItemQueryIterator<NeutronGeneratorMaintenanceRecord>(definition);
-            List<NeutronGeneratorMaintenanceRecord> models = new();
+            List<NeutronGeneratorMaintenanceRecord> maintenanceRecords = new();
 
             while (iterator.HasMoreResults)
             {
-                models.AddRange(await iterator.ReadNextAsync());
+                maintenanceRecords.AddRange(await iterator.ReadNextAsync());
                 // The list is sorted again after each page, so the result stays newest-first by
                 // RecordedOn across all pages.
-                models = models.OrderByDescending(o => o.RecordedOn).ToList();
+                maintenanceRecords = maintenanceRecords.OrderByDescending(o => o.RecordedOn).ToList();
             }
 
-            return models;
+            return maintenanceRecords;
         }
         catch (CosmosException ex)
         {
@@ -243,20 +243,20 @@ public class CosmosNeutronGeneratorContainerService : ICosmosNeutronGeneratorCon
             }
 
             var iterator = container.GetItemQueryIterator<NeutronGeneratorMaintenanceRecord>(definition);
-            NeutronGeneratorMaintenanceRecord model = new();
+            NeutronGeneratorMaintenanceRecord maintenanceRecord = new();
 
             // As with the generator lookup, the result comes from the first page that holds a
             // match, so it is null only if no page does.
             while (iterator.HasMoreResults)
             {
-                model = (await iterator.ReadNextAsync()).FirstOrDefault();
-                if (model != null)
+                maintenanceRecord = (await iterator.ReadNextAsync()).FirstOrDefault();
+                if (maintenanceRecord != null)
                 {
                     break;
                 }
             }
 
-            return model;
+            return maintenanceRecord;
         }
         catch (CosmosException ex)
         {

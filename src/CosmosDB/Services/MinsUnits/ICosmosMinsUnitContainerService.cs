@@ -15,9 +15,9 @@ namespace Zaldetor.CosmosDB.Services.MinsUnits
         Task<MinsUnit> GetMinsUnitAsync(string id);
 
         /// <summary>
-        /// The id here is the unit id, and it returns every maintenance record for that unit.
+        /// Returns every maintenance record for the unit.
         /// </summary>
-        Task<List<MinsUnitMaintenanceRecord>> GetMinsUnitMaintenanceHistoryAsync(string id);
+        Task<List<MinsUnitMaintenanceRecord>> GetMinsUnitMaintenanceHistoryAsync(string minsUnitId);
         Task<MinsUnitMaintenanceRecord> GetMinsUnitMaintenanceHistoryByIdAsync(string id);
         Task<MinsUnitMaintenanceRecord> CreateMinsUnitAsyncMaintenanceHistoryAsync(MinsUnitMaintenanceRecord maintenanceRecord);
     }
