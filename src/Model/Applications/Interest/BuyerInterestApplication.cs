@@ -10,7 +10,7 @@ namespace Zaldetor.Model.Applications.Interest
     public class BuyerInterestApplication
     {
         /// <summary>
-        /// The status values the code sets.
+        /// Status values of an application; a new one starts as Pending.
         /// </summary>
         public static class Statuses
         {

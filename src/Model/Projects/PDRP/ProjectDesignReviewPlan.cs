@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using Zaldetor.Model.Projects;
 using Zaldetor.Model.Projects.PIN;
 
 namespace Zaldetor.Model.Projects.PDRP

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
-using Zaldetor.Model.Projects;
 
 namespace Zaldetor.Model.Projects.PIN
 {
