@@ -68,7 +68,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 var response = await query.ReadNextAsync();
                 results.AddRange(response.ToList());
             }
-            var paginatePiafs = new Paginate<BuyerInterestApplication>()
+            var paginateBiafs = new Paginate<BuyerInterestApplication>()
             {
                 Data = results,
                 TotalCount = 0
@@ -89,8 +89,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 }
             }
             // TotalCount ignores paging, so it counts every match for the filters.
-            paginatePiafs.TotalCount = await GetBIAFCountAsync(queryDefinition);
-            return paginatePiafs;
+            paginateBiafs.TotalCount = await GetBIAFCountAsync(queryDefinition);
+            return paginateBiafs;
         }
 
         private async Task<int> GetBIAFCountAsync(QueryDefinition queryDefinition)

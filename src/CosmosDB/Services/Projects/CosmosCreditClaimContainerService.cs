@@ -70,8 +70,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
                 // OFFSET and LIMIT are concatenated as numbers, so a negative page or pageSize
                 // reaches Cosmos unchanged and is rejected there.
-                var pageCount = page * pageSize;
-                queryBuilder.Append(" ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize);
+                var offset = page * pageSize;
+                queryBuilder.Append(" ORDER BY claim.createdAt DESC OFFSET " + offset + " LIMIT " + pageSize);
                 var queryDefinition = new QueryDefinition(queryBuilder.ToString())
                                         .WithParameter("@id", auditorId)
                                         .WithParameter("@status", "pending")
@@ -95,17 +95,17 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 }
 
                 // The total counts the page query's matches without its ordering and paging.
-                var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace(" ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize, "");
-                var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
+                var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace(" ORDER BY claim.createdAt DESC OFFSET " + offset + " LIMIT " + pageSize, "");
+                var countQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
                 foreach (var parameter in queryDefinition.GetQueryParameters())
                 {
-                    conditionQueryDefinition.WithParameter(parameter.Name, parameter.Value);
+                    countQueryDefinition.WithParameter(parameter.Name, parameter.Value);
                 }
 
                 return new Paginate<CreditClaim>
                 {
                     Data = results,
-                    TotalCount = await GetClaimsCountAsync(conditionQueryDefinition)
+                    TotalCount = await GetClaimsCountAsync(countQueryDefinition)
                 };
             }
             catch (CosmosException ex)
@@ -147,10 +147,10 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     queryBuilder.Append(" AND ").Append(queryParameter.GetQuery());
                 }
 
-                var pageCount = page * pageSize;
+                var offset = page * pageSize;
                 // No leading space is needed here because every fragment before it ends with a
                 // space.
-                queryBuilder.Append("ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize);
+                queryBuilder.Append("ORDER BY claim.createdAt DESC OFFSET " + offset + " LIMIT " + pageSize);
                 var queryDefinition = new QueryDefinition(queryBuilder.ToString())
                         .WithParameter("@id", auditorId)
                         .WithParameter("@isActive", true);
@@ -176,17 +176,17 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 }
 
                 // As with the VCRU total, the page query is counted without ordering and paging.
-                var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace("ORDER BY claim.createdAt DESC OFFSET " + pageCount + " LIMIT " + pageSize, "");
-                var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
+                var countQueryBuilder = queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace("ORDER BY claim.createdAt DESC OFFSET " + offset + " LIMIT " + pageSize, "");
+                var countQueryDefinition = new QueryDefinition(countQueryBuilder.ToString());
                 foreach (var parameter in queryDefinition.GetQueryParameters())
                 {
-                    conditionQueryDefinition.WithParameter(parameter.Name, parameter.Value);
+                    countQueryDefinition.WithParameter(parameter.Name, parameter.Value);
                 }
 
                 return new Paginate<CreditClaim>
                 {
                     Data = results,
-                    TotalCount = await GetClaimsCountAsync(conditionQueryDefinition)
+                    TotalCount = await GetClaimsCountAsync(countQueryDefinition)
                 };
             }
             catch (CosmosException ex)
@@ -214,8 +214,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     queryBuilder.Append(" AND ").Append(queryParameters[i].GetQuery());
                 }
 
-                var pageCount = page * pageSize;
-                queryBuilder.Append(" OFFSET " + pageCount + " LIMIT " + pageSize);
+                var offset = page * pageSize;
+                queryBuilder.Append(" OFFSET " + offset + " LIMIT " + pageSize);
                 var queryDefinition = new QueryDefinition(queryBuilder.ToString())
                         .WithParameter("@isActive", true);
 
@@ -243,21 +243,21 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     countQueryBuilder.Append(" AND ").Append(queryParameters[i].GetQuery());
                 }
 
-                var conditionQueryDefinition = new QueryDefinition(countQueryBuilder.ToString())
+                var countQueryDefinition = new QueryDefinition(countQueryBuilder.ToString())
                     .WithParameter("@isActive", true);
 
                 foreach (var queryParameter in queryParameters)
                 {
                     foreach (var parameter in queryParameter.GetParameters())
                     {
-                        conditionQueryDefinition.WithParameter(parameter.Key, parameter.Value);
+                        countQueryDefinition.WithParameter(parameter.Key, parameter.Value);
                     }
                 }
 
                 return new Paginate<CreditClaim>
                 {
                     Data = results,
-                    TotalCount = await GetClaimsCountAsync(conditionQueryDefinition)
+                    TotalCount = await GetClaimsCountAsync(countQueryDefinition)
                 };
             }
             catch (CosmosException ex)

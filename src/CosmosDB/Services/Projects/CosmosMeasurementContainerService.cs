@@ -73,8 +73,8 @@ public class CosmosMeasurementContainerService : ICosmosMeasurementContainerServ
     {
         string selectDocument = "SELECT * FROM Measurement as measurements ";
         StringBuilder selectQuery = new StringBuilder(selectDocument);
-        var query_definition = DBServiceHelper.GetQueryDefinition(queryParameters, selectQuery);
-        FeedIterator<Measurement> query = this.container.GetItemQueryIterator<Measurement>(query_definition);
+        var queryDefinition = DBServiceHelper.GetQueryDefinition(queryParameters, selectQuery);
+        FeedIterator<Measurement> query = this.container.GetItemQueryIterator<Measurement>(queryDefinition);
         List<Measurement> results = new();
         // Drains every page of the feed before returning, so the whole result set is held in
         // memory.

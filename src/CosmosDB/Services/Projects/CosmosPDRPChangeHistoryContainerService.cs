@@ -19,15 +19,15 @@ namespace Zaldetor.CosmosDB.Services.Projects
             container = dbClient.GetContainer(databaseName, "PDRPChangeRecord");
         }
 
-        public async Task<PDRPChangeRecord> CreateAsync(PDRPChangeRecord pdrpChangeHistory)
+        public async Task<PDRPChangeRecord> CreateAsync(PDRPChangeRecord pdrpChangeRecord)
         {
             try
             {
                 // RecordedAt is overwritten on every create, so any value set by the caller is
                 // discarded and the stored time is the server's current UTC time as a Unix
                 // timestamp.
-                pdrpChangeHistory.RecordedAt = DateTime.UtcNow.ToUnixTimestamp();
-                var response = await container.CreateItemAsync(pdrpChangeHistory, new PartitionKey(pdrpChangeHistory.ProjectPeriodId));
+                pdrpChangeRecord.RecordedAt = DateTime.UtcNow.ToUnixTimestamp();
+                var response = await container.CreateItemAsync(pdrpChangeRecord, new PartitionKey(pdrpChangeRecord.ProjectPeriodId));
                 return response.Resource;
             }
             catch
@@ -53,12 +53,12 @@ namespace Zaldetor.CosmosDB.Services.Projects
             }
         }
 
-        public async Task<PDRPChangeRecord> EditAsync(PDRPChangeRecord pdrpChangeHistory)
+        public async Task<PDRPChangeRecord> EditAsync(PDRPChangeRecord pdrpChangeRecord)
         {
-            pdrpChangeHistory.RecordedAt = DateTime.UtcNow.ToUnixTimestamp();
+            pdrpChangeRecord.RecordedAt = DateTime.UtcNow.ToUnixTimestamp();
             // As in create and unlike delete, failures here propagate to the caller, and the item
             // must already exist under this id and ProjectPeriodId partition.
-            var response = await container.ReplaceItemAsync(pdrpChangeHistory, pdrpChangeHistory.Id, new PartitionKey(pdrpChangeHistory.ProjectPeriodId));
+            var response = await container.ReplaceItemAsync(pdrpChangeRecord, pdrpChangeRecord.Id, new PartitionKey(pdrpChangeRecord.ProjectPeriodId));
             return response.Resource;
         }
 

@@ -281,19 +281,19 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         return paginateProjects;
     }
 
-    public async Task<Paginate<Project>> GetAllProjectsForAuditorAsync(int page, int pageSize, string projectOwnerId)
+    public async Task<Paginate<Project>> GetAllProjectsForAuditorAsync(int page, int pageSize, string auditorId)
     {
-        if (string.IsNullOrEmpty(projectOwnerId)) return new Paginate<Project>();
+        if (string.IsNullOrEmpty(auditorId)) return new Paginate<Project>();
 
-        // The owner id argument is matched against the independent reviewer id, not the partition,
-        // so this query can span partitions.
-        var queryString = new StringBuilder($"SELECT * FROM Project as projects WHERE projects.independentReviewer.id = @partitionId");
+        // The auditor id is matched against the independent reviewer id, not the partition, so
+        // this query can span partitions.
+        var queryString = new StringBuilder("SELECT * FROM Project as projects WHERE projects.independentReviewer.id = @partitionId");
 
         int offset = page * pageSize;
         queryString.Append($" ORDER BY projects.updatedAt DESC OFFSET {offset} LIMIT {pageSize}");
 
         var query = new QueryDefinition(queryString.ToString())
-            .WithParameter("@partitionId", projectOwnerId);
+            .WithParameter("@partitionId", auditorId);
 
         var feedIterator = container.GetItemQueryIterator<Project>(query);
 
@@ -305,10 +305,10 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         }
 
         // The count is rebuilt from scratch here because this listing takes no extra filters.
-        queryString = new StringBuilder($"SELECT VALUE COUNT(1) FROM Project as projects WHERE projects.independentReviewer.id = @partitionId");
+        queryString = new StringBuilder("SELECT VALUE COUNT(1) FROM Project as projects WHERE projects.independentReviewer.id = @partitionId");
 
         query = new QueryDefinition(queryString.ToString())
-            .WithParameter("@partitionId", projectOwnerId);
+            .WithParameter("@partitionId", auditorId);
 
         var paginateProjects = new Paginate<Project>();
         paginateProjects.Data = results;
@@ -323,14 +323,14 @@ public class CosmosProjectContainerService : ICosmosProjectContainerService
         // match.
         if (string.IsNullOrEmpty(validatorId)) return new List<Project>();
 
-        var queryString = new StringBuilder($"SELECT * FROM Project as projects WHERE projects.validator.id = @validatorId AND projects.isActive = @isActive");
+        var queryString = new StringBuilder("SELECT * FROM Project as projects WHERE projects.validator.id = @validatorId AND projects.isActive = @isActive");
 
         // Loop through the query parameters and append them to the query string
         foreach (var queryParameter in queryParameters.Where(p => !string.IsNullOrEmpty(p.GetQuery())))
         {
             queryString.Append(" AND ").Append(queryParameter.GetQuery());
         }
-        queryString.Append($" ORDER BY projects.updatedAt DESC");
+        queryString.Append(" ORDER BY projects.updatedAt DESC");
 
         // Add the query parameters to the query
         var query = new QueryDefinition(queryString.ToString())

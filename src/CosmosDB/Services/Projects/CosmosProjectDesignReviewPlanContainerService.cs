@@ -94,11 +94,11 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// Patch field
         /// </summary>
         /// <param name="id"></param>
-        /// <param name="partId"></param>
+        /// <param name="partitionId"></param>
         /// <param name="field"></param>
         /// <param name="index"></param>
         /// <returns></returns>
-        public async Task<ProjectDesignReviewPlan> PatchFieldAsync(string id, string partId, ProjectAreaField field, int? index = null)
+        public async Task<ProjectDesignReviewPlan> PatchFieldAsync(string id, string partitionId, ProjectAreaField field, int? index = null)
         {
             try
             {
@@ -114,8 +114,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 {
                     operations.Add(PatchOperation.Add("/projectArea/fields/-", field));
                 }
-                // Here partId is the partition key value, i.e. the project period id.
-                return (await container.PatchItemAsync<ProjectDesignReviewPlan>(id, new PartitionKey(partId), operations)).Resource;
+                // The partition key value is the project period id.
+                return (await container.PatchItemAsync<ProjectDesignReviewPlan>(id, new PartitionKey(partitionId), operations)).Resource;
             }
             catch (Exception e)
             {
@@ -230,7 +230,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             try
             {
                 // No partition key is given, so the query fans out across partitions.
-                String sqlQueryText = "SELECT top 1 * FROM PDRP WHERE PDRP.projectId = @projectId order by PDRP.createdAt desc".ToString();
+                String sqlQueryText = "SELECT top 1 * FROM PDRP WHERE PDRP.projectId = @projectId order by PDRP.createdAt desc";
                 var queryDefinition = new QueryDefinition(sqlQueryText).WithParameter("@projectId", projectId);
 
                 var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
@@ -315,7 +315,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         {
             // A cross-partition lookup by id alone; if ids repeat across periods, the first one
             // returned wins.
-            String sqlQueryText = "SELECT * FROM PDRP WHERE PDRP.id = @id".ToString();
+            String sqlQueryText = "SELECT * FROM PDRP WHERE PDRP.id = @id";
             var queryDefinition = new QueryDefinition(sqlQueryText).WithParameter("@id", id);
 
             var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
@@ -332,12 +332,12 @@ namespace Zaldetor.CosmosDB.Services.Projects
             return pdrp;
         }
 
-        public async Task<ProjectDesignReviewPlan> GetForProjectAsync(string projectId, string projectPeriod)
+        public async Task<ProjectDesignReviewPlan> GetForProjectAsync(string projectId, string projectPeriodId)
         {
             // ORDER BY status sorts the status text, so the plan returned is the one whose status
             // sorts first for that project and period.
-            String sqlQueryText = "SELECT top 1 * FROM PDRP WHERE PDRP.projectPeriodId = @projectPeriodId AND PDRP.projectId = @projectId ORDER BY PDRP.status".ToString();
-            var queryDefinition = new QueryDefinition(sqlQueryText).WithParameter("@projectId", projectId).WithParameter("@projectPeriodId", projectPeriod);
+            String sqlQueryText = "SELECT top 1 * FROM PDRP WHERE PDRP.projectPeriodId = @projectPeriodId AND PDRP.projectId = @projectId ORDER BY PDRP.status";
+            var queryDefinition = new QueryDefinition(sqlQueryText).WithParameter("@projectId", projectId).WithParameter("@projectPeriodId", projectPeriodId);
 
             var query = container.GetItemQueryIterator<ProjectDesignReviewPlan>(queryDefinition);
             ProjectDesignReviewPlan pdrp = new ProjectDesignReviewPlan();
@@ -415,7 +415,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
             {
                 // The projection lists only the public fields; any other field on the deserialised
                 // plan keeps its default.
-                String sqlQueryText = "SELECT TOP 1 PDRP.projectId, PDRP.projectOwnerId, PDRP.projectLocation, PDRP.projectDescription, PDRP.projectSdg, PDRP.pdrpPdfRegistry, PDRP.claimId, PDRP.projectPeriodId FROM PDRP WHERE PDRP.id = @pdrpsId AND PDRP.projectId = @projectId AND PDRP.projectPeriodId = @projectPeriodId ORDER BY PDRP.createdAt DESC"; var queryDefinition = new QueryDefinition(sqlQueryText)
+                String sqlQueryText = "SELECT TOP 1 PDRP.projectId, PDRP.projectOwnerId, PDRP.projectLocation, PDRP.projectDescription, PDRP.projectSdg, PDRP.pdrpPdfRegistry, PDRP.claimId, PDRP.projectPeriodId FROM PDRP WHERE PDRP.id = @pdrpsId AND PDRP.projectId = @projectId AND PDRP.projectPeriodId = @projectPeriodId ORDER BY PDRP.createdAt DESC";
+                var queryDefinition = new QueryDefinition(sqlQueryText)
                     .WithParameter("@pdrpsId", id)
                     .WithParameter("@projectId", projectId)
                     .WithParameter("@projectPeriodId", projectPeriodId);

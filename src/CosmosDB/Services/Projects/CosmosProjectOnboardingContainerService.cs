@@ -4,8 +4,6 @@ using Zaldetor.Model.Misc;
 using Zaldetor.Model.Projects;
 using Zaldetor.Model.Projects.PIN;
 using Microsoft.Azure.Cosmos;
-using System.Data;
-using System.Linq.Expressions;
 using System.Net;
 using System.Text;
 
@@ -49,7 +47,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// exist in /projectArea/fields. Without one, "/-" appends to the end of the array.
         /// Example: index 2 overwrites the third field.
         /// </summary>
-        public async Task<ProjectInterestNote> PatchFieldAsync(string id, string partId, ProjectAreaField field, int? index = null)
+        public async Task<ProjectInterestNote> PatchFieldAsync(string id, string partitionId, ProjectAreaField field, int? index = null)
         {
             try
             {
@@ -67,7 +65,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
                 return (await container.PatchItemAsync<ProjectInterestNote>(
                     id,
-                    new PartitionKey(partId),
+                    new PartitionKey(partitionId),
                     patches)).Resource;
             }
             catch (Exception ex)
@@ -152,14 +150,14 @@ namespace Zaldetor.CosmosDB.Services.Projects
         }
 
         /// <summary>
-        /// Here partitionId is matched against projectOwnerId, not the ProjectId partition key, so
+        /// The owner id is matched against projectOwnerId, not the ProjectId partition key, so
         /// this runs as a cross-partition query.
         /// </summary>
-        public async Task<ProjectInterestNote> GetForProjectAsync(string projectId, string partitionId)
+        public async Task<ProjectInterestNote> GetForProjectAsync(string projectId, string projectOwnerId)
         {
-            var query = new QueryDefinition("SELECT top 1 * FROM PIN WHERE PIN.projectOwnerId = @projectOwnerId AND PIN.projectId = @projectId".ToString())
-                .WithParameter($"@projectId", projectId)
-                .WithParameter($"@projectOwnerId", partitionId);
+            var query = new QueryDefinition("SELECT top 1 * FROM PIN WHERE PIN.projectOwnerId = @projectOwnerId AND PIN.projectId = @projectId")
+                .WithParameter("@projectId", projectId)
+                .WithParameter("@projectOwnerId", projectOwnerId);
 
             var queryResult = container.GetItemQueryIterator<ProjectInterestNote>(query);
 
@@ -224,15 +222,15 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// Builds a public summary from a projected subset of fields. A Cosmos error is logged and
         /// yields an empty summary; any other error is logged and rethrown.
         /// </summary>
-        public async Task<ProjectInterestNotePublic> GetForPublicProjectAsync(string projectId, string partitionId)
+        public async Task<ProjectInterestNotePublic> GetForPublicProjectAsync(string projectId, string projectOwnerId)
         {
             var result = new ProjectInterestNotePublic();
 
             try
             {
                 var query = new QueryDefinition("SELECT TOP 1 PIN.projectId, PIN.projectOwnerId, PIN.projectLocation, PIN.projectDescription, PIN.projectSdg FROM PIN WHERE PIN.projectOwnerId = @projectOwnerId AND PIN.projectId = @projectId")
-                .WithParameter($"@projectId", projectId)
-                .WithParameter($"@projectOwnerId", partitionId);
+                .WithParameter("@projectId", projectId)
+                .WithParameter("@projectOwnerId", projectOwnerId);
 
                 var queryResult = container.GetItemQueryIterator<ProjectInterestNote>(query);
 

@@ -125,7 +125,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             interest.SetTrim();
             // Status and timestamps are set after trimming. The nested parts must be non-null or
             // this throws before anything is written.
-            CompleteInterestModel(ref interest);
+            CompleteInterestModel(interest);
 
             return (await container.CreateItemAsync(interest, new PartitionKey(interest.Id))).Resource;
         }
@@ -140,7 +140,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
             TransactionalBatch batch = container.CreateTransactionalBatch(new PartitionKey(interest.Id));
 
-            CompleteInterestModel(ref interest);
+            CompleteInterestModel(interest);
             batch.CreateItem(interest);
             return batch;
         }
@@ -150,7 +150,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// Every new application starts Pending, and all of its section timestamps share the single
         /// CreatedAt value.
         /// </summary>
-        private void CompleteInterestModel(ref ProjectOwnerInterestApplication interest)
+        private void CompleteInterestModel(ProjectOwnerInterestApplication interest)
         {
             interest.Status = ProjectOwnerInterestApplication.Statuses.Pending;
             interest.CreatedAt = DateTime.UtcNow.ToUnixTimestamp();

@@ -49,14 +49,14 @@ namespace Zaldetor.CosmosDB.Services.Projects
         }
 
         /// <summary>
-        /// Get a Specific Project
+        /// Get a specific project period
         /// </summary>
         /// <param name="id"></param>
         /// <returns></returns>
-        public async Task<ProjectPeriod> GetAsync(string id, string partionId)
+        public async Task<ProjectPeriod> GetAsync(string id, string partitionId)
         {
             // This is a point read by id and partition key, which here is the project id.
-            ItemResponse<ProjectPeriod> response = await container.ReadItemAsync<ProjectPeriod>(id, new PartitionKey(partionId));
+            ItemResponse<ProjectPeriod> response = await container.ReadItemAsync<ProjectPeriod>(id, new PartitionKey(partitionId));
             return response;
         }
 
@@ -67,18 +67,18 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// <summary>
         /// Creates a new ProjectPeriod
         /// </summary>
-        /// <param name="creditClaim"></param>
-        /// <returns>Returns the creditClaim</returns>
-        public async Task<ProjectPeriod> CreateProjectPeriodAsync(ProjectPeriod creditClaim)
+        /// <param name="projectPeriod"></param>
+        /// <returns>Returns the project period</returns>
+        public async Task<ProjectPeriod> CreateProjectPeriodAsync(ProjectPeriod projectPeriod)
         {
             try
             {
                 // Trimming happens before the write, so the stored document holds the trimmed
                 // values.
-                creditClaim.SetTrim();
+                projectPeriod.SetTrim();
                 // The project id is the partition key. A period stored under one project can only
                 // be read, replaced or deleted when that same project id is given.
-                ItemResponse<ProjectPeriod> response = await container.CreateItemAsync(creditClaim, new PartitionKey(creditClaim.ProjectId));
+                ItemResponse<ProjectPeriod> response = await container.CreateItemAsync(projectPeriod, new PartitionKey(projectPeriod.ProjectId));
                 return response;
             }
             catch
@@ -113,19 +113,19 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
 
         /// <summary>
-        /// Edit data from the credit claim
+        /// Edit a project period
         /// </summary>
-        /// <param name="creditClaim"></param>
-        /// <returns>Returns the creditClaim</returns>
-        public async Task<ProjectPeriod> EditProjectPeriodAsync(ProjectPeriod creditClaim)
+        /// <param name="projectPeriod"></param>
+        /// <returns>Returns the project period</returns>
+        public async Task<ProjectPeriod> EditProjectPeriodAsync(ProjectPeriod projectPeriod)
         {
             try
             {
-                creditClaim.SetTrim();
+                projectPeriod.SetTrim();
                 // The replace targets the item with this id in the partition of
-                // creditClaim.ProjectId. Changing ProjectId points the replace at a different
+                // projectPeriod.ProjectId. Changing ProjectId points the replace at a different
                 // partition.
-                ItemResponse<ProjectPeriod> response = await container.ReplaceItemAsync(creditClaim, creditClaim.Id, new PartitionKey(creditClaim.ProjectId));
+                ItemResponse<ProjectPeriod> response = await container.ReplaceItemAsync(projectPeriod, projectPeriod.Id, new PartitionKey(projectPeriod.ProjectId));
                 return response;
             }
             catch
@@ -136,7 +136,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
 
         /// <summary>
-        /// Return the project specified by search by projectperiod id
+        /// Return the project period found by its id
         /// </summary>
         /// <param name="projectPeriodId"></param>
         /// <returns></returns>
@@ -185,7 +185,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         }
 
         /// <summary>
-        /// Return the project specified by search by project id
+        /// Return a project period found by its project id
         /// </summary>
         /// <param name="projectId"></param>
         /// <returns></returns>
@@ -233,7 +233,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
 
         /// <summary>
-        /// Return the project specified by search by project owner id
+        /// Return a project period found by its project owner id
         /// </summary>
         /// <param name="projectOwnerId"></param>
         /// <returns></returns>
@@ -312,7 +312,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
                             queryBuilder.Append(" AND ").Append(querySnippet);
                         }
 
-                        //is thre a commited or waiting or awaiting  query, if so, suppres the filter. 
+                        //is there a committed or waiting or awaiting  query, if so, suppress the filter. 
                         if (querySnippet.Contains("projectperiod.status"))
                         {
                             addStatusFilter = false;
@@ -351,7 +351,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
                 try
                 {
-                    //Get all the projects that match the query
+                    //Get all the project periods that match the query
                     var projectsQueryable = container.GetItemQueryIterator<ProjectPeriod>(queryDefinition);
 
                     while (projectsQueryable.HasMoreResults)
@@ -359,38 +359,38 @@ namespace Zaldetor.CosmosDB.Services.Projects
                         var newProjects = await projectsQueryable.ReadNextAsync();
 
 
-                        foreach (var projectResult in newProjects)
+                        foreach (var projectPeriodResult in newProjects)
                         {
                             string? pdrpId = null;
                             // An approved report reference is shown only for validated periods.
                             // For other statuses Pdrps stays null, even if an approved report
                             // exists.
-                            if (projectResult.Status.Equals("validated", StringComparison.OrdinalIgnoreCase))
+                            if (projectPeriodResult.Status.Equals("validated", StringComparison.OrdinalIgnoreCase))
                             {
                                 // If several reports are approved, only the first in stored order
                                 // is used.
-                                var approvedPdrp = projectResult.Pdrps.FirstOrDefault(p => p.Status.Equals("approved", StringComparison.OrdinalIgnoreCase));
+                                var approvedPdrp = projectPeriodResult.Pdrps.FirstOrDefault(p => p.Status.Equals("approved", StringComparison.OrdinalIgnoreCase));
                                 if (approvedPdrp != null)
                                 {
                                     pdrpId = approvedPdrp.PdrpId;
                                 }
                             }
 
-                            List<SdgChoice> projectSdg = projectResult.GetSdgs();
+                            List<SdgChoice> projectSdg = projectPeriodResult.GetSdgs();
 
                             ProjectPeriodShort projectResultDTO = new()
                             {
-                                Id = projectResult.Id,
-                                Country = projectResult.Project?.Address.Country ?? string.Empty,
-                                StartDate = projectResult.StartDate,
-                                EndDate = projectResult.EndDate,
-                                UpdatedAt = projectResult.UpdatedAt,
-                                CreatedAt = projectResult.CreatedAt,
-                                ProjectId = projectResult.ProjectId,
-                                ReadableId = projectResult.Project?.ReadableId ?? "N/A",
-                                Title = projectResult.Project?.Title ?? "N/A",
-                                PartitionId = projectResult.Project?.PartitionId ?? "N/A",
-                                Status = projectResult.Status,
+                                Id = projectPeriodResult.Id,
+                                Country = projectPeriodResult.Project?.Address.Country ?? string.Empty,
+                                StartDate = projectPeriodResult.StartDate,
+                                EndDate = projectPeriodResult.EndDate,
+                                UpdatedAt = projectPeriodResult.UpdatedAt,
+                                CreatedAt = projectPeriodResult.CreatedAt,
+                                ProjectId = projectPeriodResult.ProjectId,
+                                ReadableId = projectPeriodResult.Project?.ReadableId ?? "N/A",
+                                Title = projectPeriodResult.Project?.Title ?? "N/A",
+                                PartitionId = projectPeriodResult.Project?.PartitionId ?? "N/A",
+                                Status = projectPeriodResult.Status,
                                 ProjectSdg = projectSdg,
                                 Pdrps = pdrpId
                             };
@@ -432,7 +432,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
                     }
                     // TotalCount comes from a second query run after the page was read. Writes
                     // made between the two queries can make it differ from what the pages hold.
-                    paginateProjects.TotalCount = await GetProjectsCountAsync(queryDefinition);
+                    paginateProjects.TotalCount = await GetProjectPeriodsCountAsync(queryDefinition);
 
 
 
@@ -462,22 +462,22 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// Runs a query that returns one number (SELECT VALUE COUNT). The count is taken from the
         /// first value of the last page read, and is 0 if no page holds a value.
         /// </summary>
-        private async Task<int> GetProjectsCountAsync(QueryDefinition queryDefinition)
+        private async Task<int> GetProjectPeriodsCountAsync(QueryDefinition queryDefinition)
         {
-            var getCountQueryable = container.GetItemQueryIterator<int>(queryDefinition);
+            var query = container.GetItemQueryIterator<int>(queryDefinition);
 
-            int numOftotalProjects = 0;
+            int totalCount = 0;
 
-            while (getCountQueryable.HasMoreResults)
+            while (query.HasMoreResults)
             {
-                var response = await getCountQueryable.ReadNextAsync();
-                numOftotalProjects = response.Resource.FirstOrDefault();
+                var response = await query.ReadNextAsync();
+                totalCount = response.Resource.FirstOrDefault();
 
 
             }
 
 
-            return numOftotalProjects;
+            return totalCount;
         }
 
         public async Task<Paginate<ProjectPeriodPublicShort>> GetPublicProjectPeriodListAsync(int page, int pageSize, List<IQueryParameter> queryParameters)
@@ -493,15 +493,15 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 for (int i = 0; i < queryParameters.Count; i++)
                 {
 
-                    string QueryForFilter = queryParameters[i].GetQuery();
-                    if (!string.IsNullOrEmpty(QueryForFilter))
+                    string querySnippet = queryParameters[i].GetQuery();
+                    if (!string.IsNullOrEmpty(querySnippet))
                     {
-                        queryString.Append(" AND ").Append(QueryForFilter);
+                        queryString.Append(" AND ").Append(querySnippet);
                     }
 
 
-                    //is there a commited or waiting or awaiting  query, if so, suppress the filter. 
-                    if (QueryForFilter.Contains("projectperiod.status"))
+                    //is there a committed or waiting or awaiting  query, if so, suppress the filter. 
+                    if (querySnippet.Contains("projectperiod.status"))
                     {
                         addStatusFilter = false;
                     }
@@ -531,11 +531,11 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 }
             }
 
-            List<ProjectPeriodPublicShort> ProjectPeriodResults = new List<ProjectPeriodPublicShort>();
+            List<ProjectPeriodPublicShort> projectPeriodResults = new List<ProjectPeriodPublicShort>();
 
             try
             {
-                // Get all the projects that match the query
+                // Get all the project periods that match the query
                 var projectsQueryable = container.GetItemQueryIterator<ProjectPeriod>(queryDefinition);
 
                 while (projectsQueryable.HasMoreResults)
@@ -544,7 +544,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
 
                     foreach (var projectPeriodResult in newProjects)
                     {
-                        string? Pdrps = null;
+                        string? pdrpId = null;
                         // Only validated periods show the first approved report reference. Other
                         // statuses get null.
                         if (projectPeriodResult.Status.Equals("validated", StringComparison.OrdinalIgnoreCase))
@@ -552,11 +552,11 @@ namespace Zaldetor.CosmosDB.Services.Projects
                             var pdrp = projectPeriodResult.Pdrps.FirstOrDefault(pdrp => pdrp.Status.Equals("approved", StringComparison.OrdinalIgnoreCase));
                             if (pdrp != null)
                             {
-                                Pdrps = pdrp.PdrpId;
+                                pdrpId = pdrp.PdrpId;
                             }
                         }
 
-                        List<SdgChoice> ProjectSdg = projectPeriodResult.GetSdgs();
+                        List<SdgChoice> projectSdg = projectPeriodResult.GetSdgs();
 
                         ProjectPeriodPublicShort projectResultDTO = new()
                         {
@@ -566,21 +566,21 @@ namespace Zaldetor.CosmosDB.Services.Projects
                             Title = projectPeriodResult.Project?.Title ?? "N/A",
                             PartitionId = projectPeriodResult.Project?.PartitionId ?? "N/A",
                             Status = projectPeriodResult.Status,
-                            ProjectSdg = ProjectSdg,
-                            Pdrps = Pdrps,
+                            ProjectSdg = projectSdg,
+                            Pdrps = pdrpId,
                             Country = projectPeriodResult.Project?.Address.Country ?? "N/A",
                             StartDate = projectPeriodResult.StartDate,
                             EndDate = projectPeriodResult.EndDate,
                             Claim = projectPeriodResult.BaselineResults.Claim
                         };
 
-                        ProjectPeriodResults.Add(projectResultDTO);
+                        projectPeriodResults.Add(projectResultDTO);
                     }
                 }
 
                 Paginate<ProjectPeriodPublicShort> paginateProjects = new()
                 {
-                    Data = ProjectPeriodResults
+                    Data = projectPeriodResults
                 };
 
                 // The SELECT part is replaced by a count of matching documents, so the total uses
@@ -608,7 +608,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
                         queryDefinition.WithParameter(parameter.Key, parameter.Value);
                     }
                 }
-                paginateProjects.TotalCount = await GetProjectsCountAsync(queryDefinition);
+                paginateProjects.TotalCount = await GetProjectPeriodsCountAsync(queryDefinition);
 
                 return paginateProjects;
             }

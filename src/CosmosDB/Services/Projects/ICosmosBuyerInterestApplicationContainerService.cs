@@ -19,8 +19,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// </summary>
         Task<BuyerInterestApplication> GetBuyerInterestApplicationByBuyerIdAsync(string buyerId);
 
-        Task<BuyerInterestApplication> CreateBuyerInterestApplicationAsync(BuyerInterestApplication element);
-        Task<BuyerInterestApplication> EditBuyerInterestApplicationAsync(BuyerInterestApplication element);
+        Task<BuyerInterestApplication> CreateBuyerInterestApplicationAsync(BuyerInterestApplication interest);
+        Task<BuyerInterestApplication> EditBuyerInterestApplicationAsync(BuyerInterestApplication interest);
         /// <summary>
         /// The count takes the same query parameters as the paginated search, so it can size its
         /// page count.

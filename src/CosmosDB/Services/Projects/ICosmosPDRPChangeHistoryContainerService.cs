@@ -10,9 +10,9 @@ namespace Zaldetor.CosmosDB.Services.Projects
     /// </summary>
     public interface ICosmosPDRPChangeHistoryContainerService
     {
-        Task<PDRPChangeRecord> CreateAsync(PDRPChangeRecord pdrpChangeHistory);
+        Task<PDRPChangeRecord> CreateAsync(PDRPChangeRecord pdrpChangeRecord);
         Task<bool> DeleteAsync(string id, string projectPeriodId);
-        Task<PDRPChangeRecord> EditAsync(PDRPChangeRecord pdrpChangeHistory);
+        Task<PDRPChangeRecord> EditAsync(PDRPChangeRecord pdrpChangeRecord);
         Task<List<PDRPChangeRecord>> GetAllByProjectPeriodAsync(string projectPeriodId);
     }
 }

@@ -18,7 +18,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// index is optional and defaults to null, so a caller may patch a field without giving a
         /// position.
         /// </summary>
-        Task<ProjectDesignReviewPlan?> PatchFieldAsync(string id, string partId, ProjectAreaField field, int? index = default);
+        Task<ProjectDesignReviewPlan?> PatchFieldAsync(string id, string partitionId, ProjectAreaField field, int? index = default);
 
         /// <summary>
         /// The three overloads write a value into the plan under the named section, taking a model

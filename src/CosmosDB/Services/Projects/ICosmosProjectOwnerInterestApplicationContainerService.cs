@@ -13,13 +13,13 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// </summary>
         Task<Paginate<ProjectOwnerInterestApplication>> GetAllProjectOwnerInterestApplicationAsync(List<IQueryParameter> queryParameters, int page, int pageSize);
         Task<ProjectOwnerInterestApplication?> GetProjectOwnerInterestApplicationAsync(string id);
-        Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplicationAsync(ProjectOwnerInterestApplication element);
+        Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplicationAsync(ProjectOwnerInterestApplication interest);
         /// <summary>
         /// Returns a TransactionalBatch rather than writing at once, so the create can be committed
         /// together with other operations in one batch.
         /// </summary>
-        TransactionalBatch CreateProjectOwnerInterestApplicationBatch(ProjectOwnerInterestApplication element);
-        Task<ProjectOwnerInterestApplication?> EditProjectOwnerInterestApplicationAsync(ProjectOwnerInterestApplication element);
+        TransactionalBatch CreateProjectOwnerInterestApplicationBatch(ProjectOwnerInterestApplication interest);
+        Task<ProjectOwnerInterestApplication?> EditProjectOwnerInterestApplicationAsync(ProjectOwnerInterestApplication interest);
         Task<int> GetCountAsync(List<IQueryParameter> queryParameters);
     }
 }

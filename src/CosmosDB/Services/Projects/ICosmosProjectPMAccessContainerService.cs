@@ -8,7 +8,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
     /// </summary>
     public interface ICosmosProjectPMAccessContainerService
     {
-        Task<List<ProjectPMAccess>?> GetAllProjectPMAccessByPMIdAsync(string projectId, List<IQueryParameter> queryParameters);
+        Task<List<ProjectPMAccess>?> GetAllProjectPMAccessByPMIdAsync(string pmId, List<IQueryParameter> queryParameters);
         /// <summary>
         /// Looks up one manager's access to one project, or null when no record exists.
         /// </summary>

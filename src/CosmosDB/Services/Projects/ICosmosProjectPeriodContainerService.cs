@@ -10,8 +10,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
     public interface ICosmosProjectPeriodContainerService
     {
         Task<List<ProjectPeriod>> GetAllAsync();
-        Task<ProjectPeriod?> GetAsync(string id, string partionId);
-        Task<ProjectPeriod?> CreateProjectPeriodAsync(ProjectPeriod creditClaim);
+        Task<ProjectPeriod?> GetAsync(string id, string partitionId);
+        Task<ProjectPeriod?> CreateProjectPeriodAsync(ProjectPeriod projectPeriod);
         /// <summary>
         /// The second argument is the project id and serves as the partition key for the delete.
         /// </summary>
@@ -21,7 +21,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
         /// Returns a single period or null, even when called with just a project id.
         /// </summary>
         Task<ProjectPeriod?> GetProjectPeriodAsync(string projectId);
-        Task<ProjectPeriod?> EditProjectPeriodAsync(ProjectPeriod creditClaim);
+        Task<ProjectPeriod?> EditProjectPeriodAsync(ProjectPeriod projectPeriod);
         Task<ProjectPeriod?> GetProjectPeriodByOwnerIdAsync(string projectOwnerId);
         Task<Paginate<ProjectPeriodShort>> GetProjectPeriodListAsync(int page, int pageSize, List<IQueryParameter> queryParameters);
         Task<Paginate<ProjectPeriodPublicShort>> GetPublicProjectPeriodListAsync(int page, int pageSize, List<IQueryParameter> queryParameters);

@@ -8,8 +8,8 @@ namespace Zaldetor.CosmosDB.Services.Projects
     /// </summary>
     public interface ISeedData
     {
-        Task<BuyerInterestApplication?> CreateBuyerInterestApplication(BuyerInterestApplication project);
-        Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplication(ProjectOwnerInterestApplication project);
+        Task<BuyerInterestApplication?> CreateBuyerInterestApplication(BuyerInterestApplication application);
+        Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplication(ProjectOwnerInterestApplication application);
         Task CreatePMAccess();
     }
 }

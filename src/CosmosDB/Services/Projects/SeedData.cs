@@ -31,7 +31,7 @@ namespace Zaldetor.CosmosDB.Services.Projects
             // The container field is shared and reassigned by every seeding method, so concurrent
             // calls on one instance can point each other at the wrong container.
             container = _dbClient.GetContainer(_databaseName, "ProjectPMAccess");
-            //Remove duplicates due to differents primary key
+            //Remove duplicates due to different primary keys
             var iterator = container.GetItemQueryIterator<ProjectPMAccess>("SELECT * FROM ProjectPMAccess");
             var pmResults = new List<ProjectPMAccess>();
 
@@ -79,14 +79,14 @@ namespace Zaldetor.CosmosDB.Services.Projects
         }
 
 
-        public async Task<BuyerInterestApplication?> CreateBuyerInterestApplication(BuyerInterestApplication project)
+        public async Task<BuyerInterestApplication?> CreateBuyerInterestApplication(BuyerInterestApplication application)
         {
             container = _dbClient.GetContainer(_databaseName, "BuyerInterestApplication");
             try
             {
                   // Upsert keyed on the item id as its own partition key, so seeding the same
                   // application twice overwrites instead of duplicating.
-                  var response = await container.UpsertItemAsync(project,new PartitionKey(project.Id));  
+                  var response = await container.UpsertItemAsync(application,new PartitionKey(application.Id));  
                 return response.Resource;  
             }
             catch (CosmosException ex) when (ex.StatusCode == System.Net.HttpStatusCode.NotFound)
@@ -94,12 +94,12 @@ namespace Zaldetor.CosmosDB.Services.Projects
                 return null;
             }
         }
-        public async Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplication(ProjectOwnerInterestApplication project)
+        public async Task<ProjectOwnerInterestApplication?> CreateProjectOwnerInterestApplication(ProjectOwnerInterestApplication application)
         {
             container = _dbClient.GetContainer(_databaseName, "ProjectOwnerInterestApplication");
             try
             {
-                var response = await container.UpsertItemAsync(project,new PartitionKey(project.Id));  
+                var response = await container.UpsertItemAsync(application,new PartitionKey(application.Id));  
                 return response.Resource;  
             }
             catch (CosmosException ex) when (ex.StatusCode == System.Net.HttpStatusCode.NotFound)
