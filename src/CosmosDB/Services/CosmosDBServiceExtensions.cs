@@ -8,8 +8,8 @@ namespace Zaldetor.CosmosDB.Services
         /// Creates the client eagerly at registration time, so invalid settings fail during
         /// startup; the one instance is shared as a singleton.
         /// </summary>
-        public static IServiceCollection AddComosDB(this IServiceCollection services, string dbName, string dbEnpoint) {
-            services.AddSingleton(CosmosDBService.InitializeCosmosClientInstance(dbName, dbEnpoint));
+        public static IServiceCollection AddComosDB(this IServiceCollection services, string dbName, string dbEndpoint) {
+            services.AddSingleton(CosmosDBService.InitializeCosmosClientInstance(dbName, dbEndpoint));
             return services;
         }
     }

@@ -27,14 +27,14 @@ namespace Zaldetor.CosmosDB.Services
             
             // Parameters are bound after the text is built; every placeholder returned by GetQuery
             // must have a matching key from GetParameters.
-            var query = new QueryDefinition(queryString.ToString());
+            var queryDefinition = new QueryDefinition(queryString.ToString());
             //set parameters for query filter
-            foreach (var queryparam in queryParameters) {
-                foreach (var param in queryparam.GetParameters()) {
-                    query.WithParameter(param.Key, param.Value);
+            foreach (var queryParameter in queryParameters) {
+                foreach (var param in queryParameter.GetParameters()) {
+                    queryDefinition.WithParameter(param.Key, param.Value);
                 }
             }
-            return query;
+            return queryDefinition;
         }
     }
 }

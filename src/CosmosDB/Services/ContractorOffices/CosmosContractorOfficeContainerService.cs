@@ -111,7 +111,7 @@ public class CosmosContractorOfficeContainerService : ICosmosContractorOfficeCon
         }
 
         // TotalCount stays 0 when paging is off, even if rows were returned.
-        var paginateUsers = new Paginate<ContractorOffice>
+        var paginateContractorOffices = new Paginate<ContractorOffice>
         {
             Data = results,
             TotalCount = 0
@@ -130,10 +130,10 @@ public class CosmosContractorOfficeContainerService : ICosmosContractorOfficeCon
             foreach (IQueryParameter item in queryParameters)
             foreach (KeyValuePair<string, object> parameter in item.GetParameters())
                 queryDefinition.WithParameter(parameter.Key, parameter.Value);
-            paginateUsers.TotalCount = await GetContractorOfficeCountAsync(queryDefinition);
+            paginateContractorOffices.TotalCount = await GetContractorOfficeCountAsync(queryDefinition);
         }
 
-        return paginateUsers;
+        return paginateContractorOffices;
     }
 
     /// <summary>
@@ -170,14 +170,14 @@ public class CosmosContractorOfficeContainerService : ICosmosContractorOfficeCon
     /// </summary>
     public async Task<ContractorOffice> ActivateContractorOfficeAsync(string id, bool activate)
     {
-        ContractorOffice? cp = await GetContractorOfficeAsync(id);
-        if (cp == null) return new ContractorOffice();
-        cp.IsActive = activate;
+        ContractorOffice? contractorOffice = await GetContractorOfficeAsync(id);
+        if (contractorOffice == null) return new ContractorOffice();
+        contractorOffice.IsActive = activate;
         // The update time is stamped as Unix time in UTC.
-        cp.UpdatedAt = DateTime.UtcNow.ToUnixTimestamp();
+        contractorOffice.UpdatedAt = DateTime.UtcNow.ToUnixTimestamp();
 
         ItemResponse<ContractorOffice> response = await container.ReplaceItemAsync(
-            cp,
+            contractorOffice,
             id,
             new PartitionKey(id)
         );

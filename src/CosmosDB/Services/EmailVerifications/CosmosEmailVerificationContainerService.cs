@@ -88,7 +88,7 @@ namespace Zaldetor.CosmosDB.Services.EmailVerifications
             {
                 // Returns true only when the delete answers 204 NoContent. Any exception,
                 // including a missing id, is logged and gives false.
-                return await container.DeleteItemAsync<EmailVerification>(id, new PartitionKey("poEmailValidation")) is Response<EmailVerification> response && response.StatusCode == HttpStatusCode.NoContent;
+                return (await container.DeleteItemAsync<EmailVerification>(id, new PartitionKey("poEmailValidation"))).StatusCode == HttpStatusCode.NoContent;
             }
             catch (Exception e)
             {

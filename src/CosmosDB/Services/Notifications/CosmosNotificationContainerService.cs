@@ -62,22 +62,22 @@ namespace Zaldetor.CosmosDB.Services.Notifications
                 }
             }
 
-            var query = new QueryDefinition(queryString.ToString());
+            var queryDefinition = new QueryDefinition(queryString.ToString());
             //set parameters for query filter
-            foreach (var queryparam in queryParameters)
+            foreach (var queryParameter in queryParameters)
             {
-                foreach (var param in queryparam.GetParameters())
+                foreach (var param in queryParameter.GetParameters())
                 {
-                    query.WithParameter(param.Key, param.Value);
+                    queryDefinition.WithParameter(param.Key, param.Value);
                 }
             }
 
-            var queryResultSet = this.container.GetItemQueryIterator<Notification>(query);
+            var iterator = this.container.GetItemQueryIterator<Notification>(queryDefinition);
 
             var results = new List<Notification>();
-            while (queryResultSet.HasMoreResults)
+            while (iterator.HasMoreResults)
             {
-                var response = await queryResultSet.ReadNextAsync();
+                var response = await iterator.ReadNextAsync();
                 var notifications = response.OrderByDescending(o => o.Created).ToList();
                 results.AddRange(notifications);
             }

@@ -181,24 +181,24 @@ public class CosmosUserContainerService : ICosmosUserContainerService
 
         // The subtype fields are copied only when the input and the stored document are the same
         // concrete type.
-        if (user is Zaldetor.Model.Users.Operator operatorUser && storedUser is Zaldetor.Model.Users.Operator storedOperatorUser)
+        if (user is Operator operatorUser && storedUser is Operator storedOperatorUser)
         {
             storedOperatorUser.ContractorOfficeId = operatorUser.ContractorOfficeId;
         }
 
-        if (user is Zaldetor.Model.Users.Contractor contractorUser && storedUser is Zaldetor.Model.Users.Contractor storedContractorUser)
+        if (user is Contractor contractorUser && storedUser is Contractor storedContractorUser)
         {
             storedContractorUser.ContractorOfficeId = contractorUser.ContractorOfficeId;
         }
 
-        if (user is Zaldetor.Model.Users.Buyer buyerUser && storedUser is Zaldetor.Model.Users.Buyer storedBuyerUser)
+        if (user is Buyer buyerUser && storedUser is Buyer storedBuyerUser)
         {
             storedBuyerUser.Address = buyerUser.Address;
             storedBuyerUser.CompanyName = buyerUser.CompanyName;
             storedBuyerUser.Description = buyerUser.Description;
         }
 
-        if (user is Zaldetor.Model.Users.Administrator administratorUser && storedUser is Zaldetor.Model.Users.Administrator storedAdministratorUser)
+        if (user is Administrator administratorUser && storedUser is Administrator storedAdministratorUser)
         {
             storedAdministratorUser.UnreadNotifications = administratorUser.UnreadNotifications;
         }

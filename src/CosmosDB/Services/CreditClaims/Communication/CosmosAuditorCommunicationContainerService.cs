@@ -21,13 +21,13 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             container = dbClient.GetContainer(databaseName, "AuditorCommunication");
         }
 
-        public async Task<List<AuditorCommunication>> GetCommunicationsAsync(string claimId, bool isDraft = true)
+        public async Task<List<AuditorCommunication>> GetCommunicationsAsync(string claimId, bool includeDrafts = true)
         {
             StringBuilder queryBuilder = new StringBuilder("SELECT * FROM AuditorCommunication WHERE AuditorCommunication.claim.id = @claimId");
 
-            // When isDraft is true no draft filter is added, so drafts and sent items both come
-            // back. When it is false, drafts are excluded.
-            if (!isDraft)
+            // When includeDrafts is true no draft filter is added, so drafts and sent items both
+            // come back. When it is false, drafts are excluded.
+            if (!includeDrafts)
             {
                 queryBuilder.Append(" and AuditorCommunication.isDraft = false");
             }
@@ -109,12 +109,12 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             return results;
         }
 
-        public async Task<Paginate<AuditorCommunication>> GetCommunicationsAsync(int page, int pageSize, string claimId, bool isDraft = true)
+        public async Task<Paginate<AuditorCommunication>> GetCommunicationsAsync(int page, int pageSize, string claimId, bool includeDrafts = true)
         {
             try
             {
                 StringBuilder queryBuilder = new StringBuilder("SELECT * FROM AuditorCommunication WHERE AuditorCommunication.claim.id = @claimId");
-                if (!isDraft)
+                if (!includeDrafts)
                 {
                     queryBuilder.Append(" and AuditorCommunication.isDraft = false");
                 }
@@ -134,7 +134,7 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
                     results.AddRange(response.ToList());
                 }
 
-                // The total counts the page query's matches, under the same isDraft condition,
+                // The total counts the page query's matches, under the same draft condition,
                 // without its paging.
                 QueryDefinition queryCountDefinition = new QueryDefinition(queryBuilder.Replace("SELECT * ", "SELECT VALUE COUNT(1) ").Replace(" OFFSET " + offset + " LIMIT " + pageSize, "").ToString()).WithParameter("@claimId", claimId);
                 return new Paginate<AuditorCommunication> { Data = results, TotalCount = await GetAuditorCommunicationsCountAsync(queryCountDefinition) };
@@ -222,12 +222,12 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             try
             {
                 communication.SetTrim();
-                communication.CreatedAt = DateTime.UtcNow.ToUnixTimestamp(); ;
+                communication.CreatedAt = DateTime.UtcNow.ToUnixTimestamp();
                 // On creation UpdatedAt equals CreatedAt. EditAsync later moves only UpdatedAt.
                 communication.UpdatedAt = communication.CreatedAt;
                 // The partition key is Claim.Id, so Claim must be set. Deletes and edits address
                 // the item through that same claim id.
-                return await container.CreateItemAsync(communication, new PartitionKey(communication.Claim.Id)) is Response<AuditorCommunication> response ? response.Resource : null;
+                return (await container.CreateItemAsync(communication, new PartitionKey(communication.Claim.Id))).Resource;
             }
             catch (Exception e)
             {
@@ -265,10 +265,10 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
             try
             {
                 communication.SetTrim();
-                communication.UpdatedAt = DateTime.UtcNow.ToUnixTimestamp(); ;
+                communication.UpdatedAt = DateTime.UtcNow.ToUnixTimestamp();
                 // Replace targets the partition of Claim.Id, so that id must be the one the item
                 // was created under.
-                return await container.ReplaceItemAsync(communication, communication.Id, new PartitionKey(communication.Claim.Id)) is Response<AuditorCommunication> response ? response.Resource : null;
+                return (await container.ReplaceItemAsync(communication, communication.Id, new PartitionKey(communication.Claim.Id))).Resource;
             }
             catch (Exception e)
             {

@@ -10,13 +10,13 @@ namespace Zaldetor.CosmosDB.Services.CreditClaims.Communication
     public interface ICosmosAuditorCommunicationContainerService
     {
         /// <summary>
-        /// isDraft defaults to true, so callers that omit it get draft messages only, not sent
-        /// ones.
+        /// includeDrafts defaults to true, which adds no draft filter, so drafts and sent messages
+        /// both come back; false returns sent ones only.
         /// </summary>
-        Task<List<Zaldetor.Model.CreditClaims.Communication.AuditorCommunication>> GetCommunicationsAsync(string claimId, bool isDraft = true);
+        Task<List<AuditorCommunication>> GetCommunicationsAsync(string claimId, bool includeDrafts = true);
         Task<List<AuditorCommunication>> GetCommunicationsAsync(string auditorId);
         Task<List<AuditorCommunication>> GetCommunicationsByPMAsync(string programManagerId);
-        Task<Paginate<AuditorCommunication>> GetCommunicationsAsync(int page, int pageSize, string claimId, bool isDraft = true);
+        Task<Paginate<AuditorCommunication>> GetCommunicationsAsync(int page, int pageSize, string claimId, bool includeDrafts = true);
         /// <summary>
         /// messageId is optional and defaults to null, which leaves the lookup to claim and
         /// communication id alone.
