@@ -169,7 +169,7 @@ public class PeopleAndBuyersTests
         var (a, b) = (NewId(), NewId());
         await kyx.CreateKnowYourEverythingAsync(new KnowYourEverything { Id = " " + a + " " });
         await kyx.CreateKnowYourEverythingAsync(new KnowYourEverything { Id = b });
-        Assert.Equal(a, (await kyx.GetKnowYourEverytingAsync(a))!.Id);
+        Assert.Equal(a, (await kyx.GetKnowYourEverythingAsync(a))!.Id);
         Assert.Equal(b, (await kyx.EditKnowYourEverythingAsync(new KnowYourEverything { Id = b }))!.Id);
         Assert.Null(await kyx.EditKnowYourEverythingAsync(new KnowYourEverything { Id = NewId() }));
     }

@@ -31,9 +31,9 @@ namespace Zaldetor.Web.UI.Shared
         /// <summary>
         /// Square meters to acres: 4046.86 m² gives about 1.0 acre.
         /// </summary>
-        public static double ToAcres(this double meters)
+        public static double ToAcres(this double squareMeters)
         {
-            return meters * 0.000247105381;
+            return squareMeters * 0.000247105381;
         }
 
         private static double SquareMeters(this List<Geo.Coordinate> coordinates)

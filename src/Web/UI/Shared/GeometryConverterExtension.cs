@@ -98,11 +98,11 @@ namespace Zaldetor.Web.UI.Shared
         public static Cell ToCell(this NetTopologySuite.Geometries.Polygon polygon, List<NetTopologySuite.Geometries.Polygon> excludedPolygons)
         {
             List<Zaldetor.Model.Misc.Coordinate> cellCoordinates = new();
-            foreach (var cc in polygon.Shell.Coordinates)
+            foreach (var shellCoordinate in polygon.Shell.Coordinates)
             {
                 // X and Y map back to latitude and longitude, reversing the swap made in
                 // ToTopologyPolygon.
-                cellCoordinates.Add(new Zaldetor.Model.Misc.Coordinate{ Latitude = cc.X, Longitude = cc.Y });
+                cellCoordinates.Add(new Zaldetor.Model.Misc.Coordinate{ Latitude = shellCoordinate.X, Longitude = shellCoordinate.Y });
             }
             // Unrounded area, unlike the LatLngLiteral overload of SquareMeters.
             var area = polygon.Shell.Coordinates.SquareMeters();

@@ -8,7 +8,6 @@ using GoogleMapsComponents.Maps;
 using NetTopologySuite.Geometries;
 
 using Coordinate = Zaldetor.Model.Misc.Coordinate;
-using Geometry = NetTopologySuite.Geometries.Geometry;
 using Polygon = NetTopologySuite.Geometries.Polygon;
 
 
@@ -77,21 +76,21 @@ namespace Zaldetor.Web.UI.Shared
                 // is queued and handled on its own.
                 var intersected = poly.Intersection(polygon);
 
-                var tempPoly = new Queue<Polygon>();
+                var pieces = new Queue<Polygon>();
 
                 if (!intersected.IsEmpty)
                 {
                     if (intersected is Polygon intersectedPoly)
                     {
-                        tempPoly.Enqueue(intersectedPoly);
+                        pieces.Enqueue(intersectedPoly);
                     }
-                    else if (intersected is NetTopologySuite.Geometries.MultiPolygon multyPoly && multyPoly != null)
+                    else if (intersected is NetTopologySuite.Geometries.MultiPolygon multiPolygon)
                     {
-                        foreach (var geo in multyPoly.Geometries)
+                        foreach (var geometry in multiPolygon.Geometries)
                         {
-                            if (geo is Polygon tempIntersectedPoly)
+                            if (geometry is Polygon intersectedPart)
                             {
-                                tempPoly.Enqueue(tempIntersectedPoly);
+                                pieces.Enqueue(intersectedPart);
                             }
                         }
                     }
@@ -102,49 +101,44 @@ namespace Zaldetor.Web.UI.Shared
                         // The count is taken before the loop, so each pass only processes the
                         // pieces that were queued before it. Pieces produced by this subtraction
                         // are checked against the next excluded area rather than this one.
-                        for (var count = tempPoly.Count; count > 0; count--)
+                        for (var count = pieces.Count; count > 0; count--)
                         {
-                            var gp = tempPoly.Dequeue();
+                            var piece = pieces.Dequeue();
 
                             // A piece that holds the excluded area entirely is kept whole rather
                             // than being given a hole.
-                            if (gp.Intersects(excludedPoly) && !gp.Contains(excludedPoly))
+                            if (piece.Intersects(excludedPoly) && !piece.Contains(excludedPoly))
                             {
-                                var difference = gp.Difference(excludedPoly);
+                                var difference = piece.Difference(excludedPoly);
 
-                                if (difference is Polygon differenceComp)
+                                if (difference is Polygon differencePolygon)
                                 {
-                                    tempPoly.Enqueue(differenceComp);
+                                    pieces.Enqueue(differencePolygon);
                                 }
-                                else if (difference is NetTopologySuite.Geometries.MultiPolygon multyPoly)
+                                else if (difference is NetTopologySuite.Geometries.MultiPolygon multiPolygon)
                                 {
-                                    if (multyPoly != null)
+                                    foreach (var partDifference in multiPolygon.Geometries)
                                     {
-                                        foreach (var partDifference in multyPoly.Geometries)
+                                        if (partDifference is Polygon partPolygon)
                                         {
-                                            if (partDifference is Polygon differenceComp1)
-                                            {
-                                                tempPoly.Enqueue(differenceComp1);
-                                            }
+                                            pieces.Enqueue(partPolygon);
                                         }
                                     }
                                 }
                             }
                             else
                             {
-                                tempPoly.Enqueue(gp);
+                                pieces.Enqueue(piece);
                             }
                         }
                     }
 
-                    var iteration = 0;
-                    foreach (var item in tempPoly)
+                    foreach (var item in pieces)
                     {
                         if (!item.IsEmpty)
                         {
                             intersectedPolygons.Add(item);
                         }
-                        iteration++;
                     }
                 }
             }
@@ -156,9 +150,9 @@ namespace Zaldetor.Web.UI.Shared
                 var item = intersectedPolygons[i];
                 // Anything smaller than minAcres is moved out of the main list. The i-- keeps the
                 // next element from being skipped after RemoveAt.
-                var square = item.Coordinates.SquareMeters().ToAcres();
+                var acres = item.Coordinates.SquareMeters().ToAcres();
 
-                if (square < minAcres)
+                if (acres < minAcres)
                 {
                     smallPolygons.Add(item);
                     intersectedPolygons.RemoveAt(i);
@@ -171,18 +165,18 @@ namespace Zaldetor.Web.UI.Shared
                 var maxAttachmentLength = double.MinValue;
                 var maxAttachmentIndex = -1;
 
-                for (var inter = 0; inter < intersectedPolygons.Count; inter++)
+                for (var neighbourIndex = 0; neighbourIndex < intersectedPolygons.Count; neighbourIndex++)
                 {
-                    if (smallPolygon.Touches(intersectedPolygons[inter]))
+                    if (smallPolygon.Touches(intersectedPolygons[neighbourIndex]))
                     {
                         // The length of the shared boundary decides which neighbour takes the
                         // small piece.
-                        var lengthAttachment = smallPolygon.Intersection(intersectedPolygons[inter]).Length;
+                        var attachmentLength = smallPolygon.Intersection(intersectedPolygons[neighbourIndex]).Length;
 
-                        if (lengthAttachment > maxAttachmentLength)
+                        if (attachmentLength > maxAttachmentLength)
                         {
-                            maxAttachmentLength = lengthAttachment;
-                            maxAttachmentIndex = inter;
+                            maxAttachmentLength = attachmentLength;
+                            maxAttachmentIndex = neighbourIndex;
                         }
                     }
                 }

@@ -2,7 +2,6 @@ using Zaldetor.Model.Misc;
 using GoogleMapsComponents.Maps;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 
 namespace Zaldetor.Web.UI.Shared
@@ -14,7 +13,7 @@ namespace Zaldetor.Web.UI.Shared
         /// </summary>
         public static async Task<List<LatLngLiteral>> ParsePathToCoordinates(byte[] file)
         {
-            var resp = new List<LatLngLiteral>();
+            var coordinates = new List<LatLngLiteral>();
             var reader = new StreamReader(new MemoryStream(file));
 
             using (reader)
@@ -27,23 +26,23 @@ namespace Zaldetor.Web.UI.Shared
                 {
                     var row = line.Split(",");
 
-                    if (row.Count() == 3 && row[1] != null && row[2] != null
+                    if (row.Length == 3 && row[1] != null && row[2] != null
                         && !row[1].Contains("Latitude") && !row[2].Contains("Longitude"))
                     {
                         var lng = System.Convert.ToDouble(row[2]);
                         var lat = System.Convert.ToDouble(row[1]);
 
-                        resp.Add(new LatLngLiteral(lat, lng));
+                        coordinates.Add(new LatLngLiteral(lat, lng));
                     }
-                    else if (row.Count() == 2 && row[0] != null && row[1] != null
+                    else if (row.Length == 2 && row[0] != null && row[1] != null
                         && !row[0].Contains("Latitude") && !row[1].Contains("Longitude"))
                     {
-                        resp.Add(new LatLngLiteral(System.Convert.ToDouble(row[0]), System.Convert.ToDouble(row[1])));
+                        coordinates.Add(new LatLngLiteral(System.Convert.ToDouble(row[0]), System.Convert.ToDouble(row[1])));
                     }
                 }
             }
 
-            return resp;
+            return coordinates;
         }
     }
 }

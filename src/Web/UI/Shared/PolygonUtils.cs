@@ -20,16 +20,16 @@ namespace Zaldetor.Web.UI.Shared
         /// </summary>
         public static NetTopologySuite.Geometries.Polygon ToTopologyPolygon(this List<Coordinate> coordinates)
         {
-            var geo = new NetTopologySuite.Geometries.Coordinate[coordinates.Count + 1];
+            var topologyCoordinates = new NetTopologySuite.Geometries.Coordinate[coordinates.Count + 1];
 
-            for (var i = 0; i < geo.Length - 1; i++)
+            for (var i = 0; i < topologyCoordinates.Length - 1; i++)
             {
-                geo[i] = new NetTopologySuite.Geometries.Coordinate(coordinates[i].Latitude, coordinates[i].Longitude);
+                topologyCoordinates[i] = new NetTopologySuite.Geometries.Coordinate(coordinates[i].Latitude, coordinates[i].Longitude);
             }
 
-            geo[geo.Length - 1] = new NetTopologySuite.Geometries.Coordinate(coordinates.First().Latitude, coordinates.First().Longitude);
+            topologyCoordinates[topologyCoordinates.Length - 1] = new NetTopologySuite.Geometries.Coordinate(coordinates.First().Latitude, coordinates.First().Longitude);
 
-            return new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(geo));
+            return new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(topologyCoordinates));
         }
 
         public static Polygon ToAzurePolygon(this List<LatLngLiteral> coordinates)
@@ -49,7 +49,7 @@ namespace Zaldetor.Web.UI.Shared
 
         /// <summary>
         /// Flattens every ring into one position list, with p[0] used as longitude and p[1] as
-        /// latitude. Null, empty, or pointless input returns null.
+        /// latitude. Input that is null, empty or holds no points returns null.
         /// </summary>
         public static Polygon MapToPolygon(double[][][] coordinates)
         {
@@ -59,9 +59,9 @@ namespace Zaldetor.Web.UI.Shared
             {
                 return null;
             }
-            foreach (var coord in coordinates)
+            foreach (var ring in coordinates)
             {
-                foreach (var p in coord)
+                foreach (var p in ring)
                 {
 
                     var position = new Position(p[0], p[1]);

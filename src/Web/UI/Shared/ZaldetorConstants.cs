@@ -404,7 +404,7 @@ namespace Zaldetor.Web.UI.Shared
             {
                 public const string CreatePerson = "api/admin/kyx/kyc";
                 public const string CreateCompany = "api/admin/kyx/kyb";
-                public const string PersonrPersonWebhook = "api/admin/kyx/webhook";
+                public const string Webhook = "api/admin/kyx/webhook";
             }
 
             /// <summary>

@@ -181,12 +181,12 @@ public static class FilePathConstructor
         return $"{projectId}/period/{projectPeriodId}/pdrp/{pdrpId}/pinSigned.pdf";
     }
 
-	public static string GeAuditorReportPath(string projectId, string projectPeriodId, string pdrpVersion)
+	public static string GetAuditorReportPath(string projectId, string projectPeriodId, string pdrpVersion)
 	{
 		 return projectId + "/period/" + projectPeriodId +  "/claim/" + "auditorReport.pdf";
 	}
 
-	public static string GeAuditorCommentsPath(string projectId, string projectPeriodId, string pdrpVersion)
+	public static string GetAuditorCommentsPath(string projectId, string projectPeriodId, string pdrpVersion)
 	{
 		 return projectId + "/period/" + projectPeriodId +  "/claim/" + "auditorComments.pdf";
 	}

@@ -40,7 +40,7 @@ namespace Zaldetor.Web.Service.Mins.Services.KYX
         /// <summary>
         /// Returns null when no record has this id; any other Cosmos failure is rethrown.
         /// </summary>
-        public async Task<KnowYourEverything?> GetKnowYourEverytingAsync(string id)
+        public async Task<KnowYourEverything?> GetKnowYourEverythingAsync(string id)
         {
             try
             {

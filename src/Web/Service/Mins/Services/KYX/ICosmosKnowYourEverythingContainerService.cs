@@ -9,7 +9,7 @@ namespace Zaldetor.Web.Service.Mins.Services.KYX
         /// is missing.
         /// </summary>
         Task<KnowYourEverything?> CreateKnowYourEverythingAsync(KnowYourEverything knowYourEverything);
-        Task<KnowYourEverything?> GetKnowYourEverytingAsync(string id);
+        Task<KnowYourEverything?> GetKnowYourEverythingAsync(string id);
         Task<KnowYourEverything?> EditKnowYourEverythingAsync(KnowYourEverything knowYourEverything);
     }
 }
